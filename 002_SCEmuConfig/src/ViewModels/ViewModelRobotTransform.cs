@@ -1,0 +1,29 @@
+/*
+ * Represents a named robot transform item. Its absolute folder is always the fixed Robot subfolder
+ * of a hard-coded default data folder, and its display path reuses the inherited FolderPath.
+ */
+using Utilities.Properties;
+using Utilities;
+using System.IO;
+
+namespace SCEmuConfig.ViewModels
+{
+    public class ViewModelRobotTransform : ViewModelNamedItem
+    {
+        public ViewModelRobotTransform(string name) : base(name, string.Empty) { }
+
+        public override string AbsoluteFolderPath
+        {
+            get
+            {
+                // Path.Combine joins the two literals, which ends in a trailing backslash, so
+                // callers get a folder path and not a file path.
+                return Path.Combine("C:\\ProgramData\\ZALMETO\\ScanPack\\Default\\", "Robot\\");
+            }
+        }
+
+        public override string DisplayFolderPath { get { return FolderPath; } }
+
+    }   // end of class ViewModelRobotTransform
+
+}   // end of namespace SCEmuConfig.ViewModels

@@ -1,0 +1,7 @@
+namespace Utilities
+{
+    public static class DefinitionsScannerEmulator
+    {
+        public const string EVRARIAScanControllerEmulatorServiceName = "EVRARIAScanControllerEmulatorService";
+    }
+}

@@ -1,0 +1,7 @@
+namespace Utilities.IFirmwareUpgradeManager
+{
+    public interface IFirmwareUgradeManager
+    {
+        void ReiterateBonjourTask();
+    }
+}

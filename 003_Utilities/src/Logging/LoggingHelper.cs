@@ -1,0 +1,4 @@
+namespace Utilities.Logging
+{
+    public delegate void LogEventHandler(object source, LogEventArgs e);
+}

@@ -1,0 +1,10 @@
+using PriraTor.EVRARIACommon.DescriptionConverters.Localization;
+
+namespace PriraTor.AlignmentObjects
+{
+    public enum AcquisitionSource
+    {
+        LiveCamera,
+        ImageDatabase
+    }
+}

@@ -1,0 +1,8 @@
+namespace PriraTor.AlignmentObjects.CognexDrivers.Interfaces
+{
+    internal interface ICognexDeserializable
+    {
+        bool TryDeserializeTool(byte[] bytes, out string errorMessage);
+        void ClearTool();
+    }
+}

@@ -1,0 +1,7 @@
+namespace PriraTor.AlignmentObjects.CognexDrivers.Interfaces
+{
+    public interface ICognexSerializable
+    {
+        byte[] GetSerialization();
+    }
+}

@@ -1,0 +1,7 @@
+namespace PriraTor.AlignmentObjects.Components.Interfaces
+{
+    interface ICognexPassThresholdSync
+    {
+        void SyncPassThresholdToCognex();
+    }
+}

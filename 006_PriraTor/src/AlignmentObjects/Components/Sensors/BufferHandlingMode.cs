@@ -1,0 +1,8 @@
+namespace PriraTor.AlignmentObjects.Components.Sensors
+{
+    public enum BufferHandlingMode
+    {
+        NewestOnly = 0,
+        OldestFirst = 1,
+    }
+}

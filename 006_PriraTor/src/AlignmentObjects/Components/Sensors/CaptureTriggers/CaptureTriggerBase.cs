@@ -1,0 +1,6 @@
+namespace PriraTor.AlignmentObjects.Components.Sensors.CaptureTriggers;
+
+public abstract class CaptureTriggerBase
+{
+    public object Owner { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace PriraTor.AlignmentObjects.Components.Sensors.CaptureTriggers;
+
+public class LDDCaptureTriggerItem : CaptureTriggerBase
+{
+}

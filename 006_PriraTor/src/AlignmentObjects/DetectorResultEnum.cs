@@ -1,0 +1,9 @@
+namespace PriraTor.AlignmentObjects
+{
+    public enum DetectorResultEnum
+    {
+        None = 0,
+        Pass = 1,
+        Fail = 2
+    }
+}

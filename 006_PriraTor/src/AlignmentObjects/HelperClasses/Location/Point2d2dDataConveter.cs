@@ -1,0 +1,6 @@
+namespace PriraTor.AlignmentObjects.HelperClasses.Location
+{
+    internal class Point2d2dDataConveter
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace PriraTor.AlignmentObjects
+{
+    public enum LoggingConfigurations
+    {
+        Never,
+        SpecificNumberOfRuns,
+        CircularBuffered,
+        Always
+    }
+}

@@ -1,0 +1,10 @@
+namespace PriraTor.AlignmentObjects
+{
+    public enum MetricType
+    {
+        Min,
+        Max,
+        Avg,
+        StdDev,
+    }
+}

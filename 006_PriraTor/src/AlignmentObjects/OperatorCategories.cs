@@ -1,0 +1,8 @@
+namespace PriraTor.AlignmentObjects
+{
+    public enum OperatorCategories
+    {
+        Manipulators,
+        Editors
+    }
+}

@@ -1,0 +1,8 @@
+namespace PriraTor.AlignmentObjects
+{
+    public enum RelativePosition
+    {
+        Before,
+        After
+    }
+}

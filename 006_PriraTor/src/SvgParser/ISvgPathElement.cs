@@ -1,0 +1,7 @@
+namespace PriraTor.SvgParser
+{
+    internal interface ISvgPathElement
+    {
+        void OnPathUpdated();
+    }
+}

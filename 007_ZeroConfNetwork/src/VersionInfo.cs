@@ -1,0 +1,6 @@
+using ZeroConfNetwork;
+
+internal class VersionInfo
+{
+    public const string Version = "1.0.1.2651";
+}

@@ -1,0 +1,7 @@
+using System;
+
+internal class VersionInfo
+{
+    public const string Version = "1.0.1.117"; 
+
+}

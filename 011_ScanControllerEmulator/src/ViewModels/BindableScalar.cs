@@ -1,0 +1,13 @@
+/*
+ * Wraps one value of type T and raises a change notification only when Equals reports a new value.
+ */
+using Utilities;
+
+namespace ScanControllerEmulator.ViewModels
+{
+    public class BindableScalar<T> : ViewModelBaseDispatcher
+    {
+        private T scalar;
+        public T Scalar { get => scalar; set { if (!scalar.Equals(value)) { scalar = value; OnPropertyChanged(); } } }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EmulatorUtilities
+{
+    public static class VersionInfo
+    {
+        public const string Version = "1.0.0.97";
+    }
+}

@@ -1,0 +1,21 @@
+using BugReportingUtilitySharedClasses.JSONDataContracts.Requests;
+using BugReportingUtilitySharedClasses.JSONDataContracts.Responses;
+using System.Threading;
+
+namespace BugReportingFunctions
+{
+	public interface IAzureDevOpsService
+	{
+		int Create(CreateRequest createRequest, CancellationToken cancellationToken);
+
+		AddCommentResponse AddComment(AddCommentRequest addCommentRequest, CancellationToken cancellationToken);
+
+		AddAttachmentResponse AddAttachment(AddAttachmentRequest addAttachmentRequest, CancellationToken cancellationToken);
+
+		int GetBugId(GetRequest getRequest, CancellationToken cancellationToken);
+
+		GetSasKeyResponse GetSasKey(BugReportingUtilitySharedClasses.JSONDataContracts.Responses.GetSasKeyRequest getRequest, CancellationToken cancellationToken);
+
+		bool CheckAvailability();
+	}
+}

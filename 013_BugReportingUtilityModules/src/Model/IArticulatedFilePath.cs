@@ -1,0 +1,9 @@
+namespace BugReportingUtilityModules.Model
+{
+	public interface IArticulatedFilePath
+	{
+		string FileName { get; }
+
+		string FullPath { get; }
+	}
+}

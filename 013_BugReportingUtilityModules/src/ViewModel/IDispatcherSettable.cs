@@ -1,0 +1,10 @@
+using System.Windows;
+using System.Windows.Threading;
+
+namespace BugReportingUtilityModules.ViewModel
+{
+	public interface IDispatcherSettable
+	{
+		void SetDispatcher(Dispatcher dispatcher);
+	}
+}

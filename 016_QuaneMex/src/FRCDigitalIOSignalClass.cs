@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace QuaneMex
+{
+    [TypeLibType((short) 2)]
+    [ComSourceInterfaces("QuaneMex.IIOSignalEvents\0\0")]
+    [ClassInterface((short) 0)]
+    [Guid("59DC16FD-AF91-11D0-A072-00A02436CF7E")]
+    [ComImport]
+    public class FRCDigitalIOSignalClass : IDigitalIOSignal, FRCDigitalIOSignal, IIOSignalEvents_Event
+	{
+        [MethodImpl(MethodImplOptions.InternalCall)]
+		[DispId(150)]
+		public virtual extern void StartMonitor(int Latency);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+		[DispId(151)]
+		public virtual extern void StopMonitor();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+		[DispId(252)]
+		public virtual extern void Refresh();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+		[DispId(253)]
+		public virtual extern void Update();
+	}
+}

@@ -1,0 +1,6 @@
+using System.Runtime.InteropServices;
+
+namespace QuaneMex;
+
+[ComVisible(false)]
+public delegate void IKARELProgramEvents_RefreshEventHandler();

@@ -1,0 +1,21 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace QuaneMex;
+
+[ComImport]
+[Guid("B475BC93-3AF1-11D4-9F66-00105AE428C3")]
+[TypeLibType(4112)]
+[InterfaceType(2)]
+public interface IPipeEvents
+{
+	[DispId(1)]
+	[MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+	void Receive(
+		FREPipeStateConstants State,
+		[MarshalAs(UnmanagedType.IDispatch)] object Data);
+
+	[DispId(2)]
+	[MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+	void Unregister();
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace FirmwareUpdate.EventArguments
+{
+    public class EventArgsCultureChanged : EventArgs
+    {
+        public EventArgsCultureChanged() : base() { }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace FirmwareUpdate.Exceptions
+{
+    public class ExceptionFileTransfer : Exception
+    {
+        public ExceptionFileTransfer(string message) : base (message)
+        {
+        }
+    }
+}

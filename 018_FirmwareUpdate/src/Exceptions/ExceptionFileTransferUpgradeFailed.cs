@@ -1,0 +1,8 @@
+namespace FirmwareUpdate.Exceptions
+{
+    public class ExceptionFileTransferUpgradeFailed : ExceptionFileTransfer
+    {
+        public ExceptionFileTransferUpgradeFailed(string message) : base(message)
+        { }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace FirmwareUpdate.Exceptions
+{
+    public class ExceptionHingeVersionNotPresent : Exception
+    {
+        public ExceptionHingeVersionNotPresent() : base() { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FirmwareUpdate.Interfaces
+{
+    public interface ILocalizeText
+    {
+        void LocalizeText();
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace GenICam_3_3_BELRIREL
+{
+	[StructLayout(LayoutKind.Sequential, Size = 80)]
+	internal struct gcstring
+	{
+		private long _data;
+
+		public static unsafe void CopyAssign(gcstring* target, gcstring* source)
+		{
+			Module1.ConcatGcStrings(target, source);
+		}
+
+		public static unsafe void Release(gcstring* target)
+		{
+			Module1.FreeGcString(target);
+		}
+
+		[StructLayout(LayoutKind.Sequential, Size = 8)]
+		[CLSCompliant(false)]
+		public struct gcwchar
+		{
+			private long _data;
+		}
+	}
+}

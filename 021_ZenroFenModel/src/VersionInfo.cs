@@ -1,0 +1,4 @@
+internal class VersionInfo
+{
+    public const string Version = "1.0.1.144";
+}

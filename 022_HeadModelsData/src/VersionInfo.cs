@@ -1,0 +1,6 @@
+using System;
+
+internal class VersionInfo
+{
+    public const string Version = "1.0.1.2651";
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ImageAnalyzer.Converters
+{
+    public static class VersionInfo
+    {
+        public const string Version = "1.0.0.97";
+    }
+}
