@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using ScanPackHelper.ScanPackLib;
+using static ScanPackHelper.ScanPackLib;
 using System.ComponentModel;
 using FirmwareUpdateUtilities.Interfaces;
 using FirmwareUpdateUtilities.ViewModels;

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.ComponentModel;   // for Browsable.
-using ScanPackHelper.ScanPackLib;
+using static ScanPackHelper.ScanPackLib;
 using FirmwareUpdateUtilities.Interfaces;
 using FirmwareUpdateUtilities.ViewModels;
 

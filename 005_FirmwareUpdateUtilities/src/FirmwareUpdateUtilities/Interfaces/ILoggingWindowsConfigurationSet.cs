@@ -1,0 +1,7 @@
+namespace FirmwareUpdateUtilities.Interfaces
+{
+  public interface ILoggingWindowsConfigurationSet
+  {
+    LoggingWindowsConfigurationSet LoggingWindowsConfigurationSet { get; }
+  }
+}

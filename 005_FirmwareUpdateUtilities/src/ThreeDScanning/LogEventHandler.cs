@@ -1,0 +1,4 @@
+namespace ThreeDScanning
+{
+  public delegate void LogEventHandler(object source, LogEventArgs e);
+}
