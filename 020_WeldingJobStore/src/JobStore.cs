@@ -883,7 +883,7 @@ namespace WeldingJobStore
         {
             var groupnames = _jobStore.GroupsTable.Select("groupname='" + EscapeFilterValue(groupname) + "'");
 
-            if ((groupnames != null) && (groupnames.Length > 1))
+            if ((groupnames != null) && (groupnames.Length > 0))
             {
                 success = false;
                 return (Guid)groupnames[0]["groupid"];
@@ -1035,7 +1035,7 @@ namespace WeldingJobStore
         {
             try
             {
-                var rows = _jobStore.GroupsTable.Select("groupid='" + EscapeFilterValue(groupname) + "'");
+                var rows = _jobStore.GroupsTable.Select("groupname='" + EscapeFilterValue(groupname) + "'");
 
                 if (rows.Length > 0)
                 {
