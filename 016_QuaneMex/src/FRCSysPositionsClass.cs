@@ -14,16 +14,13 @@ namespace QuaneMex
 		/// <summary>
         /// Gets or sets value of the Selected property
 		/// </summary>
-        [global::System.Runtime.CompilerServices.IndexerName("Selected")]
-		public virtual extern int this[short GroupNum]
-		{
-			[global::System.Runtime.InteropServices.DispId(202)]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = global::System.Runtime.CompilerServices.MethodCodeType.Runtime)]
-            get;
-            [global::System.Runtime.InteropServices.DispId(202)]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = global::System.Runtime.CompilerServices.MethodCodeType.Runtime)]
-            set;
-		}
+        [global::System.Runtime.CompilerServices.SpecialName]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = global::System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern int get_Selected(short GroupNum);
+        [global::System.Runtime.InteropServices.DispId(202)]
+        [global::System.Runtime.CompilerServices.SpecialName]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = global::System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void set_Selected(short GroupNum, int Selected);
         [global::System.Runtime.InteropServices.DispId(203)]
 		/// <summary>
         /// Calls Refresh method of ISysPositions interface

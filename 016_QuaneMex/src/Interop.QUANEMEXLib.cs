@@ -223,11 +223,11 @@ namespace QuaneMex
 		public ISysPositionsEvents_CommentChangeEventHandler m_CommentChangeDelegate;
 		public int m_dwCookie;
 
-		public void Change(short Index)
+		public void Change(int Id, short GroupNum)
 		{
 			if (m_ChangeDelegate != null)
 			{
-				m_ChangeDelegate(Index);
+				m_ChangeDelegate(Id, GroupNum);
 			}
 		}
 
@@ -235,11 +235,11 @@ namespace QuaneMex
 		/// The controller calls this on every advised sink, including ones created for Change. The
 		/// null check drops it on those.
 		/// </summary>
-		public void CommentChange(short Index)
+		public void CommentChange(int Id, short GroupNum)
 		{
 			if (m_CommentChangeDelegate != null)
 			{
-				m_CommentChangeDelegate(Index);
+				m_CommentChangeDelegate(Id, GroupNum);
 			}
 		}
 

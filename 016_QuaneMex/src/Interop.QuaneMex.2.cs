@@ -411,6 +411,9 @@ namespace QuaneMex {
         }
     }
 
+    // Built once, from the copy in QuaneMex.cs: this one takes the signal as object in Create and
+    // Delete, which does not fit IIOSignalsEvents.
+#if false
     /// <summary>
     /// One helper exists per subscribed handler. The source calls all five methods on every advised
     /// helper, and only the method whose delegate is set forwards the call.
@@ -486,6 +489,7 @@ namespace QuaneMex {
             m_UnsimulateDelegate = null;
         }
     }
+#endif
     internal sealed partial class IKARELProgramEvents_EventProvider: QuaneMex.IKARELProgramEvents_Event, System.IDisposable {
         /// <summary>
         /// The object given to the constructor, seen through its connection point container
