@@ -1051,7 +1051,7 @@ namespace PriraTor
 				String SourceFileName = System.IO.Path.GetFileName(FileName);
 
 
-				size_t stat = ScanPackLib.spk_copy_file(sdh, SourceFileName, SourceDir, dir, CopyDirection.toScanner);
+				size_t stat = ScanPackLib.spk_copy_file(sdh, SourceFileName, SourceDir, dir, CopyDirection.TO_LASER);
 				{
 					spk_rc = (SPK_RC)stat;
 					if (stat != 0)

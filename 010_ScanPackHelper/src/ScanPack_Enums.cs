@@ -237,13 +237,23 @@ namespace ScanPackHelper
         SPK_ASSERTION_FAILURE = 0x00002710,
         SPK_BREAKPOINT_EXCEPTION = 0x00002711,
 
+        SPK_NOT_LOCKED = 0x00002712,
+        SPK_SHUTDOWN = 0x00002713,
+        GENERIC_ERROR = 0x00002714,
+        CONNECTION_LOST = 0x00002715,
+        SPK_RC_E_NO_RESPONSE = 0x00002716,
+        SPK_RC_MODIFY_COMPLETE_REBOOT_REQUIRED = 0x00002717,
+        SPK_RC_MODIFY_COMPONENT_PATH_UNCHANGED = 0x00002718,
+        SPK_RC_MODIFY_COMPONENT_VERSION_INVALID = 0x00002719,
+
     }
 
     public enum CONNECTION_STATUS : int
     {
         UNKNOWN = 0,
         AVAILABLE = 1,
-        BUSY = 2
+        BUSY = 2,
+        SyncDomainEncrypting = 3
     }
 
     public enum ControlType : int

@@ -415,7 +415,7 @@ namespace ZenroFen.Model
             {
                 uint result = 0;
                 var prc = (SPK_RC)dlg(sdh, 0, ref result);
-                sLine = prc == SPK_RC.SPK_RC_OK
+                sLine = prc == SPK_RC.SPK_OPERATION_OK
                     ? (title + ", " + result.ToString(@"X"))
                     : $"{title}, Error: {prc}";
             }
@@ -434,7 +434,7 @@ namespace ZenroFen.Model
             {
                 SCANNER_HW_INFO result = new SCANNER_HW_INFO();
                 var prc = (SPK_RC)dlg(sdh, ref result);
-                sLine = prc == SPK_RC.SPK_RC_OK
+                sLine = prc == SPK_RC.SPK_OPERATION_OK
                     ? $"{title}, {result.Type},  {result.Revision}, {result.ResvA.ToString("X")}, {result.ResvB.ToString("X")}, {result.ResvC.ToString("X")}, {result.ResvD.ToString("X")}"
                     : $"{title}, Error: {prc}";
             }

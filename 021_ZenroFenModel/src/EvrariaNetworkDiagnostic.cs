@@ -320,9 +320,9 @@ namespace ZenroFen.Model
 		{
 			try
 			{
-				SPK_RC rc = SPK_RC.SPK_RC_SUCCESS;
+				SPK_RC rc = SPK_RC.SPK_OPERATION_OK;
 				rc = (SPK_RC)(InitLaserLIB());
-				if(rc != SPK_RC.SPK_RC_SUCCESS)
+				if(rc != SPK_RC.SPK_OPERATION_OK)
 				{
 					NetworkDiagnosticString += Environment.NewLine + "ScanPack failed with error code: " + rc.ToString() + Environment.NewLine;
 					return;
@@ -343,7 +343,7 @@ namespace ZenroFen.Model
 					uint result = spk_get_sync_domain_names(ref sdlist, size, ref actual);
 					rc = (SPK_RC)result;
 
-					if(result != (uint)SPK_RC.SPK_RC_SUCCESS)
+					if(result != (uint)SPK_RC.SPK_OPERATION_OK)
 						return;
 
 					Thread.Sleep(retryWaitIntervalMsec);
@@ -353,7 +353,7 @@ namespace ZenroFen.Model
 				var result3 = spk_get_sync_domain_names(ref sdlist, size, ref actual);
 				rc = (SPK_RC)result3;
 
-				if(result3 != (uint)SPK_RC.SPK_RC_SUCCESS)
+				if(result3 != (uint)SPK_RC.SPK_OPERATION_OK)
 					return;
 
 				NetworkDiagnosticString += "Scanners Count (from ScanPack): " + actual.ToString() + Environment.NewLine;
@@ -368,7 +368,7 @@ namespace ZenroFen.Model
 
 						name = sdlist.sdn[i].name;
 						rc = (SPK_RC)(spk_get_scanner_info(name, ref info));
-						if(rc != SPK_RC.SPK_RC_SUCCESS)
+						if(rc != SPK_RC.SPK_OPERATION_OK)
 						{
 							NetworkDiagnosticString += name + ": Error getting sync domain info" + Environment.NewLine;
 							return;
@@ -382,7 +382,7 @@ namespace ZenroFen.Model
 						NetworkDiagnosticString += "Address: " + scanner.address?.ToString() + Environment.NewLine;
 
 						rc = (SPK_RC)(spk_get_sync_domain(scanner.name, ref scanner_sdhandle));
-						if(rc != SPK_RC.SPK_RC_SUCCESS)
+						if(rc != SPK_RC.SPK_OPERATION_OK)
 						{
 							NetworkDiagnosticString += scanner.name + ": Error getting sync domain" + Environment.NewLine;
 						}
@@ -395,7 +395,7 @@ namespace ZenroFen.Model
 
 							if(RetryScanPack<SPK_RC>(
 								() => { return (SPK_RC)(spk_get_outgoing_interface_address(scanner_sdhandle, ref outgoingIPAddress)); },
-								ScanPackMaxRetries, ScanPackIntraRetryDelay_msec) == SPK_RC.SPK_RC_SUCCESS)
+								ScanPackMaxRetries, ScanPackIntraRetryDelay_msec) == SPK_RC.SPK_OPERATION_OK)
 							{
 							    string outgoingIpAddress = outgoingIPAddress.ToByteArray().ToDottedNotation();
 							    NetworkDiagnosticString += "Outgoing IP Address:  " + outgoingIpAddress + Environment.NewLine;
@@ -409,7 +409,7 @@ namespace ZenroFen.Model
 							if(scanner_sdhandle != existingSyncDomainHandle)
 							{
 								rc = (SPK_RC)(spk_close_sync_domain(scanner_sdhandle));
-								if(rc != SPK_RC.SPK_RC_SUCCESS)
+								if(rc != SPK_RC.SPK_OPERATION_OK)
 								{
 									NetworkDiagnosticString += scanner.name + ": Error closing sync domain" + Environment.NewLine;
 								}

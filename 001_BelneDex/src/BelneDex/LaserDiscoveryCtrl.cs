@@ -400,11 +400,11 @@ namespace BelneDex
 
                         // On success the sync domain is locked and _handle holds its handle, which
                         // is handed to subscribers with the sync domain info.
-                        if ((rc = GetSyncDomainAndConnect(ScannerNameSelected, out _handle)) == SPK_RC.SPK_SUCCESS)
+                        if ((rc = GetSyncDomainAndConnect(ScannerNameSelected, out _handle)) == SPK_RC.SPK_OPERATION_OK)
                         {
                             ScanPackLib.SyncDomainInformation nfo = new ScanPackLib.SyncDomainInformation();
                             rc = (SPK_RC)ScanPackLib.spk_get_sync_domain_info(_handle, ref nfo);
-                            if (rc != SPK_RC.SPK_SUCCESS)
+                            if (rc != SPK_RC.SPK_OPERATION_OK)
                                 OnScanPackError(new EvrariaScannerScanPackErrorEventArgs(ScannerNameSelected, (uint)rc));
                             else
                             {
@@ -427,7 +427,7 @@ namespace BelneDex
                     SPK_RC rc;
                     // Returns SPK_NOT_LOCKED without calling the library when bit 0 of the
                     // scanner's status word is clear. ScannerNameLocked is then kept.
-                    if ((rc = DisconnectAndCloseSyncDomain(ScannerNameSelected)) == SPK_RC.SPK_SUCCESS)
+                    if ((rc = DisconnectAndCloseSyncDomain(ScannerNameSelected)) == SPK_RC.SPK_OPERATION_OK)
                     {
                         OnEvrariaScannerUnLocked(new EvrariaScannerUnLockedEventArgs(ScannerNameSelected));
                         ScannerNameLocked = string.Empty;
@@ -459,7 +459,7 @@ namespace BelneDex
                         // messages carry code 0 so subscribers can tell them from library
                         // failures.
                         SPK_RC rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(ScannerNameSelected, ref _scanner_handle);
-                        if (rc != SPK_RC.SPK_SUCCESS)
+                        if (rc != SPK_RC.SPK_OPERATION_OK)
                         {
                             OnScanPackError(new EvrariaScannerScanPackErrorEventArgs(ScannerNameSelected, (uint)rc));
                         }
@@ -473,7 +473,7 @@ namespace BelneDex
                             // Passed as the message buffer length to spk_get_lock_owner.
                             uint msg_len = 1024;
                             rc = (SPK_RC)ScanPackLib.spk_get_lock_owner(_scanner_handle, ref bag_of_msg, msg_len);
-                            if (rc != SPK_RC.SPK_SUCCESS)
+                            if (rc != SPK_RC.SPK_OPERATION_OK)
                             {
                                 OnScanPackError(new EvrariaScannerScanPackErrorEventArgs(ScannerNameSelected, (uint)rc));
                             }
@@ -586,7 +586,7 @@ namespace BelneDex
                             uint _sdbcs_ = 256;
                             uint _used_ = 0;
                             SPK_RC rc = (SPK_RC)ScanPackLib.spk_get_sync_domain_names(ref bag_of_sd_names, _sdbcs_, ref _used_);
-                            if (rc != SPK_RC.SPK_SUCCESS)
+                            if (rc != SPK_RC.SPK_OPERATION_OK)
                             {
                                 OnScanPackError(new EvrariaScannerScanPackErrorEventArgs("spk_get_sync_domain_names", (uint)rc));
                                 // Returning still runs the finally block, so the click guard
@@ -647,10 +647,10 @@ namespace BelneDex
                                     {
                                         uint handle = 0;
 
-                                        if ((rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(name, ref handle)) == SPK_RC.SPK_SUCCESS)
+                                        if ((rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(name, ref handle)) == SPK_RC.SPK_OPERATION_OK)
                                         {
                                             ScanPackLib.MessageBag msg_holder = new ScanPackLib.MessageBag();
-                                            if ((rc = (SPK_RC)ScanPackLib.spk_get_lock_owner(handle, ref msg_holder, 1024)) == SPK_RC.SPK_SUCCESS)
+                                            if ((rc = (SPK_RC)ScanPackLib.spk_get_lock_owner(handle, ref msg_holder, 1024)) == SPK_RC.SPK_OPERATION_OK)
                                             {
                                                 // Exact text compare: only this message gives
                                                 // AVAILABLE, and any other owner text gives BUSY.
@@ -667,7 +667,7 @@ namespace BelneDex
                                     // whatever the release call returns.
                                     if(ScannerNameLocked == name)
                                     { 
-                                        if ((rc = DisconnectAndCloseSyncDomain(ScannerNameSelected)) == SPK_RC.SPK_SUCCESS)
+                                        if ((rc = DisconnectAndCloseSyncDomain(ScannerNameSelected)) == SPK_RC.SPK_OPERATION_OK)
                                         {
                                             OnEvrariaScannerUnLocked(new EvrariaScannerUnLockedEventArgs(ScannerNameSelected));
                                         }
@@ -739,13 +739,13 @@ namespace BelneDex
                 return SPK_RC.SPK_NOT_LOCKED;
             SPK_RC rc;
             uint _handle = 0;
-            if ((rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(_name, ref _handle)) == SPK_RC.SPK_SUCCESS)
+            if ((rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(_name, ref _handle)) == SPK_RC.SPK_OPERATION_OK)
             {
                 // Unlock and close both run. An unlock failure code takes priority over the close
                 // result, so a failed close is reported only when the unlock succeeded.
                 SPK_RC unlockRC = (SPK_RC)ScanPackLib.spk_unlock_sync_domain(_handle);                    
                 SPK_RC closeRC = (SPK_RC)ScanPackLib.spk_close_sync_domain(_handle);
-                rc = unlockRC != SPK_RC.SPK_SUCCESS ? unlockRC : closeRC;
+                rc = unlockRC != SPK_RC.SPK_OPERATION_OK ? unlockRC : closeRC;
             }
             return rc;
         }
@@ -763,18 +763,18 @@ namespace BelneDex
             try
             {
                 _rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(host_name, ref h);
-                if (_rc != SPK_RC.SPK_SUCCESS)
+                if (_rc != SPK_RC.SPK_OPERATION_OK)
                 {
                     return _rc;
                 }
                 // A lock failure returns its code, but the finally block still hands out the
                 // handle already obtained.
                 _rc = (SPK_RC)ScanPackLib.spk_lock_sync_domain(h);
-                if (_rc != SPK_RC.SPK_SUCCESS)
+                if (_rc != SPK_RC.SPK_OPERATION_OK)
                 {
                     return _rc;
                 }
-                return SPK_RC.SPK_SUCCESS;
+                return SPK_RC.SPK_OPERATION_OK;
             }
 
             catch (Exception)
@@ -877,7 +877,7 @@ namespace BelneDex
                 uint v_info_created = 0;
 
                 SPK_RC rc = (SPK_RC)ScanPackLib.spk_get_version_information(ScannerHandle, ref v_info, v_info_max, ref v_info_created);
-                if (rc != SPK_RC.SPK_SUCCESS || v_info_created == 0)
+                if (rc != SPK_RC.SPK_OPERATION_OK || v_info_created == 0)
                 {
                     return rv;
                 }

@@ -34,7 +34,7 @@ namespace PriraTor.AlignmentObjects
         public void MoveAndStrobeCameraViaScanPack(uint Sdh, Point3d Pos, float exposureTimeUs, float minPeriod)
         {
             // Select a calibration table.  Only do this once after the application starts.
-            spk_set_calibration_table(Sdh, LASER_SELECT.SPK_LSEL_NONE);
+            spk_set_calibration_table(Sdh, LASER_SELECT.NONE);
             var pos = new Point_3d_type { x = Pos.X, y = Pos.Y, z = Pos.Z };
             // A strobe without a capture when the camera is stationary.  This may take minPeriod if longer than the exposure + overhead.
             spk_strobe_image(Sdh, 1f, ref pos, 6, exposureTimeUs / 1000000f, minPeriod);
@@ -71,7 +71,7 @@ namespace PriraTor.AlignmentObjects
             while (true)
             {
                 var status = new Bridge_status_t();
-                if (GetSyncDomainStatus(Sdh, ref status) != SPK_RC.SPK_RC_SUCCESS ||
+                if (GetSyncDomainStatus(Sdh, ref status) != SPK_RC.SPK_OPERATION_OK ||
                     status.OutByteCount == 0)
                 {
                     break;
@@ -86,7 +86,7 @@ namespace PriraTor.AlignmentObjects
         internal uint GetWaitStatus(uint Sdh)
         {
             var status = new Bridge_status_t();
-            if (GetSyncDomainStatus(Sdh, ref status) == SPK_RC.SPK_RC_SUCCESS)
+            if (GetSyncDomainStatus(Sdh, ref status) == SPK_RC.SPK_OPERATION_OK)
             {
                 return status.WaitEventStatus;
             }

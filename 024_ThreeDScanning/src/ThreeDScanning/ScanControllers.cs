@@ -575,7 +575,7 @@ namespace ThreeDScanning
             try
             {
                 SPK_RC rc = (SPK_RC)ScanPackLib.spk_close();
-                if (rc != SPK_RC.OK)
+                if (rc != SPK_RC.SPK_OPERATION_OK)
                 {
                     Error("ScanPackLib.spk_close");
                     return false;
@@ -1134,7 +1134,7 @@ namespace ThreeDScanning
             uint sdn = 0;
             SPK_RC rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(_name, ref sdn);
 
-            if (rc != SPK_RC.OK)
+            if (rc != SPK_RC.SPK_OPERATION_OK)
             {
                 FireLogEvent(this, new LogEventArgs(String.Format("Error aquiring sync domain... {0}", TranslateControllerNameToEmulatorIfControllerIsRunningLocally(_name)), EventsMsgType.Error));
                 FireLogEvent(this, new LogEventArgs(ScanPackFailedMessage(rc), EventsMsgType.Error));
@@ -1146,7 +1146,7 @@ namespace ThreeDScanning
 
             // Uses the handle just stored so that it matches the name looked up.
             rc = (SPK_RC)ScanPackLib.spk_unlock_sync_domain(ScannerHandle);
-            if (rc != SPK_RC.OK)
+            if (rc != SPK_RC.SPK_OPERATION_OK)
             {
                 FireLogEvent(this, new LogEventArgs(String.Format("Error unlocking sync domain: {0}...", ScannerHandle), EventsMsgType.Error));
                 FireLogEvent(this, new LogEventArgs(ScanPackFailedMessage(rc), EventsMsgType.Error));
@@ -1158,7 +1158,7 @@ namespace ThreeDScanning
             if (alsoCloseSyncDomain)
             {
                 rc = (SPK_RC)ScanPackLib.spk_close_sync_domain(ScannerHandle);
-                if (rc != SPK_RC.OK)
+                if (rc != SPK_RC.SPK_OPERATION_OK)
                 {
                     FireLogEvent(this, new LogEventArgs(String.Format("Error closing sync domain ..."), EventsMsgType.Error));
                     FireLogEvent(this, new LogEventArgs(ScanPackFailedMessage(rc), EventsMsgType.Error));
@@ -1186,7 +1186,7 @@ namespace ThreeDScanning
             // Looks up the handle by host name; a failure logs the library code and returns 0.
             uint sdn = 0;
             SPK_RC rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(host_name, ref sdn);
-            if (rc != SPK_RC.OK)
+            if (rc != SPK_RC.SPK_OPERATION_OK)
             {
                 FireLogEvent(this, new LogEventArgs("Error getting sync domain handle...", EventsMsgType.Error));
                 FireLogEvent(this, new LogEventArgs(ScanPackFailedMessage(rc), EventsMsgType.Error));
@@ -1202,7 +1202,7 @@ namespace ThreeDScanning
             {
                 string owner;
                 rc = GetScannerOwner(ScannerHandle, out owner);
-                if (rc == SPK_RC.OK && owner.Equals(INTERNAL_USE_OWNER))
+                if (rc == SPK_RC.SPK_OPERATION_OK && owner.Equals(INTERNAL_USE_OWNER))
                 {
                     var lockOnInternalUseBagMsg = TranslateControllerNameToEmulatorIfControllerIsRunningLocally(host_name)
                         + " is running an embedded job and cannot be locked.";
@@ -1212,7 +1212,7 @@ namespace ThreeDScanning
                 }
                 rc = SPK_RC.CONNECTION_LOST;
             }
-            if (rc != SPK_RC.OK)
+            if (rc != SPK_RC.SPK_OPERATION_OK)
             {
                 FireLogEvent(this, new LogEventArgs(String.Format("Error locking sync domain {0} ...", TranslateControllerNameToEmulatorIfControllerIsRunningLocally(host_name)), EventsMsgType.Error));
                 FireLogEvent(this, new LogEventArgs(ScanPackFailedMessage(rc), EventsMsgType.Error));
@@ -1226,7 +1226,7 @@ namespace ThreeDScanning
                 // A controller that came back after losing its lock is reinitialized once, right
                 // after being locked again.
                 rc = (SPK_RC)ScanPackLib.InitScanner(ScannerHandle);
-                if (rc != SPK_RC.OK)
+                if (rc != SPK_RC.SPK_OPERATION_OK)
                 {
                     FireLogEvent(this, new LogEventArgs(String.Format("Error initializing sync domain {0} ...", TranslateControllerNameToEmulatorIfControllerIsRunningLocally(host_name)), EventsMsgType.Error));
                     FireLogEvent(this, new LogEventArgs(ScanPackFailedMessage(rc), EventsMsgType.Error));
@@ -1279,14 +1279,14 @@ namespace ThreeDScanning
         /// </summary>
         private bool InitLaserLIB()
         {
-            SPK_RC rc = SPK_RC.OK;
+            SPK_RC rc = SPK_RC.SPK_OPERATION_OK;
 
             try
             {
                 if (!LaserLibInitialized)
                 {
                     rc = (SPK_RC)ScanPackLib.InitLaserLIB();
-                    if (rc != SPK_RC.OK)
+                    if (rc != SPK_RC.SPK_OPERATION_OK)
                     {
                         FireLogEvent(this, new LogEventArgs(ScanPackFailedMessage(rc), EventsMsgType.Warning));
                         return false;
@@ -1587,7 +1587,7 @@ namespace ThreeDScanning
             uint actualNames = 0;
             var bag = new ScanPackLib.SyncDomainNamesBag();
             rc = (SPK_RC)ScanPackLib.spk_get_sync_domain_names(ref bag, max, ref actualNames);
-            if (rc != SPK_RC.OK)
+            if (rc != SPK_RC.SPK_OPERATION_OK)
             {
                 return null;
             }
@@ -1612,13 +1612,13 @@ namespace ThreeDScanning
         private static bool IsLockedForInternalUse(string scannerName)
         {
             uint syncDomainHandle = 0;
-            if ((SPK_RC)ScanPackLib.spk_get_sync_domain(scannerName, ref syncDomainHandle) != SPK_RC.OK)
+            if ((SPK_RC)ScanPackLib.spk_get_sync_domain(scannerName, ref syncDomainHandle) != SPK_RC.SPK_OPERATION_OK)
             {
                 return false;
             }
 
             ScanPackLib.MessageBag msgBag = new ScanPackLib.MessageBag();
-            return (SPK_RC)ScanPackLib.spk_get_lock_owner(syncDomainHandle, ref msgBag, 100) == SPK_RC.OK &&
+            return (SPK_RC)ScanPackLib.spk_get_lock_owner(syncDomainHandle, ref msgBag, 100) == SPK_RC.SPK_OPERATION_OK &&
                    INTERNAL_USE_OWNER.Equals(msgBag.Message);
         }
 
@@ -1631,7 +1631,7 @@ namespace ThreeDScanning
         {
             try
             {
-                if (rc != SPK_RC.OK)
+                if (rc != SPK_RC.SPK_OPERATION_OK)
                 {
                     FireLogEvent(this, new LogEventArgs($"Getting scanners list error:{ScanPackFailedMessage(rc)}", EventsMsgType.Error));
                     return;
@@ -1649,8 +1649,8 @@ namespace ThreeDScanning
                         var isLocalComputer = IsLocalComputer(name);
                         nr[DisplayNameColumnIndex] = isLocalComputer ? ConstructLocalEmulatorName(name) : name;
                         nr[HostNameColumnIndex] = name;
-                        nr["Status"] = scanner.ConnectionStatus == CONNECTION_STATUS.CONNECTED ? CONNECTION_STATUS.CONNECTED.ToString().ToLower() : CONNECTION_STATUS.LOCKED.ToString().ToLower();
-                        nr["StatusImage"] = scanner.ConnectionStatus == CONNECTION_STATUS.CONNECTED ? imgAvail : scanner.Name.ToLower() == DeviceLockedByMe.ToLower() ? imgBusy : imgBusyByOther;
+                        nr["Status"] = scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE ? CONNECTION_STATUS.AVAILABLE.ToString().ToLower() : CONNECTION_STATUS.BUSY.ToString().ToLower();
+                        nr["StatusImage"] = scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE ? imgAvail : scanner.Name.ToLower() == DeviceLockedByMe.ToLower() ? imgBusy : imgBusyByOther;
 
                         // Local controllers get a ScannerInfo created with true as the second
                         // argument; CheckTheWebForEmulatorStatus then reports them as not foreign
@@ -1671,7 +1671,7 @@ namespace ThreeDScanning
                         // Our lost controller is back and free, so a non-manual Connect is queued
                         // with scannerNameSelected; the flag makes the lock reinitialize the
                         // controller.
-                        if (name.ToLower() == DeviceWasLockedByMe.ToLower() && scanner.ConnectionStatus == CONNECTION_STATUS.CONNECTED)
+                        if (name.ToLower() == DeviceWasLockedByMe.ToLower() && scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE)
                         {
                             // the last scaner that this user conenct has reconnected, so let's reconnect...
                             ReconnectingAfterConnectionLost = true;
@@ -1700,16 +1700,16 @@ namespace ThreeDScanning
 
                         // Status text is compared by lower-case value so that icons and events
                         // change only on a real transition.
-                        var connectionStatus = scanner.ConnectionStatus == CONNECTION_STATUS.CONNECTED ? CONNECTION_STATUS.CONNECTED.ToString().ToLower() : CONNECTION_STATUS.LOCKED.ToString().ToLower();
+                        var connectionStatus = scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE ? CONNECTION_STATUS.AVAILABLE.ToString().ToLower() : CONNECTION_STATUS.BUSY.ToString().ToLower();
                         if (dr["Status"].ToString().ToLower() != connectionStatus)
                         {
                             dr["Status"] = connectionStatus;
-                            dr["StatusImage"] = scanner.ConnectionStatus == CONNECTION_STATUS.CONNECTED ? imgAvail : scanner.Name.ToLower() == DeviceLockedByMe.ToLower() ? imgBusy : imgBusyByOther;
+                            dr["StatusImage"] = scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE ? imgAvail : scanner.Name.ToLower() == DeviceLockedByMe.ToLower() ? imgBusy : imgBusyByOther;
 
                             // Our controller reads as CONNECTED again, which means our lock is
                             // gone: report a disconnect and the controller as offline, and
                             // remember the name for an automatic reconnect.
-                            if (DeviceLockedByMe.Equals(scanner.Name) && scanner.ConnectionStatus == CONNECTION_STATUS.CONNECTED)
+                            if (DeviceLockedByMe.Equals(scanner.Name) && scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE)
                             {
                                 FireConnectionStatusChanged(this, new ConnectionStatusChangedArgs(0, false, DeviceLockedByMe, TranslateControllerNameToEmulatorIfControllerIsRunningLocally(DeviceLockedByMe)));
                                 FireOfflineScannerDetected(this, new OfflineScannerDetectedArgs(dr[HostNameColumnIndex].ToString()));
@@ -2059,12 +2059,12 @@ namespace ThreeDScanning
             {
                 switch (connectionStatus)
                 {
-                    case CONNECTION_STATUS.DISCONNECTED:
-                    case CONNECTION_STATUS.CONNECTED:    // Controller connected, no lock is present
+                    case CONNECTION_STATUS.UNKNOWN:
+                    case CONNECTION_STATUS.AVAILABLE:    // Controller connected, no lock is present
                         {
                             dr["LockButton"] = imgLock;
                             dr["UnlockButton"] = imgUnlockDisable;
-                            if (connectionStatus == CONNECTION_STATUS.CONNECTED)
+                            if (connectionStatus == CONNECTION_STATUS.AVAILABLE)
                             {
                                 dr["StatusImage"] = imgAvail;
                             }
@@ -2076,7 +2076,7 @@ namespace ThreeDScanning
                             }
                         }
                         break;
-                    case CONNECTION_STATUS.LOCKED:
+                    case CONNECTION_STATUS.BUSY:
                         {
                             dr["LockButton"] = imgLockDisable;
                             dr["StatusImage"] = DeviceLockedByMe.ToLower() == name.ToLower() ? imgBusy : imgBusyByOther;
@@ -2131,7 +2131,7 @@ namespace ThreeDScanning
                 uint sdn = 0;
                 bool isConnectedScanner = string.Compare(name, DeviceLockedByMe, StringComparison.OrdinalIgnoreCase) == 0;
                 SPK_RC rc = (SPK_RC)ScanPackLib.spk_get_sync_domain(name, ref sdn);
-                if (rc == SPK_RC.OK)
+                if (rc == SPK_RC.SPK_OPERATION_OK)
                 {
                     LaserDescription ld = new LaserDescription();
                     ScanPackLib.GetLaserDescription(sdn, out ld);
