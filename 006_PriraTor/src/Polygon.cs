@@ -58,7 +58,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.spk_set_polygon_parameters( this.sdh, ref Params );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.spk_set_polygon_parameters: " + ret );
 
 
@@ -133,7 +133,7 @@ namespace PriraTor
                 ScanPackLib.Polygon_params_type params_type = new ScanPackLib.Polygon_params_type();
                 var rc = ScanPackLib.spk_get_polygon_parameters( sdh, ref params_type );
                 ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                 {
                     throw new LibraryException( "spk_get_polygon_parameters error: " + ret );
                 }
@@ -157,7 +157,7 @@ namespace PriraTor
 
             var rc = ScanPackLib.spk_get_work_2_actuator_xform( this.sdh, ref work2ActuactorXform );
             ret = (SPK_RC)rc;
-            if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+            if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
             {
                 throw new LibraryException( "spk_get_work_2_actuator_xform error: " + ret );
             }
@@ -181,14 +181,14 @@ namespace PriraTor
 
             var rc = ScanPackLib.spk_get_work_2_actuator_xform( this.sdh, ref work2ActuactorXform );
             ret = (SPK_RC)rc;
-            if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+            if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
             {
                 throw new LibraryException( "spk_get_work_2_actuator_xform error: " + ret );
             }
 
             rc = ScanPackLib.spk_get_raster_parameters( this.sdh, ref rasterParams );
             ret = (SPK_RC)rc;
-            if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+            if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
             {
                 throw new LibraryException( "spk_get_raster_parameters error: " + ret );
             }

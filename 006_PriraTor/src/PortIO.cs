@@ -26,7 +26,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.spk_get_port_a( sdh, 0, ref pValue );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.spk_get_port_a: " + ret );
 
                     return pValue;
@@ -65,8 +65,8 @@ namespace PriraTor
 
                     var rc = ScanPackLib.spk_get_port_b( sdh, 0, ref pValue );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
-                        throw new LibraryException( "Error calling ScanPackLib.spk_get_port_a: " + ret );
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
+                        throw new LibraryException( "Error calling ScanPackLib.spk_get_port_b: " + ret );
 
                     return pValue;
                 }
@@ -84,8 +84,8 @@ namespace PriraTor
 
                     var rc = ScanPackLib.spk_write_port_b( sdh, 0, value );
                     var ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
-                        throw new LibraryException( "Error calling ScanPackLib.spk_get_port_a: " + ret );
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
+                        throw new LibraryException( "Error calling ScanPackLib.spk_write_port_b: " + ret );
                 }
                 catch ( Exception e )
                 {
@@ -116,7 +116,7 @@ namespace PriraTor
 
                 var rc = ScanPackLib.GetLaserDescription( sdh, out s );
                 ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.GetLaserDescription: " + ret );
 
                 return s;

@@ -206,7 +206,7 @@ namespace PriraTor
             get { return m_center; }
             set
             {
-                if (Center == null)
+                if (value == null)
                 {
                     throw new LibraryException("Raster Error: center is null.");
                 }

@@ -74,7 +74,7 @@ namespace PriraTor
 
             float y = min_y + 0.000001F;
             int number_of_pixels = (int)((max_x - min_x) / pitch + 1.999);
-            float mapping_factor = number_of_pixels / (max_x - min_x);  // pixels per Eyeshot unit
+            float mapping_factor = (max_x > min_x) ? number_of_pixels / (max_x - min_x) : 0;  // pixels per Eyeshot unit
             float center_y = -(max_y - min_y) / 2;
             while (y <= max_y + pitch)
             {

@@ -25,7 +25,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.GetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
 
                     return (RotaryConfig.Enable != 0);
@@ -48,7 +48,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.GetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
 
                     if ( value )
@@ -58,7 +58,7 @@ namespace PriraTor
 
                     rc = ScanPackLib.SetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
                 }
                 catch ( Exception e )
@@ -82,7 +82,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.GetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
 
                     return RotaryConfig.Radius;
@@ -105,14 +105,14 @@ namespace PriraTor
 
                     var rc = ScanPackLib.GetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
 
                     RotaryConfig.Radius = value;
 
                     rc = ScanPackLib.SetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
 
                 }
@@ -137,7 +137,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.GetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
 
                     return RotaryConfig.Width;
@@ -160,14 +160,14 @@ namespace PriraTor
 
                     var rc = ScanPackLib.GetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
 
                     RotaryConfig.Width = value;
 
                     rc = ScanPackLib.SetRotaryConfig( sdh, ref RotaryConfig );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.GetRotaryConfig: " + ret );
 
                 }

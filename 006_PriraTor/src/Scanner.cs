@@ -139,7 +139,7 @@ namespace PriraTor
 					{
 						throw new LibraryException(
 							string.Format("Error calling ScanPackLib.spk_get_system_parameters ({1}), Handle: {0}.",
-							/* 			*/ rc, sdh));
+							/* 			*/ sdh, rc));
 					}
 					return sys_params.timePeriod;
 				}
@@ -1051,7 +1051,7 @@ namespace PriraTor
 				String SourceFileName = System.IO.Path.GetFileName(FileName);
 
 
-				size_t stat = ScanPackLib.spk_copy_file(sdh, SourceFileName, SourceDir, dir, CopyDirection.toScanner);
+				size_t stat = ScanPackLib.spk_copy_file(sdh, SourceFileName, SourceDir, dir, CopyDirection.TO_LASER);
 				{
 					spk_rc = (SPK_RC)stat;
 					if (stat != 0)
@@ -1381,9 +1381,9 @@ namespace PriraTor
 				float e0 = properties.LaserPower;
 				float a0 = properties.LaserPowerAlt;
 
-				// energy_offset must have one entry per vector; otherwise nothing is configured or
+				// energy_offset and energy_offset_alt must have one entry per vector; otherwise nothing is configured or
 				// sent.
-				if (vectors.vectors.Count != energy_offset.Count())
+				if (vectors.vectors.Count != energy_offset.Count() || vectors.vectors.Count != energy_offset_alt.Count())
 				{
 					throw new LibraryException(string.Format(
 					/* 			*/ "Error: vectors and energy_offset must have the same number of elements"));
@@ -1989,7 +1989,7 @@ namespace PriraTor
 		/// <param name="action">turns the laser on if Guide else beams the laser</param>
 		public void Laser(LaserAction action)
 		{
-			// m_guide is cleared before either native call, even if that call then fails. Off
+			// m_guide is cleared before either native call, even if that call then fails. Disable
 			// calls DisableLaser; every other action enables LASER_SELECT value 0, while Preview
 			// enables value 1.
 			try
@@ -1999,7 +1999,7 @@ namespace PriraTor
 					/* 			*/"No scanner connected"));
 				m_guide = false;
 				SPK_RC spk_rc;
-				if (action == LaserAction.Off)
+				if (action == LaserAction.Disable)
 				{
 					size_t stat = ScanPackLib.DisableLaser(sdh);
 					spk_rc = (SPK_RC)stat;
@@ -2027,7 +2027,7 @@ namespace PriraTor
 		/// </summary>
 		public CalibrationType LensCalibration
 		{
-			// Write-only. f100 passes LASER_SELECT value 0 to SetCalibrationTable and every other
+			// Write-only. Laser (the f100 lens) passes LASER_SELECT value 0 to SetCalibrationTable and every other
 			// CalibrationType passes value 1. There is no getter, so the chosen lens is not
 			// tracked here.
 			set
@@ -2039,7 +2039,7 @@ namespace PriraTor
 						/* 			*/"No scanner connected"));
 					SPK_RC spk_rc;
 					ScanPackLib.LASER_SELECT t = (ScanPackLib.LASER_SELECT)(1);
-					if (value == CalibrationType.f100)
+					if (value == CalibrationType.Laser)
 						t = (ScanPackLib.LASER_SELECT)(0);
 					size_t stat = ScanPackLib.SetCalibrationTable(sdh, t);
 					spk_rc = (SPK_RC)stat;

@@ -34,7 +34,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.spk_get_stage_position( sdh, ref p );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
 
                         throw new LibraryException( "Error calling ScanPackLib.spk_get_stage_position: " + ret );
 
@@ -59,7 +59,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.GetStageOffset( sdh, ref p );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
 
                         throw new LibraryException( "Error calling ScanPackLib.GetStageOffset: " + ret );
 
@@ -82,7 +82,7 @@ namespace PriraTor
 
                     var rc = ScanPackLib.SetStageOffset( sdh, ref p );
                     ret = (SPK_RC)rc;
-                    if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                    if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.SetStageOffset: " + ret );
 
                 }
@@ -100,7 +100,7 @@ namespace PriraTor
             {
                 var rc = ScanPackLib.spk_init_stage( sdh, (uint)Stages );
                 var ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_init_stage: " + ret );
 
                 WaitDone( Stages );
@@ -118,7 +118,7 @@ namespace PriraTor
             {
                 var rc = ScanPackLib.spk_clear_stage_count( sdh, (uint)Stages );
                 var ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_clear_stage: " + ret );
 
                 WaitDone( Stages );
@@ -136,7 +136,7 @@ namespace PriraTor
             {
                 var rc = ScanPackLib.spk_set_stage_count( sdh, (uint)Stages, Count );
                 var ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_set_stage_count: " + ret );
 
                 WaitDone( Stages );
@@ -160,7 +160,7 @@ namespace PriraTor
 
                 var rc = ScanPackLib.spk_set_stage_position( sdh, ref p );
                 ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_set_stage_position: " + ret );
 
                 WaitDone( StageSelect.ALL );
@@ -178,7 +178,7 @@ namespace PriraTor
             {
                 var rc = ScanPackLib.spk_turn_off_stage( this.sdh, (uint)Stages );
                 var ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_turn_off_stage: " + ret );
 
             }
@@ -196,12 +196,12 @@ namespace PriraTor
                 uint triggerMask = ((uint)Stages & 7) << 24;
                 var rc = ScanPackLib.spk_set_wait_on_event( this.sdh, triggerMask );
                 var ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_set_wait_on_event: " + ret );
 
                 rc = ScanPackLib.spk_wait( sdh, 0 );
                 ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.pk_wait: " + ret );
 
             }
@@ -224,13 +224,13 @@ namespace PriraTor
 
                 var rc = ScanPackLib.spk_move_stage( sdh, Acceleration, Velocity, ref p );
                 ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_move_stage: " + ret );
 
 
                 rc = ScanPackLib.spk_wait_stage_done( sdh );
                 ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_wait_stage_done: " + ret );
 
 
@@ -255,7 +255,7 @@ namespace PriraTor
 
                 var rc = ScanPackLib.spk_track_stage( this.sdh, ref p );
                 ret = (SPK_RC)rc;
-                if ( rc != (uint)SPK_RC.SPK_SUCCESS )
+                if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                     throw new LibraryException( "Error calling ScanPackLib.spk_track_stage: " + ret );
 
                 if ( BlockQueue )
