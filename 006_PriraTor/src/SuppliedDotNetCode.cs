@@ -103,7 +103,7 @@ namespace PriraTor
         public List<Raster> ConvertBmp2Rasters(int max_width, int max_height,
              bool invertColor, float rotationRadians, float pitch)
         {
-            Bitmap tileBitmap = (Bitmap)Image.FromFile (SupportFilesPath () + @"\tile.bmp");
+            Bitmap tileBitmap = (Bitmap)Image.FromFile (System.IO.Path.Combine (SupportFilesPath (), "tile.bmp"));
             int tileWidth = tileBitmap.Width;
             int tileHeight = tileBitmap.Height;
 
