@@ -67,6 +67,7 @@ namespace PriraTor
                     ret = (SPK_RC)rc;
                     if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.spk_get_port_a: " + ret );
+                        throw new LibraryException( "Error calling ScanPackLib.spk_get_port_b: " + ret );
 
                     return pValue;
                 }
@@ -86,6 +87,7 @@ namespace PriraTor
                     var ret = (SPK_RC)rc;
                     if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
                         throw new LibraryException( "Error calling ScanPackLib.spk_get_port_a: " + ret );
+                        throw new LibraryException( "Error calling ScanPackLib.spk_write_port_b: " + ret );
                 }
                 catch ( Exception e )
                 {
