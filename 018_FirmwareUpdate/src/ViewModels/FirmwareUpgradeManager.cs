@@ -115,7 +115,7 @@ namespace FirmwareUpdate.ViewModels
 
             try
             {
-                DialogFirmwareUpgrade upgradeScannerFirmwareDialog = new DialogFirmwareUpgrade(invokingForm, new ViewModelFirmwareUpgradeApplyRPM(this, suppressWarningDialogs: true));
+                DialogFirmwareUpgrade upgradeScannerFirmwareDialog = new DialogFirmwareUpgrade(invokingForm, new ViewModelFirmwareUpgradeApplyRPM(this, startPollingThread: true));
 
                 if (upgradeScannerFirmwareDialog != null)
                 {
@@ -154,7 +154,7 @@ namespace FirmwareUpdate.ViewModels
         {
             DialogResult returnValue = DialogResult.Cancel;
 
-            DialogFirmwareUpgrade upgradeScannerFirmwareDialog = new DialogFirmwareUpgrade(invokingForm, new ViewModelFirmwareUpgradeUpgrade(this, suppressWarningDialogs: true));
+            DialogFirmwareUpgrade upgradeScannerFirmwareDialog = new DialogFirmwareUpgrade(invokingForm, new ViewModelFirmwareUpgradeUpgrade(this, startPollingThread: true));
 
             try
             {
@@ -344,8 +344,37 @@ namespace FirmwareUpdate.ViewModels
             timerUpgradeCheck.Start();
         }
 
+        /// <summary>
+        /// Builds the upgrade view model for the one controller given to CheckForUpgrade (no polling
+        /// thread) and, unless the host asked to ignore that version, tells the host through
+        /// IScanControllers.InformUpgradableVersionNumber the highest version its board type can take.
+        /// </summary>
         void PerformCheckForUpgrade()
         {
+            try
+            {
+                using (var viewModel = new ViewModelFirmwareUpgradeUpgrade(this, false, scannerNameCheckForUpgrade, null, sdhCheckForUpgrade))
+                {
+                    var record = viewModel.ControllersAll.FirstOrDefault(x => x.Name == scannerNameCheckForUpgrade);
+                    if (record?.ControllerVersionInfo == null)
+                    {
+                        return;
+                    }
+
+                    viewModel.SetBoardType(record, record.ControllerVersionInfo);
+
+                    // The map is sorted descending: its first key is the highest available version.
+                    var maximumAvailable = viewModel.GetMapVersionsFiles(record.BoardType?.Part)?.Keys.FirstOrDefault();
+                    if (maximumAvailable != null && maximumAvailable.VersionCanonical != ignoreControllerUpgradeRequestsVersionNumber)
+                    {
+                        record.IsUpgradable(maximumAvailable.VersionNumberCanonical);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                (ownerCheckForUpgrade as ILoggingWindow)?.LogMsg(ex.Message, ThreeDScanning.EventsMsgType.Debug);
+            }
         }
     }
 }

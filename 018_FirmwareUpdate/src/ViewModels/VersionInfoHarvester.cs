@@ -60,7 +60,7 @@ namespace FirmwareUpdate.ViewModels
                         sPK_RC = SPK_RC.SPK_RC_E_NO_RESPONSE;
                     }
                 }
-                if (sPK_RC != SPK_RC.SPK_RC_OK)
+                if (sPK_RC != SPK_RC.SPK_OPERATION_OK)
                 {
                     if (!quiet)
                     {

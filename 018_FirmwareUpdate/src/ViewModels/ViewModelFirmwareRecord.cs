@@ -738,9 +738,9 @@ namespace FirmwareUpdate.ViewModels
                     SPK_RC result;
                     lock (this.scanPackLock)
                     {
-                        result = (SPK_RC)ScanPackLib.spk_copy_file(sdh, file, localPath, laserPathVersion, ScanPackHelper.CopyDirection.COPY_IN);
+                        result = (SPK_RC)ScanPackLib.spk_copy_file(sdh, file, localPath, laserPathVersion, ScanPackHelper.CopyDirection.TO_LASER);
                     }
-                    if (result == SPK_RC.SPK_RC_NONE)
+                    if (result == SPK_RC.SPK_OPERATION_OK)
                     {
                         this.LogMsg(new ViewModelLogEntryInfo(this, ResourceSharedControls.TransferFileSuccess, file));
                     }
@@ -782,7 +782,7 @@ namespace FirmwareUpdate.ViewModels
                     {
                         result = (SPK_RC)ScanPackLib.spk_scanner_file_list_with_path(this.sdh, remotePath, ref bag, numfiles, ref numRetFiles);
                     }
-                    if (result == SPK_RC.SPK_RC_NONE)
+                    if (result == SPK_RC.SPK_OPERATION_OK)
                     {
                         int count = 0;
                         bool didFail = false;
@@ -803,14 +803,14 @@ namespace FirmwareUpdate.ViewModels
                                 SPK_RC result1 = 0;
                                 lock (this.scanPackLock)
                                 {
-                                    result1 = (SPK_RC)ScanPackLib.spk_copy_file(sdh, bagFileName, tPath, this.ScannerInfo.m_LaserPathVersion, ScanPackHelper.CopyDirection.COPY_OUT);
+                                    result1 = (SPK_RC)ScanPackLib.spk_copy_file(sdh, bagFileName, tPath, this.ScannerInfo.m_LaserPathVersion, ScanPackHelper.CopyDirection.FROM_LASER);
                                 }
                                 if (result1.IsRebootDetected())
                                 {
                                     LogMsg(new ViewModelLogEntryInfo(this, ResourceSharedControls.ControllerRebootDetected));
                                     break;
                                 }
-                                else if (result1 != SPK_RC.SPK_RC_NONE)
+                                else if (result1 != SPK_RC.SPK_OPERATION_OK)
                                 {
                                     LogMsg(new ViewModelLogEntryInfo(this, ResourceSharedControls.FormatUnableToReadFailureInformationFrom, bagFileName));
                                 }

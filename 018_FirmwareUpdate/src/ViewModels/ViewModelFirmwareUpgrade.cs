@@ -1521,7 +1521,7 @@ namespace FirmwareUpdate.ViewModels
                 {
                     // gets the names of the scanners (EVRARIA or Emulator)
                     rc = (SPK_RC)ScanPackHelper.ScanPackLib.spk_get_sync_domain_names(ref scannerNamesBag, entries_size_max, ref scannersFound);
-                    if (rc != SPK_RC.SPK_SUCCESS)
+                    if (rc != SPK_RC.SPK_OPERATION_OK)
                     {
                         // There was an error, communicate to consumer
                         this.OnScanPackError(new EvrariaScannerScanPackErrorEventArgs(
@@ -1589,7 +1589,7 @@ namespace FirmwareUpdate.ViewModels
                              rc = (SPK_RC)ScanPackHelper.ScanPackLib.spk_get_sync_domain(dr.Name, ref sdh);
                         }
 
-                        if (rc == SPK_RC.SPK_SUCCESS)
+                        if (rc == SPK_RC.SPK_OPERATION_OK)
                         {
                             performedSdhExtraction = true;
                             List<ControllerVersionInfo> versionInfo = this.parent.GetVersionInfo(
@@ -1652,7 +1652,7 @@ namespace FirmwareUpdate.ViewModels
                                     1024);
                             }
 
-                            if (rc == SPK_RC.SPK_SUCCESS)
+                            if (rc == SPK_RC.SPK_OPERATION_OK)
                             {
                                 decodedStat = (EvrariaLaserLANConnectionStatus)
                                     (lockOwner.Message == "System Not Locked" ? EvrariaLaserLANConnectionStatus.AVAILABLE : EvrariaLaserLANConnectionStatus.BUSY);
@@ -1672,7 +1672,7 @@ namespace FirmwareUpdate.ViewModels
                             rc = (SPK_RC)ScanPackHelper.ScanPackLib.spk_get_sync_domain(dr.Name, ref sdh);
                         }
 
-                        if (rc == SPK_RC.SPK_SUCCESS)
+                        if (rc == SPK_RC.SPK_OPERATION_OK)
                         {
                             List<ControllerVersionInfo> versionInfo = this.parent.GetVersionInfo(
                                 dr,
@@ -1964,7 +1964,7 @@ namespace FirmwareUpdate.ViewModels
         /// </param>
         protected override void Dispose(bool disposing)
         {
-            UtilityMethods.DisposeImplementation(
+            FirmwareUpdateUtilities.UtilityMethods.DisposeImplementation(
                 disposing,
                 ref this.isDisposed,
                 () =>
@@ -2016,7 +2016,7 @@ namespace FirmwareUpdate.ViewModels
                 scanPackRetriesMax,
                 scanPackRetryDelayMs);
 
-            if (rc == SPK_RC.SPK_SUCCESS)
+            if (rc == SPK_RC.SPK_OPERATION_OK)
             {
                 statusRc = outgoingIPAddress;
                 if (!this.clientDictionary.ContainsKey(outgoingIPAddress))
@@ -2081,7 +2081,7 @@ namespace FirmwareUpdate.ViewModels
                     scanPackRetriesMax,
                     scanPackRetryDelayMs);
 
-                if (rc == SPK_RC.SPK_SUCCESS)
+                if (rc == SPK_RC.SPK_OPERATION_OK)
                 {
                     dr.ScannerInfo = scannerInfo;
                 }
@@ -2302,6 +2302,11 @@ namespace FirmwareUpdate.ViewModels
         {
 
             var field = handler.GetType().GetField("_startRequest", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (field == null)
+            {
+                // Mono's HttpClientHandler has no _startRequest: the handler goes out unbound.
+                return handler;
+            }
             var startRequest = (Action<object>)field.GetValue(handler);
             Action<object> newStartRequest = obj =>
             {

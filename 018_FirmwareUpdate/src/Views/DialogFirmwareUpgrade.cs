@@ -186,7 +186,7 @@ namespace FirmwareUpdate.Views
                     {
                         foundColumn = upgradeCheckBoxDataGridViewCheckBoxColumn;
                     }
-                    else if (nameof(ViewModelFirmwareRecord.ProgressInformationIsInProgress).Equals(e.PropertyName))
+                    else if (ViewModelFirmwareRecord.ProgressInformationIsInProgressIsInProgressFieldName.Equals(e.PropertyName))
                     {
                         foundColumn = progressDataGridViewProgressColumn;
                     }

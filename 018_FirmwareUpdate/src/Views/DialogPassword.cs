@@ -9,7 +9,7 @@ namespace FirmwareUpdate.Views
     /// <summary>
     /// Password dialog bound to a <see cref="ViewModelPassword"/>
     /// </summary>
-    public class DialogPassword : FormLocalizable<ViewModelPassword>
+    public partial class DialogPassword : FormLocalizable<ViewModelPassword>
     {
         /// <summary>
         /// Constructor
@@ -59,7 +59,7 @@ namespace FirmwareUpdate.Views
         private void DataContext_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
 
-            if (e == null || string.Compare(e.PropertyName, "DialogText", StringComparison.OrdinalIgnoreCase) == 0)
+            if (e == null || string.Compare(e.PropertyName, "DialogTitle", StringComparison.OrdinalIgnoreCase) == 0)
             {
                 this.Text = DataContext.DialogTitle;
             }
