@@ -10,10 +10,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Utilities;
-using Utilities.Controls;
-using Utilities.Controls.ListItems;
-using Utilities.Events;
-using Utilities.UI;
 
 namespace SCEmuConfig.UIControls
 {
@@ -31,12 +27,13 @@ namespace SCEmuConfig.UIControls
 
             userControlConfigure.IsFunctionAuthorizedConfigureEmulator = isFunctionAuthorizedConfigureEmulator;
             
-            // The title comes from a localized format string, with the base title as its only
-            // argument.
+            // The title comes from a localized format string, with the base title and the
+            // logged-in user ({1}) as its arguments.
             Text = string.Format
             (
                 Resources.ResourcesNonForms.FormatConfigureEmulatorDialogTitleAuthorized,
-                Resources.ResourcesNonForms.ConfigureEmulatorDialogTitleBase
+                Resources.ResourcesNonForms.ConfigureEmulatorDialogTitleBase,
+                Environment.UserName
             );
 
             Load += new EventHandler(DialogConfigureEmulator_Load);

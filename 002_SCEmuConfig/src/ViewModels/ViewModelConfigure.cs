@@ -1,6 +1,5 @@
 using SCEmuConfig.Events;
 using SCEmuConfig.Interfaces;
-using SCEmuConfig.Properties;
 using SCEmuConfig.Resources;
 using SCEmuConfig.ViewModels.Configuration;
 using System;
@@ -64,13 +63,13 @@ namespace SCEmuConfig.ViewModels
         public const string LocalExtension = ".local."; 
         public const string SignatureFileName = @"Signature.txt";
         public const string StoredConfigurationFilename = @"CurrentConfiguration.xml";
-        public const string ScanPackFolder = @"C:\ProgramData\IPGP\ScanPack\";
+        public const string ScanPackFolder = @"C:\ProgramData\ZALMETO\ScanPack\";
         public const string ScanPackDefaultFolder = ScanPackFolder + @"Default\";
         public const string ScanPackLasersSubFolder = @"Lasers\";
         public const string ScanPackLensesSubFolder = @"Lenses\";
         public const string ScanPackServosSubFolder = @"Servos\";
         public const string ScanPackRobotSubFolder = @"Robot\";
-        private const string ConfigurationsSelectableFolder = @"C:\ProgramData\IPGP\EVRARIAScan";
+        private const string ConfigurationsSelectableFolder = @"C:\ProgramData\ZALMETO\EVRARIAScan";
         private const string ConfigurationsSelectableFile = @"SelectableConfigurations.xml";
         private const string LaserSpecificationsFileName = @"LaserSpecifications.xml";
         private const string LensSpecificationsFileName = @"Calibration_1.xml";
@@ -78,7 +77,7 @@ namespace SCEmuConfig.ViewModels
         public static string SelectedProcessHeadFieldName = "SelectedProcessHead";
         public static string SelectedLensFieldName = "SelectedLens";
         public static string SelectedLaserFieldName = "SelectedLaser";
-        public const string EmulatorDestinationFolder = @"C:\ProgramData\IPGP\ScanControllerEmulator\home\laser\";
+        public const string EmulatorDestinationFolder = @"C:\ProgramData\ZALMETO\ScanControllerEmulator\home\laser\";
 
         private int FindSelectedItemIndex<T>(T selectedItem, BindingList<T> items)
             where T : class

@@ -2,7 +2,6 @@
  * Represents a named robot transform item. Its absolute folder is always the fixed Robot subfolder
  * of a hard-coded default data folder, and its display path reuses the inherited FolderPath.
  */
-using Utilities.Properties;
 using Utilities;
 using System.IO;
 

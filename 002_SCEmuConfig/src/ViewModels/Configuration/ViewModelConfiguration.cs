@@ -455,10 +455,6 @@ namespace SCEmuConfig.ViewModels.Configuration
             lenses.Add(new ViewModelLens("UV F170", "170mm_355", "110mm x 110mm"));
             lenses.Add(new ViewModelLens("UV F250", "250mm_355", "155mm x 155mm"));
 
-            lenses.Add(new ViewModelLens("UV F110", "110mm_355", "60mm x 60mm"));
-            lenses.Add(new ViewModelLens("UV F170", "170mm_355", "110mm x 110mm"));
-            lenses.Add(new ViewModelLens("UV F250", "250mm_355", "155mm x 155mm"));
-
             lenses.Add(new ViewModelLens("Optical Glass F100", "100mm_1064", "60mm x 60mm"));
             lenses.Add(new ViewModelLens("Optical Glass F163", "163mm_1064", "110mm x 110mm"));
             lenses.Add(new ViewModelLens("Optical Glass F254", "254mm_1064", "170mm x 170mm"));
