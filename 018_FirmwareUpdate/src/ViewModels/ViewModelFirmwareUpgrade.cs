@@ -1964,7 +1964,7 @@ namespace FirmwareUpdate.ViewModels
         /// </param>
         protected override void Dispose(bool disposing)
         {
-            UtilityMethods.DisposeImplementation(
+            FirmwareUpdateUtilities.UtilityMethods.DisposeImplementation(
                 disposing,
                 ref this.isDisposed,
                 () =>
@@ -2302,6 +2302,11 @@ namespace FirmwareUpdate.ViewModels
         {
 
             var field = handler.GetType().GetField("_startRequest", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (field == null)
+            {
+                // Mono's HttpClientHandler has no _startRequest: the handler goes out unbound.
+                return handler;
+            }
             var startRequest = (Action<object>)field.GetValue(handler);
             Action<object> newStartRequest = obj =>
             {
