@@ -66,7 +66,6 @@ namespace PriraTor
                     var rc = ScanPackLib.spk_get_port_b( sdh, 0, ref pValue );
                     ret = (SPK_RC)rc;
                     if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
-                        throw new LibraryException( "Error calling ScanPackLib.spk_get_port_a: " + ret );
                         throw new LibraryException( "Error calling ScanPackLib.spk_get_port_b: " + ret );
 
                     return pValue;
@@ -86,7 +85,6 @@ namespace PriraTor
                     var rc = ScanPackLib.spk_write_port_b( sdh, 0, value );
                     var ret = (SPK_RC)rc;
                     if ( rc != (uint)SPK_RC.SPK_OPERATION_OK )
-                        throw new LibraryException( "Error calling ScanPackLib.spk_get_port_a: " + ret );
                         throw new LibraryException( "Error calling ScanPackLib.spk_write_port_b: " + ret );
                 }
                 catch ( Exception e )
