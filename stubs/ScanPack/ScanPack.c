@@ -6,11 +6,14 @@
  * - sync-domain handles are kept in memory; the lock owner of each controller is a file
  *   <SPK_STUB_DIR or /tmp/ScanPackStub>/<name>.lock holding the owner's pid and text, so other
  *   processes see the lock (a lock whose process has ended counts as released);
- * - the transform maths is real (rows X, Y, Z of a 3x4 matrix, angles in radians).
+ * - the transform maths is real (rows X, Y, Z of a 3x4 matrix, angles in radians);
+ * - marking (at the end): each open domain keeps its device state, and a job recorded to a dump
+ *   file (the path the caller sends, under its %SPK_DATA_DIR%) holds what was sent as text lines.
  */
 #include "ScanPack.h"
 #include <errno.h>
 #include <math.h>
+#include <stdarg.h>
 #include <signal.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -298,4 +301,378 @@ spk_rc spk_xform_2_eul_zyx(float *rz, float *ry, float *rx, const Xform_3d_type 
     *rz = (float)atan2(x->m[4], x->m[0]);
     *rx = (float)atan2(x->m[9], x->m[10]);
     return SPK_OPERATION_OK;
+}
+
+/* ---- marking: device state of each open sync domain, outputs recorded to dump files ----
+ * Parameter blocks (polygon, coordination, raster, rotary, stage offset) are kept as they are
+ * sent and handed back on a get. While a vector dump file is open every output, configuration and
+ * wait is written to it as a text line; a point dump file gets the x y z of every point sent
+ * (vector ends included). Outputs are done at once: the output byte count stays 0. */
+
+typedef struct { float x, y, z; } Point_3d_type;
+typedef struct { uint32_t OutObjectCount, OutStalled, OutByteCount, EventStatus, WaitEventStatus, Warning,
+    OutJobCount, JobID, ObjectID, FrameID, IssuedObjectID, OutFrameCount; float ResvA, ResvB, ResvC, ResvD; } Bridge_status_t;
+typedef struct { uint32_t handle; char name[80], shortname[80]; } SyncDomainDescriptor;
+
+static struct
+{
+    Bridge_status_t status;
+    uint32_t ldd_object_id, sequence_id, port[4]; /* ports A, B, C, F */
+    Point_3d_type stage;
+    unsigned char block[SPK_BLOCK_COUNT][128];
+    FILE *vectors, *points;
+} dev[MAX_SD];
+
+/* Opens a dump file: Windows separators become '/', missing folders are made */
+static FILE *open_dump(const char *FileName)
+{
+    char path[1024];
+    copy_str(path, sizeof path, FileName);
+    for (char *p = path; *p; p++)
+        if (*p == '\\')
+            *p = '/';
+    for (char *p = strchr(path + 1, '/'); p; p = strchr(p + 1, '/'))
+    {
+        *p = 0;
+        mkdir(path, 0777);
+        *p = '/';
+    }
+    return fopen(path, "w");
+}
+
+spk_rc spk_stub_block(uint32_t sdh, int block, void *data, uint32_t size, int set)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (!data || size > sizeof dev[0].block[0])
+        return SPK_BAD_DATA_POINTER;
+    if (set)
+        memcpy(dev[sdh - 1].block[block], data, size);
+    else
+        memcpy(data, dev[sdh - 1].block[block], size);
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_stub_record(uint32_t sdh, const char *format, ...)
+{
+    va_list args;
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (dev[sdh - 1].vectors)
+    {
+        va_start(args, format);
+        vfprintf(dev[sdh - 1].vectors, format, args);
+        va_end(args);
+        fputc('\n', dev[sdh - 1].vectors);
+    }
+    return SPK_OPERATION_OK;
+}
+
+static void record_point(uint32_t sdh, float x, float y, float z)
+{
+    if (dev[sdh - 1].points)
+        fprintf(dev[sdh - 1].points, "%g %g %g\n", x, y, z);
+}
+
+spk_rc spk_check_scanner(const char *name, uint32_t *status)
+{
+    if (spk_stub_status(name, status) != SPK_OPERATION_OK)
+        *status = 0;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_check_sync_domain(uint32_t sdh, uint32_t *status)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    return spk_stub_status(sd[sdh - 1].name, status);
+}
+
+spk_rc spk_get_sync_domain_descriptor(uint32_t sdh, SyncDomainDescriptor *d)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    memset(d, 0, sizeof *d);
+    d->handle = sdh;
+    copy_str(d->name, sizeof d->name, sd[sdh - 1].name);
+    copy_str(d->shortname, sizeof d->shortname, sd[sdh - 1].name);
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_get_sync_domain_status(uint32_t sdh, Bridge_status_t *status)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    *status = dev[sdh - 1].status;
+    return SPK_OPERATION_OK;
+}
+
+/* system timing increment: 10 us */
+spk_rc spk_get_system_parameters(uint32_t sdh, float *params)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    memset(params, 0, 5 * sizeof(float));
+    params[0] = 10e-6f;
+    return SPK_OPERATION_OK;
+}
+
+/* the canvas: a 100 x 100 field centred on the origin */
+spk_rc spk_get_canvas_size(uint32_t sdh, Point_3d_type *segment)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    segment[0] = (Point_3d_type){ -50, -50, 0 };
+    segment[1] = (Point_3d_type){ 50, 50, 0 };
+    return SPK_OPERATION_OK;
+}
+
+static spk_rc get_id(uint32_t sdh, uint32_t *field, uint32_t *id)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    *id = *field;
+    return SPK_OPERATION_OK;
+}
+
+static spk_rc set_id(uint32_t sdh, uint32_t *field, uint32_t id)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    *field = id;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_get_ldd_object_id(uint32_t sdh, uint32_t *id) { return get_id(sdh, &dev[(sdh - 1) % MAX_SD].ldd_object_id, id); }
+spk_rc spk_set_ldd_object_id(uint32_t sdh, uint32_t id) { return set_id(sdh, &dev[(sdh - 1) % MAX_SD].ldd_object_id, id); }
+spk_rc spk_get_sequence_id(uint32_t sdh, uint32_t *id) { return get_id(sdh, &dev[(sdh - 1) % MAX_SD].sequence_id, id); }
+spk_rc spk_set_sequence_id(uint32_t sdh, uint32_t id) { return set_id(sdh, &dev[(sdh - 1) % MAX_SD].sequence_id, id); }
+spk_rc spk_set_job_id(uint32_t sdh, uint32_t id) { return set_id(sdh, &dev[(sdh - 1) % MAX_SD].status.JobID, id); }
+
+spk_rc spk_get_port_a(uint32_t sdh, uint32_t loc, uint32_t *v) { return get_id(sdh, &dev[(sdh - 1) % MAX_SD].port[0], v); }
+spk_rc spk_get_port_b(uint32_t sdh, uint32_t loc, uint32_t *v) { return get_id(sdh, &dev[(sdh - 1) % MAX_SD].port[1], v); }
+spk_rc spk_get_port_c(uint32_t sdh, uint32_t loc, uint32_t *v) { return get_id(sdh, &dev[(sdh - 1) % MAX_SD].port[2], v); }
+spk_rc spk_get_port_f(uint32_t sdh, uint32_t loc, uint32_t *v) { return get_id(sdh, &dev[(sdh - 1) % MAX_SD].port[3], v); }
+spk_rc spk_write_port_b(uint32_t sdh, uint32_t loc, uint32_t v) { return set_id(sdh, &dev[(sdh - 1) % MAX_SD].port[1], v); }
+
+/* sensors of the head: the window photodiode reads no light, the temperature is the room's */
+spk_rc spk_get_photo(uint32_t sdh, uint32_t select, float *value)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    *value = 0;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_get_temp(uint32_t sdh, uint32_t select, float *value)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    *value = 25.0f;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_open_vector_dump_file(uint32_t sdh, const char *FileName)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (dev[sdh - 1].vectors)
+        fclose(dev[sdh - 1].vectors);
+    return (dev[sdh - 1].vectors = open_dump(FileName)) ? SPK_OPERATION_OK : SPK_OPERATION_FAILED;
+}
+
+spk_rc spk_close_vector_dump_file(uint32_t sdh)
+{
+    if (!valid_handle(sdh) || !dev[sdh - 1].vectors)
+        return SPK_OPERATION_FAILED;
+    fclose(dev[sdh - 1].vectors);
+    dev[sdh - 1].vectors = NULL;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_open_point_dump_file(uint32_t sdh, const char *FileName)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (dev[sdh - 1].points)
+        fclose(dev[sdh - 1].points);
+    return (dev[sdh - 1].points = open_dump(FileName)) ? SPK_OPERATION_OK : SPK_OPERATION_FAILED;
+}
+
+spk_rc spk_close_point_dump_file(uint32_t sdh)
+{
+    if (!valid_handle(sdh) || !dev[sdh - 1].points)
+        return SPK_OPERATION_FAILED;
+    fclose(dev[sdh - 1].points);
+    dev[sdh - 1].points = NULL;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_output_vectors(uint32_t sdh, const float *v, int32_t count)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (count < 0 || (count && !v))
+        return SPK_BAD_DATA_POINTER;
+    spk_stub_record(sdh, "vectors %d", count);
+    for (int i = 0; i < count; i++, v += 6)
+    {
+        spk_stub_record(sdh, "%g %g %g %g %g %g", v[0], v[1], v[2], v[3], v[4], v[5]);
+        record_point(sdh, v[0], v[1], v[2]);
+        record_point(sdh, v[3], v[4], v[5]);
+    }
+    dev[sdh - 1].status.OutObjectCount++;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_output_points(uint32_t sdh, const Point_3d_type *p, int32_t count)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (count < 0 || (count && !p))
+        return SPK_BAD_DATA_POINTER;
+    spk_stub_record(sdh, "points %d", count);
+    for (int i = 0; i < count; i++)
+    {
+        spk_stub_record(sdh, "%g %g %g", p[i].x, p[i].y, p[i].z);
+        record_point(sdh, p[i].x, p[i].y, p[i].z);
+    }
+    dev[sdh - 1].status.OutObjectCount++;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_output_raster(uint32_t sdh, const Point_3d_type *at, uint32_t words, const uint32_t *data)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (!at || (words && !data))
+        return SPK_BAD_DATA_POINTER;
+    if (dev[sdh - 1].vectors)
+    {
+        fprintf(dev[sdh - 1].vectors, "raster %g %g %g %u", at->x, at->y, at->z, words);
+        for (uint32_t i = 0; i < words; i++)
+            fprintf(dev[sdh - 1].vectors, " %08x", data[i]);
+        fputc('\n', dev[sdh - 1].vectors);
+    }
+    dev[sdh - 1].status.OutObjectCount++;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_park(uint32_t sdh, float rate, const float *p)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    return spk_stub_record(sdh, "park %g %g %g", p[0], p[1], p[2]);
+}
+
+spk_rc spk_wait(uint32_t sdh, float seconds)
+{
+    return spk_stub_record(sdh, "wait %g", seconds);
+}
+
+spk_rc spk_set_wait_on_event(uint32_t sdh, uint32_t event)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    dev[sdh - 1].status.WaitEventStatus = event;
+    return spk_stub_record(sdh, "wait_on_event %08x", event);
+}
+
+spk_rc spk_clear_sw_wait(uint32_t sdh)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    dev[sdh - 1].status.WaitEventStatus = 0;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_flush(uint32_t sdh)
+{
+    return valid_handle(sdh) ? SPK_OPERATION_OK : SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+}
+
+spk_rc spk_exit_output(uint32_t sdh) { return spk_stub_record(sdh, "exit"); }
+spk_rc spk_reset_tracking(uint32_t sdh) { return spk_stub_record(sdh, "reset_tracking"); }
+
+/* parameter blocks */
+spk_rc spk_get_polygon_parameters(uint32_t sdh, void *p) { return spk_stub_block(sdh, SPK_BLOCK_POLYGON, p, 96, 0); }
+spk_rc spk_set_polygon_parameters(uint32_t sdh, void *p) { return spk_stub_block(sdh, SPK_BLOCK_POLYGON, p, 96, 1); }
+spk_rc spk_get_coordination_parameters(uint32_t sdh, void *p) { return spk_stub_block(sdh, SPK_BLOCK_COORDINATION, p, 32, 0); }
+spk_rc spk_set_coordination_parameters(uint32_t sdh, void *p) { return spk_stub_block(sdh, SPK_BLOCK_COORDINATION, p, 32, 1); }
+spk_rc spk_get_raster_parameters(uint32_t sdh, void *p) { return spk_stub_block(sdh, SPK_BLOCK_RASTER, p, 48, 0); }
+spk_rc spk_set_raster_parameters(uint32_t sdh, void *p) { return spk_stub_block(sdh, SPK_BLOCK_RASTER, p, 48, 1); }
+
+/* the head's work space is its actuator space */
+spk_rc spk_get_work_2_actuator_xform(uint32_t sdh, Xform_3d_type *x)
+{
+    static const Xform_3d_type identity = { { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0 } };
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    *x = identity;
+    return SPK_OPERATION_OK;
+}
+
+/* stage axes A, B, C = x, y, z; moves end at once */
+static void set_axes(uint32_t sdh, uint32_t mask, float x, float y, float z)
+{
+    Point_3d_type *s = &dev[sdh - 1].stage;
+    if (mask & 1) s->x = x;
+    if (mask & 2) s->y = y;
+    if (mask & 4) s->z = z;
+}
+
+spk_rc spk_get_stage_position(uint32_t sdh, Point_3d_type *p)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    *p = dev[sdh - 1].stage;
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_set_stage_position(uint32_t sdh, const Point_3d_type *p)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    set_axes(sdh, 7, p->x, p->y, p->z);
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_init_stage(uint32_t sdh, uint32_t mask)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    set_axes(sdh, mask, 0, 0, 0);
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_clear_stage_count(uint32_t sdh, uint32_t mask) { return spk_init_stage(sdh, mask); }
+
+spk_rc spk_set_stage_count(uint32_t sdh, uint32_t mask, int32_t count)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    set_axes(sdh, mask, (float)count, (float)count, (float)count);
+    return SPK_OPERATION_OK;
+}
+
+spk_rc spk_turn_off_stage(uint32_t sdh, uint32_t mask)
+{
+    return spk_stub_record(sdh, "stage_off %u", mask);
+}
+
+spk_rc spk_move_stage(uint32_t sdh, float accel, float velocity, const Point_3d_type *p)
+{
+    spk_rc rc = spk_set_stage_position(sdh, p);
+    return rc ? rc : spk_stub_record(sdh, "stage_move %g %g %g", p->x, p->y, p->z);
+}
+
+spk_rc spk_track_stage(uint32_t sdh, const Point_3d_type *p)
+{
+    spk_rc rc = spk_set_stage_position(sdh, p);
+    return rc ? rc : spk_stub_record(sdh, "stage_track %g %g %g", p->x, p->y, p->z);
+}
+
+spk_rc spk_wait_stage_done(uint32_t sdh)
+{
+    return valid_handle(sdh) ? SPK_OPERATION_OK : SPK_SYNC_DOMAIN_NOT_AVAILABLE;
 }

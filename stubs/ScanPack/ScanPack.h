@@ -32,4 +32,11 @@ typedef uint32_t spk_rc;
 /* Status word of the named controller (0 when no such controller); in ScanPack.c */
 spk_rc spk_stub_status(const char *name, uint32_t *status);
 
+/* Marking (ScanPack.c): parameter blocks kept per sync domain, and a text line written to the
+ * domain's open vector dump file (nothing when none is open) */
+#define SPK_OPERATION_FAILED            0x00000001
+enum { SPK_BLOCK_POLYGON, SPK_BLOCK_COORDINATION, SPK_BLOCK_RASTER, SPK_BLOCK_ROTARY, SPK_BLOCK_STAGE_OFFSET, SPK_BLOCK_COUNT };
+spk_rc spk_stub_block(uint32_t sdh, int block, void *data, uint32_t size, int set);
+spk_rc spk_stub_record(uint32_t sdh, const char *format, ...);
+
 #endif
