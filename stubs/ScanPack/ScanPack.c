@@ -323,21 +323,21 @@ static struct
     FILE *vectors, *points;
 } dev[MAX_SD];
 
-/* Opens a dump file: Windows separators become '/', missing folders are made */
-static FILE *open_dump(const char *FileName)
+/* Opens a file of the stand-in: Windows separators become '/', for writing missing folders are made */
+static FILE *open_file(const char *FileName, const char *mode)
 {
     char path[1024];
     copy_str(path, sizeof path, FileName);
     for (char *p = path; *p; p++)
         if (*p == '\\')
             *p = '/';
-    for (char *p = strchr(path + 1, '/'); p; p = strchr(p + 1, '/'))
+    for (char *p = strchr(path + 1, '/'); p && mode[0] == 'w'; p = strchr(p + 1, '/'))
     {
         *p = 0;
         mkdir(path, 0777);
         *p = '/';
     }
-    return fopen(path, "w");
+    return fopen(path, mode);
 }
 
 spk_rc spk_stub_block(uint32_t sdh, int block, void *data, uint32_t size, int set)
@@ -478,7 +478,7 @@ spk_rc spk_open_vector_dump_file(uint32_t sdh, const char *FileName)
         return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
     if (dev[sdh - 1].vectors)
         fclose(dev[sdh - 1].vectors);
-    return (dev[sdh - 1].vectors = open_dump(FileName)) ? SPK_OPERATION_OK : SPK_OPERATION_FAILED;
+    return (dev[sdh - 1].vectors = open_file(FileName, "w")) ? SPK_OPERATION_OK : SPK_OPERATION_FAILED;
 }
 
 spk_rc spk_close_vector_dump_file(uint32_t sdh)
@@ -496,7 +496,7 @@ spk_rc spk_open_point_dump_file(uint32_t sdh, const char *FileName)
         return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
     if (dev[sdh - 1].points)
         fclose(dev[sdh - 1].points);
-    return (dev[sdh - 1].points = open_dump(FileName)) ? SPK_OPERATION_OK : SPK_OPERATION_FAILED;
+    return (dev[sdh - 1].points = open_file(FileName, "w")) ? SPK_OPERATION_OK : SPK_OPERATION_FAILED;
 }
 
 spk_rc spk_close_point_dump_file(uint32_t sdh)
@@ -675,4 +675,31 @@ spk_rc spk_track_stage(uint32_t sdh, const Point_3d_type *p)
 spk_rc spk_wait_stage_done(uint32_t sdh)
 {
     return valid_handle(sdh) ? SPK_OPERATION_OK : SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+}
+
+/* Copies a file to (direction 0) or from (1) the controller, whose files are kept under
+ * <SPK_STUB_DIR or /tmp/ScanPackStub>/<name>/ */
+spk_rc spk_copy_file(uint32_t sdh, const char *filename, const char *local_path, const char *remote_path, uint32_t direction)
+{
+    char local[1024], remote[1024], buf[8192];
+    const char *dir = getenv("SPK_STUB_DIR");
+    FILE *in, *out;
+    size_t n;
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (!filename || !local_path || !remote_path)
+        return SPK_BAD_DATA_POINTER;
+    snprintf(local, sizeof local, "%s/%s", local_path, filename);
+    snprintf(remote, sizeof remote, "%s/%s/%s/%s", dir && *dir ? dir : "/tmp/ScanPackStub", sd[sdh - 1].name, remote_path, filename);
+    if (!(in = open_file(direction ? remote : local, "rb")))
+        return SPK_OPERATION_FAILED;
+    if (!(out = open_file(direction ? local : remote, "wb")))
+    {
+        fclose(in);
+        return SPK_OPERATION_FAILED;
+    }
+    while ((n = fread(buf, 1, sizeof buf, in)) > 0)
+        fwrite(buf, 1, n, out);
+    fclose(in);
+    return fclose(out) ? SPK_OPERATION_FAILED : SPK_OPERATION_OK;
 }

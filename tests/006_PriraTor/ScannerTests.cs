@@ -69,6 +69,10 @@ namespace Tests.PriraTorTests
             Assert.Equal(100f, weld.LaserPower);
             Assert.Equal(50f, weld.LaserPowerAlt);
 
+            scanner.SendFile(Path.Combine(Data, Head, "weld.vdf"));
+            string controllerFiles = Environment.GetEnvironmentVariable("SPK_STUB_DIR") ?? "/tmp/ScanPackStub";
+            Assert.Equal(lines, File.ReadAllLines(controllerFiles + "/" + Head + "/home/laser/weld.vdf"));
+
             scanner.FileOpen("short");
             Assert.Throws<LibraryException>(() => scanner.Output(Vectors(2), weld, new float[] { 0, 10 }, new float[] { 0 }));
             scanner.FileClose();
