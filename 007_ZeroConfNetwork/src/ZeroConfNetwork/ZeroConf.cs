@@ -36,7 +36,7 @@ namespace ZeroConfNetwork
             this.loggingWindow = loggingWindow;
         }
 
-        public List<ZeroConfDeviceInfo> ZeroConfDevices { get; private set; }
+        public List<ZeroConfDeviceInfo> ZeroConfDevices { get; private set; } = new List<ZeroConfDeviceInfo>();
 
         private string FetchRSAKey(IReadOnlyDictionary<string, string> dict, bool isRSALaserKey)
         {
@@ -118,6 +118,8 @@ namespace ZeroConfNetwork
         public HttpClientHandler SetServicePointOptions(HttpClientHandler handler, BindIPEndPoint bindIPEndpointCallback)
         {
             var field = handler.GetType().GetField("_startRequest", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (field == null)  // Mono's handler has no such field: it keeps the default binding
+                return handler;
             var start = (Action<object>)field.GetValue(handler);
             Action<object> decorator = obj =>
             {
@@ -196,7 +198,7 @@ namespace ZeroConfNetwork
             }
             catch (Exception ex)
             {
-                loggingWindow.LogMsg(string.Format(Properties.ZeroConfNetwork.FormatErrorFromProbe, ex.Message, serviceName), EventsMsgType.LogAsDebug);
+                loggingWindow?.LogMsg(string.Format(Properties.ZeroConfNetwork.FormatErrorFromProbe, ex.Message, serviceName), EventsMsgType.LogAsDebug);
             }
             
             return results;
@@ -262,7 +264,7 @@ namespace ZeroConfNetwork
             }
             catch (Exception ex)
             {
-                loggingWindow.LogMsg(string.Format(Properties.ZeroConfNetwork.FormatErrorFromService, ex.Message, serviceInstanceName), EventsMsgType.LogAsDebug);
+                loggingWindow?.LogMsg(string.Format(Properties.ZeroConfNetwork.FormatErrorFromService, ex.Message, serviceInstanceName), EventsMsgType.LogAsDebug);
             }
         }
     }
