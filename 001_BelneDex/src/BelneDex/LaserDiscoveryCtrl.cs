@@ -667,13 +667,13 @@ namespace BelneDex
                                     // whatever the release call returns.
                                     if(ScannerNameLocked == name)
                                     { 
-                                        if ((rc = DisconnectAndCloseSyncDomain(ScannerNameSelected)) == SPK_RC.SPK_OPERATION_OK)
+                                        if ((rc = DisconnectAndCloseSyncDomain(name)) == SPK_RC.SPK_OPERATION_OK)
                                         {
-                                            OnEvrariaScannerUnLocked(new EvrariaScannerUnLockedEventArgs(ScannerNameSelected));
+                                            OnEvrariaScannerUnLocked(new EvrariaScannerUnLockedEventArgs(name));
                                         }
                                         else
                                         {
-                                            OnScanPackError(new EvrariaScannerScanPackErrorEventArgs(ScannerNameSelected, (uint)rc));
+                                            OnScanPackError(new EvrariaScannerScanPackErrorEventArgs(name, (uint)rc));
                                         }
                                         ScannerNameLocked = string.Empty;
                                     }
