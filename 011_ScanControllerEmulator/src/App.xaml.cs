@@ -1,7 +1,8 @@
 /*
  * On application startup, before the main window exists, builds the emulator service and the main
  * view model. It then tries to initialize the view model, lets the service refer to it, and, when
- * running as a service, hands control to the service runtime.
+ * running as a service, hands control to the service runtime; on the desktop it starts the
+ * service's work (the listening ports) itself.
  */
 using ScanControllerEmulator.ServiceInfrastructure;
 using ScanControllerEmulator.ViewModels;
@@ -48,6 +49,11 @@ namespace ScanControllerEmulator
             if (ViewModelMain.IsRunningAsAService == true)
             {
                 System.ServiceProcess.ServiceBase.Run(EmulatorService);
+            }
+            else
+            {
+                // On the desktop nothing else starts the service: open the listening ports here.
+                EmulatorService.CallOnStart();
             }
         }
     }

@@ -35,12 +35,12 @@ namespace ScanControllerEmulator.ViewModels
         }
 
         public CommandOperation
-            (byte command,
+            (uint command,
             string description,
             Func<EciResponseParameters, EciResponseBasic> operation,
-            List<CommandOperationSub>  subCommands)
+            List<CommandOperationSub>  subCommands = null)
         {
-            this.Command = command;
+            this.Command = (int)command;
             this.localDescription = description;
             this.Operation = operation;
             this.subCommands = subCommands;
@@ -102,14 +102,14 @@ namespace ScanControllerEmulator.ViewModels
         }
 
         public CommandOperationSub
-            (byte command,
-            byte subCommand,
+            (uint command,
+            uint subCommand,
             string description,
             Func<EciResponseParameters, EciResponseBasic> operation)
             : base(command, description, operation, null)
         {
             this.localDescription = description;
-            this.SubCommand = subCommand;
+            this.SubCommand = (int)subCommand;
         }
     }
 }

@@ -48,7 +48,7 @@ namespace ScanControllerEmulator.ViewModels
 		public EciResponseBasic(EciResponseParameters parms)
 		: this(parms.ResponseHeader, parms.Status)
 		{ }
-		public EciResponseBasic(uint header, uint status)
+		public EciResponseBasic(uint header, uint status = 0)
 		: this(header, status, new uint[254])
 		{ }
 

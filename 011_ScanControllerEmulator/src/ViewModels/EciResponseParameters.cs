@@ -7,7 +7,7 @@ namespace ScanControllerEmulator.ViewModels
 		public ViewModelCommand Command { get; private set; }
 		public uint ResponseHeader { get; private set; }
 		public uint Status { get; private set; }
-		public EciResponseParameters(ViewModelMain viewModelMain, ViewModelProcessorTCP viewModelProcessor, ViewModelCommand command, uint status)
+		public EciResponseParameters(ViewModelMain viewModelMain, ViewModelProcessorTCP viewModelProcessor, ViewModelCommand command, uint status = 0)
 		{
 			ViewModelMain = viewModelMain;
 			ViewModelProcessor = viewModelProcessor;

@@ -345,6 +345,7 @@ namespace ScanControllerEmulator.ViewModels
 
 				serviceLaser.SendKeyValuePairs();
 				serviceOperatingSystem.SendKeyValuePairs();
+				ViewModelBonjour = new ViewModelBonjour(this);
 				IsStarted = true;
 			}
 			catch (ExceptionLocallyGenerated ex)
@@ -1108,7 +1109,7 @@ namespace ScanControllerEmulator.ViewModels
 					case nameof(ViewModelEmulatorSettings.ListeningPortMessages):
 						OutputAreaError.Write(new DisplayMessageWithCRLF(-1, DisplayMessage.MessageOrigin.Main, "Please exit and restart the program to listen to the new port.", DisplayMessage.MessageSource.WriteLine));
 						break;
-					case nameof(ViewModelEmulatorSettings.ListeningPortStatus):
+					case nameof(ViewModelEmulatorSettings.ListeningPortSignalMonitor):
 						OutputAreaError.Write(new DisplayMessageWithCRLF(-1, DisplayMessage.MessageOrigin.Main, "Please exit and restart the program to listen to the new port.", DisplayMessage.MessageSource.WriteLine));
 						break;
 					case nameof(ViewModelEmulatorSettings.WriteLogEntries):
@@ -1185,13 +1186,13 @@ namespace ScanControllerEmulator.ViewModels
 		#endregion
 
 		#region private methods
-		public void IncrementSentCount(bool actuallyNoClearIt)
+		public void IncrementSentCount(bool actuallyNoClearIt = false)
 		{
 			if (this.isCountDisplayEnabled)
 			{ IncrementReference(actuallyNoClearIt, ref sentCount, nameof(this.SentCount)); }
 		}
 
-		public void IncrementReceivedCount(bool actuallyNoClearIt)
+		public void IncrementReceivedCount(bool actuallyNoClearIt = false)
 		{
 			if (this.isCountDisplayEnabled)
 			{ IncrementReference(actuallyNoClearIt, ref receivedCount, nameof(this.ReceivedCount)); }
@@ -1264,6 +1265,7 @@ namespace ScanControllerEmulator.ViewModels
 				e.Reject();
 			};
 			rebexFileServer.Authentication += authListener;
+			rebexFileServer.ShellCommand += Server_ShellCommand;
 			// Start the server
 			rebexFileServer.Start();
 		}

@@ -1,4 +1,5 @@
 using ScanControllerEmulator.Extensions;
+using Utilities;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

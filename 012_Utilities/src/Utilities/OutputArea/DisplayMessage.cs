@@ -12,7 +12,9 @@ namespace Utilities.OutputArea
             Messages,
             Status,
             WebServer,
-            SignalMonitor
+            SignalMonitor,
+            Main,
+            Application
         }
 
         public const int UnspecifiedForeignPort = -1;
@@ -29,7 +31,21 @@ namespace Utilities.OutputArea
             ErrorTextProper,
             ExceptionText,
             WebServer,
-            IncomingSignalMonitor
+            IncomingSignalMonitor,
+            Assertion,
+            Bonjour,
+            Connection,
+            Disconnection,
+            Error,
+            ErrorDisplay,
+            Exception,
+            ListenerCommands,
+            ListenerMessages,
+            ListenerSignalMonitor,
+            ScanControllerEmulator,
+            Sent,
+            UnexpectedException,
+            WriteLine
         }
         public DisplayMessage(int foreignPort, MessageOrigin messageOriginator, string text, MessageSource messageType)
 		{
