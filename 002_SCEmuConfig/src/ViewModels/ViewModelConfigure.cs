@@ -63,13 +63,15 @@ namespace SCEmuConfig.ViewModels
         public const string LocalExtension = ".local."; 
         public const string SignatureFileName = @"Signature.txt";
         public const string StoredConfigurationFilename = @"CurrentConfiguration.xml";
-        public const string ScanPackFolder = @"C:\ProgramData\ZALMETO\ScanPack\";
-        public const string ScanPackDefaultFolder = ScanPackFolder + @"Default\";
-        public const string ScanPackLasersSubFolder = @"Lasers\";
-        public const string ScanPackLensesSubFolder = @"Lenses\";
-        public const string ScanPackServosSubFolder = @"Servos\";
-        public const string ScanPackRobotSubFolder = @"Robot\";
-        private const string ConfigurationsSelectableFolder = @"C:\ProgramData\ZALMETO\EVRARIAScan";
+        // Rooted at the common application data folder (C:\ProgramData on Windows), joined with the
+        // system's separator, so that the folders are the same ones under Mono.
+        public static readonly string ScanPackFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ZALMETO", "ScanPack") + Path.DirectorySeparatorChar;
+        public static readonly string ScanPackDefaultFolder = ScanPackFolder + "Default" + Path.DirectorySeparatorChar;
+        public const string ScanPackLasersSubFolder = "Lasers";
+        public const string ScanPackLensesSubFolder = "Lenses";
+        public const string ScanPackServosSubFolder = "Servos";
+        public const string ScanPackRobotSubFolder = "Robot";
+        private static readonly string ConfigurationsSelectableFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ZALMETO", "EVRARIAScan");
         private const string ConfigurationsSelectableFile = @"SelectableConfigurations.xml";
         private const string LaserSpecificationsFileName = @"LaserSpecifications.xml";
         private const string LensSpecificationsFileName = @"Calibration_1.xml";
@@ -77,7 +79,7 @@ namespace SCEmuConfig.ViewModels
         public static string SelectedProcessHeadFieldName = "SelectedProcessHead";
         public static string SelectedLensFieldName = "SelectedLens";
         public static string SelectedLaserFieldName = "SelectedLaser";
-        public const string EmulatorDestinationFolder = @"C:\ProgramData\ZALMETO\ScanControllerEmulator\home\laser\";
+        public static readonly string EmulatorDestinationFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ZALMETO", "ScanControllerEmulator", "home", "laser") + Path.DirectorySeparatorChar;
 
         private int FindSelectedItemIndex<T>(T selectedItem, BindingList<T> items)
             where T : class
@@ -107,7 +109,7 @@ namespace SCEmuConfig.ViewModels
                 return folderPath;
             }
 
-            var squareBracketIndex = folderPath.LastIndexOf('\\');
+            var squareBracketIndex = folderPath.LastIndexOf(Path.DirectorySeparatorChar);
 
             if (squareBracketIndex < 0
                 ||
@@ -126,7 +128,7 @@ namespace SCEmuConfig.ViewModels
                 return folderPath;
             }
 
-            var squareBracketIndex = folderPath.LastIndexOf('\\');
+            var squareBracketIndex = folderPath.LastIndexOf(Path.DirectorySeparatorChar);
             var innerPath = squareBracketIndex >= 0 && squareBracketIndex + 1 < folderPath.Length ? folderPath.Substring(squareBracketIndex + 1) : folderPath; 
             var fragments = innerPath.Split('_');
 
@@ -898,7 +900,7 @@ namespace SCEmuConfig.ViewModels
                     // 
                     try
                     {
-                        File.Delete(Path.Combine(ScanPackFolder, this.machineName, SignatureFileName));
+                        File.Delete(Path.Combine(ScanPackFolder, this.machineName.LessAnyTerminalPeriod(), SignatureFileName));
                     }
                     catch (Exception exc)
                     {

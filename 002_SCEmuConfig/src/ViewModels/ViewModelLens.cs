@@ -73,7 +73,7 @@ namespace SCEmuConfig.ViewModels
         #region Overrides
         public override string AbsoluteFolderPath
         {
-            get { return Path.Combine("C:\\ProgramData\\ZALMETO\\ScanPack\\Default\\", "Lenses\\", FolderPath); }
+            get { return Path.Combine(ViewModelConfigure.ScanPackDefaultFolder, "Lenses", FolderPath); }
         }
 
         public override string PrimaryKey

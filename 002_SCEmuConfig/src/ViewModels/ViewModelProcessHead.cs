@@ -172,7 +172,7 @@ namespace SCEmuConfig.ViewModels
         #region Overrides
         public override string AbsoluteFolderPath
         {
-            get { return System.IO.Path.Combine("C:\\ProgramData\\ZALMETO\\ScanPack\\Default\\", "Servos\\", FolderPath); }
+            get { return System.IO.Path.Combine(ViewModelConfigure.ScanPackDefaultFolder, "Servos", FolderPath); }
         }
 
         public override string DisplayFolderPath

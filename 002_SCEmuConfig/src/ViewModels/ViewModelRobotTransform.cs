@@ -15,9 +15,8 @@ namespace SCEmuConfig.ViewModels
         {
             get
             {
-                // Path.Combine joins the two literals, which ends in a trailing backslash, so
-                // callers get a folder path and not a file path.
-                return Path.Combine("C:\\ProgramData\\ZALMETO\\ScanPack\\Default\\", "Robot\\");
+                // The Robot folder of the default ScanPack folder.
+                return Path.Combine(ViewModelConfigure.ScanPackDefaultFolder, "Robot");
             }
         }
 
