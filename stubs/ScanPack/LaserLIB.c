@@ -4,6 +4,8 @@
  * it reads. Only the entry points the suite calls.
  */
 #include "ScanPack.h"
+#include <stdio.h>
+#include <string.h>
 
 /* Status word of the named controller: bits as decoded by the callers' flag tables */
 spk_rc CheckScanner(const char *name, uint32_t *status)
@@ -97,3 +99,31 @@ spk_rc GetRotaryConfig(uint32_t sdh, void *c) { return spk_stub_block(sdh, SPK_B
 spk_rc SetRotaryConfig(uint32_t sdh, void *c) { return spk_stub_block(sdh, SPK_BLOCK_ROTARY, c, 44, 1); }
 spk_rc GetStageOffset(uint32_t sdh, void *p) { return spk_stub_block(sdh, SPK_BLOCK_STAGE_OFFSET, p, 12, 0); }
 spk_rc SetStageOffset(uint32_t sdh, void *p) { return spk_stub_block(sdh, SPK_BLOCK_STAGE_OFFSET, p, 12, 1); }
+
+/* ---- laser of a controller: its specification and status ---- */
+
+typedef struct { char Model[80], SN[80]; int32_t Type; float MaxFreqKHz, MinFreqKHz, PulseWidthNs; int32_t Control;
+    uint32_t Guide; float MaxPowerW, MinPowerW, MaxPulseEnergyJ, M2, WavelengthNm; uint32_t Interface;
+    float MaxDuty, ChargeTime; } Laser_specification_head;
+typedef struct { uint32_t Status; float Power; uint32_t InterlockOpen; char Message[80]; } Laser_Status_Record;
+
+/* The stand-in laser of the controller: its serial number is the controller's name */
+spk_rc GetLaserType(uint32_t sdh, Laser_specification_head *spec)
+{
+    const char *name = spk_stub_name(sdh);
+    if (!name)
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    snprintf(spec->Model, sizeof spec->Model, "%s", "Stand-in laser");
+    snprintf(spec->SN, sizeof spec->SN, "%s", name);
+    return SPK_OPERATION_OK;
+}
+
+/* Ready, at no power, interlock closed */
+spk_rc GetLaserStatus(uint32_t sdh, Laser_Status_Record *status)
+{
+    if (!spk_stub_name(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    memset(status, 0, sizeof *status);
+    snprintf(status->Message, sizeof status->Message, "%s", "Ready");
+    return SPK_OPERATION_OK;
+}

@@ -18,6 +18,9 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <arpa/inet.h>
+#include <dirent.h>
+#include <sys/socket.h>
 #include <sys/stat.h>
 #include <unistd.h>
 
@@ -221,9 +224,18 @@ spk_rc spk_get_sync_domain_info(uint32_t sdh, SyncDomainInformation *info)
     copy_str(info->m_LaserFileIpaddress, 40, addr);
     copy_str(info->m_LaserPathConfiguration, 40, "/home/laser/configuration");
     copy_str(info->m_LaserPathHome, 40, "/home/laser");
-    copy_str(info->m_LaserPathVersion, 40, "/home/laser/version");
+    copy_str(info->m_LaserPathVersion, 40, "version");
     copy_str(info->m_LaserUsername, 40, "laser");
     return SPK_OPERATION_OK;
+}
+
+/* Opens the file 'file' of controller 'name', <SPK_STUB_DIR or /tmp/ScanPackStub>/<name>/<file> */
+static FILE *controller_file(const char *name, const char *file, const char *mode)
+{
+    char path[1024];
+    const char *dir = getenv("SPK_STUB_DIR");
+    snprintf(path, sizeof path, "%s/%s/%s", dir && *dir ? dir : "/tmp/ScanPackStub", name, file);
+    return fopen(path, mode);
 }
 
 spk_rc spk_get_version_information(uint32_t sdh, VersionInformation *v_info, uint32_t length, uint32_t *count)
@@ -233,8 +245,35 @@ spk_rc spk_get_version_information(uint32_t sdh, VersionInformation *v_info, uin
         { "Scan head", "SPK-HEAD", "1.0.0", "head" },
     };
     uint32_t n = sizeof components / sizeof components[0];
+    char line[400];
+    FILE *f;
     if (!valid_handle(sdh))
         return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    /* A controller whose versions file is set up reports its lines instead (see spk_stub_take_in) */
+    if ((f = controller_file(sd[sdh - 1].name, "versions", "r")))
+    {
+        for (n = 0; fgets(line, sizeof line, f); n++)
+        {
+            char *field[4] = { line, "", "", "" };
+            if (n == length)
+            {
+                fclose(f);
+                return SPK_BUFFER_PROVIDED_TOO_SMALL;
+            }
+            line[strcspn(line, "\r\n")] = 0;
+            for (int i = 1; i < 4 && (field[i] = strchr(field[i - 1], '|')); i++)
+                *field[i]++ = 0;
+            for (int i = 1; i < 4; i++)
+                field[i] = field[i] ? field[i] : "";
+            copy_str(v_info[n].description, 80, field[0]);
+            copy_str(v_info[n].part_number, 80, field[1]);
+            copy_str(v_info[n].version_number, 80, field[2]);
+            copy_str(v_info[n].board_type, 80, field[3]);
+        }
+        fclose(f);
+        *count = n;
+        return SPK_OPERATION_OK;
+    }
     if (length < n)
         return SPK_BUFFER_PROVIDED_TOO_SMALL;
     for (uint32_t i = 0; i < n; i++)
@@ -678,7 +717,7 @@ spk_rc spk_wait_stage_done(uint32_t sdh)
 }
 
 /* Copies a file to (direction 0) or from (1) the controller, whose files are kept under
- * <SPK_STUB_DIR or /tmp/ScanPackStub>/<name>/ */
+ * <SPK_STUB_DIR or /tmp/ScanPackStub>/<name>/; a relative remote path starts at /home/laser */
 spk_rc spk_copy_file(uint32_t sdh, const char *filename, const char *local_path, const char *remote_path, uint32_t direction)
 {
     char local[1024], remote[1024], buf[8192];
@@ -690,7 +729,8 @@ spk_rc spk_copy_file(uint32_t sdh, const char *filename, const char *local_path,
     if (!filename || !local_path || !remote_path)
         return SPK_BAD_DATA_POINTER;
     snprintf(local, sizeof local, "%s/%s", local_path, filename);
-    snprintf(remote, sizeof remote, "%s/%s/%s/%s", dir && *dir ? dir : "/tmp/ScanPackStub", sd[sdh - 1].name, remote_path, filename);
+    snprintf(remote, sizeof remote, "%s/%s/%s%s/%s", dir && *dir ? dir : "/tmp/ScanPackStub", sd[sdh - 1].name,
+        remote_path[0] == '/' ? "" : "home/laser/", remote_path, filename); /* relative: from the laser user's home */
     if (!(in = open_file(direction ? remote : local, "rb")))
         return SPK_OPERATION_FAILED;
     if (!(out = open_file(direction ? local : remote, "wb")))
@@ -702,4 +742,133 @@ spk_rc spk_copy_file(uint32_t sdh, const char *filename, const char *local_path,
         fwrite(buf, 1, n, out);
     fclose(in);
     return fclose(out) ? SPK_OPERATION_FAILED : SPK_OPERATION_OK;
+}
+
+/* ---- firmware: the controller takes in what is copied to its version folder ----
+ * A listing of a folder of the controller first takes in the firmware files there: a *.RPM is
+ * installed (its name added to <name>/rpms, the list the controller's web page rpm.sh shows), a
+ * *.EVRARIA sets the version of the "system infrastructure" line of <name>/versions to the version
+ * in its file name; both then leave the folder. */
+
+static void spk_stub_take_in(const char *name, const char *folder)
+{
+    char path[1024], lines[32][400];
+    DIR *d = opendir(folder);
+    struct dirent *e;
+    int n = 0;
+    FILE *f;
+    while (d && (e = readdir(d)))
+    {
+        size_t len = strlen(e->d_name);
+        int rpm = len > 4 && strcasecmp(e->d_name + len - 4, ".RPM") == 0;
+        int evraria = len > 8 && strcasecmp(e->d_name + len - 8, ".EVRARIA") == 0;
+        if (rpm && (f = controller_file(name, "rpms", "a")))
+        {
+            fprintf(f, "%s\n", e->d_name);
+            fclose(f);
+        }
+        if (evraria && (f = controller_file(name, "versions", "r")))
+        {
+            const char *v = strpbrk(e->d_name, "0123456789");
+            int vlen = v ? (int)strspn(v, "0123456789.") : 0;
+            while (vlen && v[vlen - 1] == '.')
+                vlen--;
+            for (n = 0; n < 32 && fgets(lines[n], sizeof lines[n], f); n++)
+            {
+                char copy[400], *field[4];
+                if (!vlen || !strstr(lines[n], "system infrastructure"))
+                    continue;
+                copy_str(copy, sizeof copy, lines[n]);
+                copy[strcspn(copy, "\r\n")] = 0;
+                field[0] = copy;
+                for (int i = 1; i < 4; i++)
+                    if ((field[i] = field[i - 1] ? strchr(field[i - 1], '|') : NULL))
+                        *field[i]++ = 0;
+                snprintf(lines[n], sizeof lines[n], "%s|%s|%.*s|%s\n", field[0], field[1] ? field[1] : "", vlen, v, field[3] ? field[3] : "");
+            }
+            fclose(f);
+            if ((f = controller_file(name, "versions", "w")))
+            {
+                for (int i = 0; i < n; i++)
+                    fputs(lines[i], f);
+                fclose(f);
+            }
+        }
+        if (rpm || evraria)
+        {
+            snprintf(path, sizeof path, "%s/%s", folder, e->d_name);
+            unlink(path);
+        }
+    }
+    if (d)
+        closedir(d);
+}
+
+typedef struct { char name[80]; uint64_t FileSizeBytes; uint32_t ResvA, ResvB, ResvC, ResvD; } ScannerFile;
+
+spk_rc spk_scanner_file_list_with_path(uint32_t sdh, const char *path_name, ScannerFile *files, uint32_t files_length, uint32_t *p_num_files)
+{
+    char folder[1024], file[1100];
+    const char *dir = getenv("SPK_STUB_DIR");
+    struct dirent *e;
+    struct stat st;
+    DIR *d;
+    uint32_t n = 0;
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    snprintf(folder, sizeof folder, "%s/%s/%s%s", dir && *dir ? dir : "/tmp/ScanPackStub", sd[sdh - 1].name,
+        path_name[0] == '/' ? "" : "home/laser/", path_name);
+    spk_stub_take_in(sd[sdh - 1].name, folder);
+    if ((d = opendir(folder)))
+    {
+        while ((e = readdir(d)) && n < files_length)
+        {
+            snprintf(file, sizeof file, "%s/%s", folder, e->d_name);
+            memset(&files[n], 0, sizeof files[n]);
+            copy_str(files[n].name, 80, e->d_name);
+            files[n++].FileSizeBytes = stat(file, &st) == 0 ? (uint64_t)st.st_size : 0;
+        }
+        closedir(d);
+    }
+    *p_num_files = n;
+    return SPK_OPERATION_OK;
+}
+
+/* Address of this machine's interface that reaches the controller (network byte order) */
+spk_rc spk_get_outgoing_interface_address(uint32_t sdh, uint32_t *ip_address)
+{
+    char addr[40];
+    struct sockaddr_in to = { 0 }, from = { 0 };
+    socklen_t len = sizeof from;
+    int s;
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    find_controller(sd[sdh - 1].name, -1, NULL, addr);
+    to.sin_family = AF_INET;
+    to.sin_port = htons(80);
+    if (inet_pton(AF_INET, addr, &to.sin_addr) != 1 || (s = socket(AF_INET, SOCK_DGRAM, 0)) < 0)
+        return SPK_OPERATION_FAILED;
+    if (connect(s, (struct sockaddr *)&to, sizeof to) != 0 || getsockname(s, (struct sockaddr *)&from, &len) != 0)
+    {
+        close(s);
+        return SPK_OPERATION_FAILED;
+    }
+    close(s);
+    *ip_address = from.sin_addr.s_addr;
+    return SPK_OPERATION_OK;
+}
+
+/* Closes every sync domain this process opened */
+spk_rc spk_close(void)
+{
+    for (uint32_t h = 1; h <= MAX_SD; h++)
+        if (sd[h - 1].open)
+            spk_close_sync_domain(h);
+    return SPK_OPERATION_OK;
+}
+
+/* Name of the controller of an open sync domain (NULL for none); for LaserLIB.c */
+const char *spk_stub_name(uint32_t sdh)
+{
+    return valid_handle(sdh) ? sd[sdh - 1].name : NULL;
 }

@@ -39,4 +39,7 @@ enum { SPK_BLOCK_POLYGON, SPK_BLOCK_COORDINATION, SPK_BLOCK_RASTER, SPK_BLOCK_RO
 spk_rc spk_stub_block(uint32_t sdh, int block, void *data, uint32_t size, int set);
 spk_rc spk_stub_record(uint32_t sdh, const char *format, ...);
 
+/* Name of the controller of an open sync domain, NULL for none (ScanPack.c) */
+const char *spk_stub_name(uint32_t sdh);
+
 #endif
