@@ -14,6 +14,11 @@ namespace ArenaNET
 			Dispose(false);
 		}
 
+		private void DisposeManagedResources()
+		{
+			DisposeUnmanagedResources();
+		}
+
 		private void DisposeUnmanagedResources()
 		{
 		}

@@ -18,6 +18,16 @@ internal partial class StringNode : ValueNode, IString
   {
   }
 
+  public unsafe String Value
+  {
+    get { return new String (Module1.GetStringValue (m_pBase)); }
+    set { Module1.Check (Module1.SetStringValue (m_pBase, value)); }
+  }
+
+  private void DisposeManaged ()
+  {
+  }
+
   [HandleProcessCorruptedStateExceptions]
   protected override void Dispose (bool disposing)
   {
@@ -62,6 +72,51 @@ internal partial class Integer : ValueNode, IInteger
 {
   public unsafe Integer (GenApi_3_3_BELRIREL.IBase *pBase)
     : base (pBase)
+  {
+  }
+
+  public unsafe Int64 Value
+  {
+    get
+    {
+      long value;
+      Module1.Check (Module1.GetIntegerValue (m_pBase, &value));
+      return value;
+    }
+    set { Module1.Check (Module1.SetIntegerValue (m_pBase, value)); }
+  }
+
+  public unsafe Int64 Min
+  {
+    get
+    {
+      long min, max, inc;
+      Module1.Check (Module1.GetIntegerInfo (m_pBase, &min, &max, &inc));
+      return min;
+    }
+  }
+
+  public unsafe Int64 Max
+  {
+    get
+    {
+      long min, max, inc;
+      Module1.Check (Module1.GetIntegerInfo (m_pBase, &min, &max, &inc));
+      return max;
+    }
+  }
+
+  public unsafe Int64 Inc
+  {
+    get
+    {
+      long min, max, inc;
+      Module1.Check (Module1.GetIntegerInfo (m_pBase, &min, &max, &inc));
+      return inc;
+    }
+  }
+
+  private void DisposeManaged ()
   {
   }
 
@@ -112,6 +167,41 @@ internal partial class Float : ValueNode, IFloat
   {
   }
 
+  public unsafe Double Value
+  {
+    get
+    {
+      double value;
+      Module1.Check (Module1.GetFloatValue (m_pBase, &value));
+      return value;
+    }
+    set { Module1.Check (Module1.SetFloatValue (m_pBase, value)); }
+  }
+
+  public unsafe Double Min
+  {
+    get
+    {
+      double min, max;
+      Module1.Check (Module1.GetFloatInfo (m_pBase, &min, &max));
+      return min;
+    }
+  }
+
+  public unsafe Double Max
+  {
+    get
+    {
+      double min, max;
+      Module1.Check (Module1.GetFloatInfo (m_pBase, &min, &max));
+      return max;
+    }
+  }
+
+  private void DisposeManaged ()
+  {
+  }
+
   [HandleProcessCorruptedStateExceptions]
   protected override void Dispose (bool disposing)
   {
@@ -156,6 +246,20 @@ internal partial class Command : ValueNode, ICommand
 {
   public unsafe Command (GenApi_3_3_BELRIREL.IBase *pBase)
     : base (pBase)
+  {
+  }
+
+  public unsafe void Execute ()
+  {
+    Module1.Check (Module1.ExecuteCommand (m_pBase));
+  }
+
+  public unsafe bool IsDone
+  {
+    get { return Module1.IsCommandDone (m_pBase) != 0; }
+  }
+
+  private void DisposeManaged ()
   {
   }
 
@@ -206,6 +310,15 @@ internal partial class Category : ValueNode, ICategory
   {
   }
 
+  public List<IValue> Features
+  {
+    get { throw new NotSupportedException ("Category features"); }
+  }
+
+  private void DisposeManaged ()
+  {
+  }
+
   [HandleProcessCorruptedStateExceptions]
   protected override void Dispose (bool disposing)
   {
@@ -250,6 +363,15 @@ internal partial class EnumEntry : ValueNode, IEnumEntry
 {
   public unsafe EnumEntry (GenApi_3_3_BELRIREL.IBase *pBase)
     : base (pBase)
+  {
+  }
+
+  public unsafe String Symbolic
+  {
+    get { return new String (Module1.GetEnumEntrySymbolic (m_pBase)); }
+  }
+
+  private void DisposeManaged ()
   {
   }
 
@@ -300,6 +422,20 @@ internal partial class Enumeration : ValueNode, IEnumeration
   {
   }
 
+  public unsafe IEnumEntry Entry
+  {
+    get { return new EnumEntry (Module1.GetEnumEntry (m_pBase)); }
+  }
+
+  public unsafe void FromString (String value)
+  {
+    Module1.Check (Module1.SetEnumValue (m_pBase, value));
+  }
+
+  private void DisposeManaged ()
+  {
+  }
+
   [HandleProcessCorruptedStateExceptions]
   protected override void Dispose (bool disposing)
   {
@@ -342,6 +478,15 @@ namespace ArenaNET
 {
 internal partial class Port : Base, IPort
 {
+  public unsafe Port (GenApi_3_3_BELRIREL.IBase *pBase)
+    : base (pBase)
+  {
+  }
+
+  private void DisposeManaged ()
+  {
+  }
+
   [HandleProcessCorruptedStateExceptions]
   protected override void Dispose (bool disposing)
   {
@@ -421,6 +566,57 @@ internal partial class Device : IDevice, IDisposable
     return this.m_pDevice;
   }
 
+  public unsafe INodeMap NodeMap
+  {
+    get { return new NodeMapRefClass (Module1.GetNodeMap (m_pDevice, 0)); }
+  }
+
+  public unsafe INodeMap TLStreamNodeMap
+  {
+    get { return new NodeMapRefClass (Module1.GetNodeMap (m_pDevice, 1)); }
+  }
+
+  public unsafe INodeMap TLDeviceNodeMap
+  {
+    get { return new NodeMapRefClass (Module1.GetNodeMap (m_pDevice, 2)); }
+  }
+
+  public unsafe bool IsConnected
+  {
+    get { return Module1.IsConnected (m_pDevice) != 0; }
+  }
+
+  public unsafe void StartStream (UInt64 numBuffers)
+  {
+    Module1.Check (Module1.StartStream (m_pDevice, numBuffers));
+  }
+
+  public unsafe void StopStream ()
+  {
+    Module1.Check (Module1.StopStream (m_pDevice));
+  }
+
+  public unsafe IBuffer GetBuffer (UInt64 timeout)
+  {
+    global::Arena.IBuffer *pBuffer;
+    Module1.Check (Module1.GetBuffer (m_pDevice, timeout, &pBuffer));
+    return new Buffer (pBuffer);
+  }
+
+  public unsafe void RequeueBuffer (IBuffer buffer)
+  {
+    Module1.Check (Module1.RequeueBuffer (m_pDevice, ((Buffer)buffer).GetCore ()));
+  }
+
+  // The device belongs to its system (DestroyDevice); nothing to release here.
+  private void DisposeManaged ()
+  {
+  }
+
+  private void DisposeNative ()
+  {
+  }
+
   [HandleProcessCorruptedStateExceptions]
   protected virtual void Dispose (bool disposing)
   {
@@ -486,6 +682,50 @@ internal partial class NodeMapRefClass : INodeMap, IDisposable
     return this.m_pNodeMap;
   }
 
+  public unsafe INode GetNode (String name)
+  {
+    GenApi_3_3_BELRIREL.IBase *pNode = Module1.GetNode (m_pNodeMap, name);
+    if (pNode == null)
+    {
+      return null;
+    }
+
+    switch (Module1.NodeInterfaceType (pNode))
+    {
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfIInteger:
+        return new Integer (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfIBoolean:
+        return new Boolean (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfICommand:
+        return new Command (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfIFloat:
+        return new Float (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfIString:
+        return new StringNode (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfIRegister:
+        return new Register (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfICategory:
+        return new Category (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfIEnumeration:
+        return new Enumeration (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfIEnumEntry:
+        return new EnumEntry (pNode);
+      case GenApi_3_3_BELRIREL._EInterfaceType.intfIPort:
+        return new Port (pNode);
+      default:
+        return new ValueNode (pNode);
+    }
+  }
+
+  public unsafe void InvalidateNodes ()
+  {
+    Module1.Check (Module1.InvalidateNodes (m_pNodeMap));
+  }
+
+  private void DisposeManaged ()
+  {
+  }
+
   public void Dispose ()
   {
     Dispose (true);
@@ -502,6 +742,35 @@ internal partial class DeviceInfo : IDeviceInfo, IDisposable
   public unsafe DeviceInfo (global::Arena.DeviceInfo *pDeviceInfo)
   {
     this.m_pDeviceInfo = pDeviceInfo;
+  }
+
+  public virtual unsafe global::Arena.DeviceInfo *GetCore ()
+  {
+    return this.m_pDeviceInfo;
+  }
+
+  public unsafe String IpAddressStr
+  {
+    get { return new String (Module1.DeviceInfoIpAddress (m_pDeviceInfo)); }
+  }
+
+  public unsafe String ModelName
+  {
+    get { return new String (Module1.DeviceInfoModelName (m_pDeviceInfo)); }
+  }
+
+  public unsafe Int64 MacAddress
+  {
+    get { return Module1.DeviceInfoMacAddress (m_pDeviceInfo); }
+  }
+
+  // The device information belongs to the system's device list.
+  private void DisposeManaged ()
+  {
+  }
+
+  private void DisposeNative ()
+  {
   }
 
   [HandleProcessCorruptedStateExceptions]
@@ -557,6 +826,14 @@ public partial class FeatureStream : IDisposable
 {
   private unsafe global::Arena.FeatureStream *m_pFeatureStream;
 
+  private void DisposeManaged ()
+  {
+  }
+
+  private void DisposeNative ()
+  {
+  }
+
   [HandleProcessCorruptedStateExceptions]
   protected virtual void Dispose (bool disposing)
   {
@@ -592,6 +869,10 @@ internal partial class OverlayInfo : IOverlayInfo, IDisposable
   public unsafe OverlayInfo (global::Arena.OverlayInfo *pOverlayInfo)
   {
     this.m_pOverlayInfo = pOverlayInfo;
+  }
+
+  private void DisposeManaged ()
+  {
   }
 
   [HandleProcessCorruptedStateExceptions]
@@ -684,6 +965,14 @@ internal partial class InterfaceInfo : IInterfaceInfo, IDisposable
     this.m_pDeviceInfo = pDeviceInfo;
   }
 
+  private void DisposeManaged ()
+  {
+  }
+
+  private void DisposeNative ()
+  {
+  }
+
   [HandleProcessCorruptedStateExceptions]
   protected virtual void Dispose (bool disposing)
   {
@@ -740,6 +1029,14 @@ public partial class Socket : IDisposable
   public unsafe Socket (global::Arena.Socket *pSocket)
   {
     this.m_pSocket = pSocket;
+  }
+
+  private void DisposeManaged ()
+  {
+  }
+
+  private void DisposeNative ()
+  {
   }
 
   [HandleProcessCorruptedStateExceptions]

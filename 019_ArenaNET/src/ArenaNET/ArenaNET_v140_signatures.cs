@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 namespace ArenaNET
 {
-	public enum EPfncFormat : System.UInt64
+	public enum EPfncFormat : global::System.UInt64
 	{
 		Mono1p = 16842807ul,
 		Mono2p = 16908344ul,
@@ -605,8 +605,8 @@ namespace ArenaNET
 	{
 		public Byte id;
 		public Byte polarity;
-		public System.UInt64 timestamp;
-		public System.UInt64 gvspBlockId;
+		public global::System.UInt64 timestamp;
+		public global::System.UInt64 gvspBlockId;
 	} // EvsRawTriggerEvent
 } // ArenaNET
 namespace ArenaNET
@@ -615,9 +615,9 @@ namespace ArenaNET
 	public interface IBase
 	{
 		EAccessMode AccessMode { get; }
-		Boolean IsAvailable { [return: MarshalAs(UnmanagedType.U1)] get; }
-		Boolean IsReadable { [return: MarshalAs(UnmanagedType.U1)] get; }
-		Boolean IsWritable { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool IsAvailable { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool IsReadable { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool IsWritable { [return: MarshalAs(UnmanagedType.U1)] get; }
 		
 	} // IBase
 } // ArenaNET
@@ -625,7 +625,7 @@ namespace ArenaNET
 {
 	public interface IBoolean : IValue
 	{
-		Boolean Value { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)]set; }
+		bool Value { [return: MarshalAs(UnmanagedType.U1)] get; [param: MarshalAs(UnmanagedType.U1)]set; }
 
 	} // IBoolean
 } // ArenaNET
@@ -633,24 +633,24 @@ namespace ArenaNET
 {
 	public interface IBuffer
 	{
-		System.IntPtr NativePtr { get; }
+		global::System.IntPtr NativePtr { get; }
 		Byte[] DataArray { get; }
 		UInt32 SizeFilled { get; }
 		UInt32 PayloadSize { get; }
 		UInt32 SizeOfBuffer { get; }
-		System.UInt64 FrameId { get; }
+		global::System.UInt64 FrameId { get; }
 		EBufferPayloadType PayloadType { get; }
-		Boolean HasImageData { [return: MarshalAs(UnmanagedType.U1)] get; }
-		Boolean HasChunkData { [return: MarshalAs(UnmanagedType.U1)] get; }
-		Boolean IsCompressedImage { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool HasImageData { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool HasChunkData { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool IsCompressedImage { [return: MarshalAs(UnmanagedType.U1)] get; }
 		ArenaNET.IImage AsImage();
 		ArenaNET.IChunkData AsChunkData();
 		ArenaNET.ICompressedImage AsCompressedImage();
-		Boolean IsIncomplete { [return: MarshalAs(UnmanagedType.U1)] get; }
-		Boolean DataIsLargerThanBuffer { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool IsIncomplete { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool DataIsLargerThanBuffer { [return: MarshalAs(UnmanagedType.U1)] get; }
 		[return: MarshalAs(UnmanagedType.U1)]
-		Boolean VerifyCRC();
-		System.IntPtr PrivateUserData { get; }
+		bool VerifyCRC();
+		global::System.IntPtr PrivateUserData { get; }
 		
 	} // IBuffer
 } // ArenaNET
@@ -676,7 +676,7 @@ namespace ArenaNET
 	public interface ICommand : IValue
 	{
 		void Execute();
-		Boolean IsDone { [return: MarshalAs(UnmanagedType.U1)] get; }
+		bool IsDone { [return: MarshalAs(UnmanagedType.U1)] get; }
 
 	} // ICommand
 } // ArenaNET
@@ -685,10 +685,160 @@ namespace ArenaNET
 	public interface ICompressedImage : IBuffer
 	{
 		EPfncFormat PixelFormat { get; }
-		System.UInt64 Timestamp { get; }
-		System.UInt64 TimestampNs { get; }
-		System.UInt64 LeaderReceivedTimestamp { get; }
+		global::System.UInt64 Timestamp { get; }
+		global::System.UInt64 TimestampNs { get; }
+		global::System.UInt64 LeaderReceivedTimestamp { get; }
 		new ArenaNET.IChunkData AsChunkData();
 
 	} // ICompressedImage
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IDevice
+	{
+		ArenaNET.INodeMap NodeMap { get; }
+		ArenaNET.INodeMap TLStreamNodeMap { get; }
+		ArenaNET.INodeMap TLDeviceNodeMap { get; }
+		bool IsConnected { [return: MarshalAs(UnmanagedType.U1)] get; }
+		void StartStream(global::System.UInt64 numBuffers);
+		void StopStream();
+		ArenaNET.IBuffer GetBuffer(global::System.UInt64 timeout);
+		void RequeueBuffer(ArenaNET.IBuffer buffer);
+		delegate void del(ArenaNET.IImage image);
+
+	} // IDevice
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IDeviceInfo
+	{
+		String IpAddressStr { get; }
+		String ModelName { get; }
+		Int64 MacAddress { get; }
+
+	} // IDeviceInfo
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IEnumEntry : IValue
+	{
+		String Symbolic { get; }
+
+	} // IEnumEntry
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IEnumeration : IValue
+	{
+		ArenaNET.IEnumEntry Entry { get; }
+		void FromString(String value);
+
+	} // IEnumeration
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IFloat : IValue
+	{
+		Double Value { get; set; }
+		Double Min { get; }
+		Double Max { get; }
+
+	} // IFloat
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IImage : IBuffer
+	{
+
+	} // IImage
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IInteger : IValue
+	{
+		Int64 Value { get; set; }
+		Int64 Min { get; }
+		Int64 Max { get; }
+		Int64 Inc { get; }
+
+	} // IInteger
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IInterfaceInfo
+	{
+
+	} // IInterfaceInfo
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface INode : IBase
+	{
+
+	} // INode
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface INodeMap
+	{
+		ArenaNET.INode GetNode(String name);
+		void InvalidateNodes();
+
+	} // INodeMap
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IOverlayInfo
+	{
+
+	} // IOverlayInfo
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IPort : INode
+	{
+
+	} // IPort
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IRegister : IValue
+	{
+
+	} // IRegister
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface ISelector
+	{
+
+	} // ISelector
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IString : IValue
+	{
+		String Value { get; set; }
+
+	} // IString
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface ISystem
+	{
+		global::System.Collections.Generic.List<ArenaNET.IDeviceInfo> Devices { get; }
+		void UpdateDevices(global::System.UInt64 timeout);
+		ArenaNET.IDevice CreateDevice(ArenaNET.IDeviceInfo deviceInfo);
+		void DestroyDevice(ArenaNET.IDevice device);
+		void ForceIp(global::System.UInt64 macAddress, global::System.UInt64 ipAddress, global::System.UInt64 subnetMask, global::System.UInt64 defaultGateway);
+		delegate void del(ArenaNET.IDevice device);
+
+	} // ISystem
+} // ArenaNET
+namespace ArenaNET
+{
+	public interface IValue : INode
+	{
+
+	} // IValue
 } // ArenaNET

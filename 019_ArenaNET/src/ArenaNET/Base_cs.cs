@@ -19,6 +19,31 @@ namespace ArenaNET
 			Dispose(false);
 		}
 
+		public unsafe EAccessMode AccessMode
+		{
+			get { return Trans.FromNativeAccessMode(Module1.NodeAccessMode(m_pBase)); }
+		}
+
+		public bool IsAvailable
+		{
+			get { return AccessMode != EAccessMode.NI && AccessMode != EAccessMode.NA; }
+		}
+
+		public bool IsReadable
+		{
+			get { return AccessMode == EAccessMode.RO || AccessMode == EAccessMode.RW; }
+		}
+
+		public bool IsWritable
+		{
+			get { return AccessMode == EAccessMode.WO || AccessMode == EAccessMode.RW; }
+		}
+
+		// The node belongs to its node map; nothing to release here.
+		private void DisposeManagedResources()
+		{
+		}
+
 		private void DisposeUnmanagedResources()
 		{
 		}

@@ -2,6 +2,7 @@ using System;
 using GenApi_3_3_BELRIREL;
 using GenICam_3_3_BELRIREL;
 using EBayerAlgorithmCPP = Arena._EBayerAlgorithm;
+using PfncFormat_ = SaveNET.PfncFormat;
 
 namespace ArenaNET
 {

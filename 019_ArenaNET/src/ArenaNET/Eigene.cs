@@ -14,6 +14,10 @@ namespace ArenaNET
 		{
 		}
 
+		private void DisposeManagedResources()
+		{
+		}
+
 		private void DisposeUnmanagedResources()
 		{
 		}
@@ -59,6 +63,10 @@ namespace ArenaNET
 		{
 		}
 
+		private void DisposeManagedResources()
+		{
+		}
+
 		private void DisposeUnmanagedResources()
 		{
 		}
@@ -100,6 +108,24 @@ namespace ArenaNET
 		{
 		}
 
+		public unsafe bool Value
+		{
+			get
+			{
+				int value;
+				Module1.Check(Module1.GetBooleanValue(m_pBase, &value));
+				return value != 0;
+			}
+			set
+			{
+				Module1.Check(Module1.SetBooleanValue(m_pBase, value ? 1 : 0));
+			}
+		}
+
+		private void DisposeManagedResources()
+		{
+		}
+
 		private void DisposeUnmanagedResources()
 		{
 		}
@@ -138,6 +164,10 @@ namespace ArenaNET
 	{
 		public unsafe Register(GenApi_3_3_BELRIREL.IBase *pBase)
 			: base(pBase)
+		{
+		}
+
+		private void DisposeManagedResources()
 		{
 		}
 

@@ -612,6 +612,29 @@ namespace Arena
     {
         private long _data;
     }
+
+    internal enum _EBayerAlgorithm
+    {
+        DirectionalInterpolation,
+        AdaptiveHomogeneityDirected,
+        DirectionalFilter
+    }
+
+    internal enum _EPixelEndianness
+    {
+        PixelEndiannessUnknown,
+        PixelEndiannessLittle,
+        PixelEndiannessBig
+    }
+
+    internal enum _EBufferPayloadType
+    {
+        BufferPayloadTypeImage = 1,
+        BufferPayloadTypeChunkData = 4,
+        BufferPayloadTypeImageExtendedChunk = 16385,
+        BufferPayloadTypeCompressedImage = 1001,
+        BufferPayloadTypeCompressedImageExtendedChunk = 1002
+    }
 }
 
 namespace ArenaNET
@@ -630,6 +653,7 @@ namespace ArenaNET
     {
         DirectionalInterpolation,
         AdaptiveHomogeneityDirected,
+        DirectionalFilter,
         _UndefinedAlgorithm
     }
 
