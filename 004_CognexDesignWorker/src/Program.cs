@@ -27,7 +27,6 @@ namespace CognexDesignWorker
 			using (var server = PipeTransport.CreateClientPipe(serverName))
 			{
 				server.Connect();
-				server.ReadMode = PipeTransmissionMode.Message;
 				HandleServer(server);
 			}
 		}

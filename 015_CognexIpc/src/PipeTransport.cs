@@ -18,7 +18,7 @@ namespace CognexIpc
         /// <returns>返回创建的管道服务端</returns>
         public static NamedPipeServerStream CreateServerPipe(string pipeNameSuffix)
         {
-            return new NamedPipeServerStream(PipeName + pipeNameSuffix, PipeDirection.InOut, 1, PipeTransmissionMode.Message, PipeOptions.None);
+            return new NamedPipeServerStream(PipeName + pipeNameSuffix, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.None);
         }
 
         /// <summary>
@@ -42,10 +42,12 @@ namespace CognexIpc
         /// <param name="pipe">管道</param>
         /// <param name="data">消息</param>
         /// <param name="isServer">写入管道是服务端还是客户端</param>
-        public static void WriteMessage(PipeStream pipe, byte[] data, bool? isServer)
+        public static void WriteMessage(PipeStream pipe, byte[] data, bool? isServer = null)
         {
+            // 消息前写入4字节长度: 字节模式下(Mono不支持消息模式)对方也能分清每条消息
+            pipe.Write(System.BitConverter.GetBytes(data.Length), 0, 4);
             pipe.Write(data, 0, data.Length);
-            pipe.WaitForPipeDrain();
+            SafeDrain(pipe);
         }
 
         /// <summary>
@@ -54,21 +56,22 @@ namespace CognexIpc
         /// <param name="pipe">管道</param>
         /// <param name="isServer">写入管道是服务端还是客户端</param>
         /// <returns>读取到的数据</returns>
-        public static byte[] ReadMessage(PipeStream pipe, bool? isServer)
+        public static byte[] ReadMessage(PipeStream pipe, bool? isServer = null)
         {
             using (var localMemoryStream = new MemoryStream())
             {
                 var buffer = new byte[4096];
+                var remaining = new BinaryReader(pipe).ReadInt32();
                 do
                 {
-                    var readLength = pipe.Read(buffer, 0, buffer.Length);
+                    var readLength = pipe.Read(buffer, 0, System.Math.Min(buffer.Length, remaining));
                     if (readLength == 0)
                     {
                         break;
                     }
                     localMemoryStream.Write(buffer, 0, readLength);
                 }
-                while (!pipe.IsMessageComplete);
+                while ((remaining -= readLength) > 0);
                 return localMemoryStream.ToArray();
             }
         }
@@ -103,7 +106,7 @@ namespace CognexIpc
         /// </summary>
         /// <param name="pipe">管道</param>
         /// <param name="isServer">写入管道是服务端还是客户端</param>
-        public static void WriteOk(PipeStream pipe, bool isServer)
+        public static void WriteOk(PipeStream pipe, bool isServer = default)
         {
             WriteStr(pipe, IpcConstants.ResponseOk, isServer);
         }
@@ -113,7 +116,7 @@ namespace CognexIpc
         /// </summary>
         /// <param name="pipe">管道</param>
         /// <param name="isServer">写入管道是服务端还是客户端</param>
-        public static void WriteErr(PipeStream pipe, bool isServer)
+        public static void WriteErr(PipeStream pipe, bool isServer = default)
         {
             WriteStr(pipe, IpcConstants.ResponseErr, isServer);
         }
@@ -124,7 +127,7 @@ namespace CognexIpc
         /// <param name="pipe">管道</param>
         /// <param name="str"></param>
         /// <param name="isServer">写入管道是服务端还是客户端</param>
-        public static void WriteStr(PipeStream pipe, string str, bool isServer)
+        public static void WriteStr(PipeStream pipe, string str, bool isServer = default)
         {
             var resultData = PayloadSerializer.SerializeString(str);
             WriteMessage(pipe, resultData, null);

@@ -242,7 +242,6 @@ namespace PriraTor.AlignmentObjects.HelperClasses.CognexHelpers.Ipc
 						}
 
 						// Connected in time
-						serverPipe.ReadMode = PipeTransmissionMode.Message;
 
 						PipeTransport.WriteStr(serverPipe, command);
 						if (!TryReadAck(serverPipe, out error))
@@ -254,7 +253,8 @@ namespace PriraTor.AlignmentObjects.HelperClasses.CognexHelpers.Ipc
 						byte[] arg1Bytes = PayloadSerializer.SerializeVpObject(arg1);
 						PipeTransport.WriteMessage(serverPipe, arg1Bytes);
 
-						if (arg2 != null)
+						// A two-argument command takes its second argument even when it is null (the worker waits for it)
+						if (typeof(T2) != typeof(object))
 						{
 							if (!TryReadAck(serverPipe, out error))
 							{
