@@ -503,8 +503,8 @@ namespace PriraTor.AlignmentObjects.UIControls
                     {
                         visualControl.SetAOICenter(
                             new PointF((float)aoiComponent.Aoi.CenterLocation.Point.X, (float)aoiComponent.Aoi.CenterLocation.Point.Y),
-                            resetZoom: false,
-                            overrideOffset: false);
+                            false,
+                            false);
                     };
 
                     aoiComponent.Aoi.Size.WidthChanged += (_, __) =>
@@ -987,11 +987,11 @@ namespace PriraTor.AlignmentObjects.UIControls
             {
                 if (alignmentComponent.ExecuteComponentOnly)
                 {
-                    alignmentComponent.ResetComponentPrimaryExecution(forceReset: true);
+                    alignmentComponent.ResetComponentPrimaryExecution(true);
                 }
                 else
                 {
-                    alignmentComponent.RecursiveResetComponentPrimaryExecution(forceReset: true);
+                    alignmentComponent.RecursiveResetComponentPrimaryExecution(true);
                 }
 
                 await alignmentComponent.Parent.ExecuteComponentPrimaryAsync(alignmentComponent);

@@ -473,7 +473,7 @@ namespace PriraTor.AlignmentObjects.UIControls
                 grid.Rows.Clear();
             }
 
-            alignmentObject.UpdateAllComponentsUsedInAO(includePathData: false);
+            alignmentObject.UpdateAllComponentsUsedInAO(false);
 
             LoadSensorsGrid();
             LoadOperatorsGrid();
@@ -486,7 +486,7 @@ namespace PriraTor.AlignmentObjects.UIControls
         }
         private void ReloadAllGrids()
         {
-            alignmentObject.UpdateAllComponentsUsedInAO(includePathData: false);
+            alignmentObject.UpdateAllComponentsUsedInAO(false);
 
             LoadSensorsGrid();
             LoadOperatorsGrid();
@@ -1146,7 +1146,7 @@ namespace PriraTor.AlignmentObjects.UIControls
         {
             var newSensor = (SensorComponent)Factory.Construct(AlignmentComponentTools.SensorCamera, new object[] {
                 AlignmentComponentTypes.Sensor.ToString() });
-            newSensor.Name = alignmentObject.GetNameForComponent(newSensor, overrideNameCheck: false);
+            newSensor.Name = alignmentObject.GetNameForComponent(newSensor, false);
             AddComponent(sensorsGrid, newSensor);
         }
 
@@ -1157,7 +1157,7 @@ namespace PriraTor.AlignmentObjects.UIControls
         {
             var newOp = (OperatorComponent)Factory.Construct(AlignmentComponentTools.OperatorSubtract, new object[] {
                 AlignmentComponentTypes.Operator.ToString() });
-            newOp.Name = alignmentObject.GetNameForComponent(newOp, overrideNameCheck: false);
+            newOp.Name = alignmentObject.GetNameForComponent(newOp, false);
             AddComponent(operatorsGrid, newOp);
         }
 
@@ -1407,7 +1407,7 @@ namespace PriraTor.AlignmentObjects.UIControls
                 }
                 alignmentObject.ResetPrimaryExecution();
                 await Task.Run(() => alignmentObject.QueueAllSensorScanControllerCommands());
-                await alignmentObject.ExecutePrimaryAsync(holdResults: false);
+                await alignmentObject.ExecutePrimaryAsync(false);
                 
                 // Run could take 100s of ms, if the user closed early: do not touch UI or extra processing
                 if (_isClosing || !_isUiReady || this.IsDisposed || !this.IsHandleCreated)
@@ -1941,7 +1941,7 @@ namespace PriraTor.AlignmentObjects.UIControls
             {
                 _subscribedDb.DatabasePathChanged -= AODatabase_DatabasePathChanged;
             }
-            DataInterface.DataInterface.alignmentObjectEdited.AsyncFire(alignmentObject.Name);
+            EventHelper.AsyncFire(DataInterface.DataInterface.alignmentObjectEdited, alignmentObject.Name);
         }
 
         private void Form1_Resize(object sender, EventArgs e)
@@ -2017,7 +2017,7 @@ namespace PriraTor.AlignmentObjects.UIControls
                 AODatabase newDb;
                 try
                 {
-                    newDb = new AODatabase(selectedPath, isInMemory: false);
+                    newDb = new AODatabase(selectedPath, false);
                     newDb.Load();
                 }
                 catch (Exception ex)

@@ -131,8 +131,8 @@ namespace PriraTor.AlignmentObjects.UIControls
                     var res = Cfg.ApplyAcquisitionSource(
                         AcquisitionSource.ImageDatabase,
                         _ao.aODatabase,
-                        setSensorDbOverride: () => _ao.SetSensorDBOverride(),
-                        clearSensorDbOverride: () => _ao.ClearAllDBOverrides());
+                        () => _ao.SetSensorDBOverride(),
+                        () => _ao.ClearAllDBOverrides());
 
                     if (!res.Success)
                     {
@@ -158,8 +158,8 @@ namespace PriraTor.AlignmentObjects.UIControls
                 var res = Cfg.ApplyAcquisitionSource(
                     AcquisitionSource.ImageDatabase,
                     _ao.aODatabase,
-                    setSensorDbOverride: () => _ao.SetSensorDBOverride(),
-                    clearSensorDbOverride: () => _ao.ClearAllDBOverrides());
+                    () => _ao.SetSensorDBOverride(),
+                    () => _ao.ClearAllDBOverrides());
 
                 if (!res.Success)
                 {
@@ -221,8 +221,8 @@ namespace PriraTor.AlignmentObjects.UIControls
             var res = Cfg.ApplyAcquisitionSource(
                 AcquisitionSource.LiveCamera,
                 _ao.aODatabase,
-                setSensorDbOverride: () => _ao.SetSensorDBOverride(),
-                clearSensorDbOverride: () => _ao.ClearAllDBOverrides());
+                () => _ao.SetSensorDBOverride(),
+                () => _ao.ClearAllDBOverrides());
 
             if (!res.Success)
             {
@@ -243,8 +243,8 @@ namespace PriraTor.AlignmentObjects.UIControls
             var res = Cfg.ApplyAcquisitionSource(
                 AcquisitionSource.ImageDatabase,
                 _ao.aODatabase,
-                setSensorDbOverride: () => _ao.SetSensorDBOverride(),
-                clearSensorDbOverride: () => _ao.ClearAllDBOverrides());
+                () => _ao.SetSensorDBOverride(),
+                () => _ao.ClearAllDBOverrides());
 
             if (!res.Success)
             {

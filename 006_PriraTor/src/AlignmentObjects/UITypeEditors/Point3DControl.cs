@@ -72,7 +72,7 @@ namespace PriraTor.AlignmentObjects.UITypeEditors
             point.x = (float)X.Value;
             if (PointUpdated != null)
             {
-                PointUpdated.AsyncFire(point);
+                EventHelper.AsyncFire(PointUpdated, point);
             }
         }
 
@@ -81,7 +81,7 @@ namespace PriraTor.AlignmentObjects.UITypeEditors
             point.y = (float)Y.Value;
             if (PointUpdated != null)
             {
-                PointUpdated.AsyncFire(point);
+                EventHelper.AsyncFire(PointUpdated, point);
             }
         }
 
@@ -90,7 +90,7 @@ namespace PriraTor.AlignmentObjects.UITypeEditors
             point.z = (float)Z.Value;
             if (PointUpdated != null)
             {
-                PointUpdated.AsyncFire(point);
+                EventHelper.AsyncFire(PointUpdated, point);
             }
         }
 

@@ -222,7 +222,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
 
             try
             {
-                FileName = ImageHelper.SaveBitmapToTempFile(Properties.Resources.IpgpLogo);
+                FileName = ImageHelper.SaveBitmapToTempFile(Properties.Resources.ZalmetoLogo);
             }
             catch { }
 
