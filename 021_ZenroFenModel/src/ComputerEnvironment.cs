@@ -6,7 +6,6 @@ using System.Linq;
 using System.Management;
 using System.Text;
 using System.Threading.Tasks;
-using EvrariaApplicationHelpers;
 using System.Diagnostics;
 using ZenroFen.Model;
 

@@ -1,4 +1,5 @@
 using System;
+using ZeroConfNetwork;
 using System.Runtime.CompilerServices;
 
 namespace ZenroFen.Model

@@ -11,6 +11,8 @@ namespace ZenroFen.Model
         public static readonly string Underscore = "_";
 
         public static readonly string Backslash = "\\";
+        public static readonly char BackslashAsCharacter = '\\';
+        public static readonly char ForwardSlashAsCharacter = '/';
         public static readonly string Comma = ",";
         public static readonly string CommaSpace = ", ";
         public static readonly string Period = ".";

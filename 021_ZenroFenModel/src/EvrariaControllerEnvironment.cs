@@ -54,7 +54,7 @@ namespace ZenroFen.Model
 					}), "SaveControllerUptime & SaveEmulationStatus"), logger);
 					Task.WaitAll(tasks.Select(x => x.Task).ToArray());
 				}
-				catch (AggregateException e) { e.LogAggregateException(logger); }
+				catch (AggregateException e) { e.LogAggregateException(logger, null); }
 				catch (Exception e) { logger.Error(e); }
 		}
 
@@ -78,9 +78,9 @@ namespace ZenroFen.Model
 								int[] columnWidth = { "Part".Length, "Version".Length, "Description".Length };
 								foreach (var versionPackage in controllerEnvironment.ControllerSoftwareVersions.VersionInfo)
 								{
-									AdjustColumnWidth(columnWidth, 0, versionPackage.Part.Length);
-									AdjustColumnWidth(columnWidth, 1, versionPackage.Version.Length);
-									AdjustColumnWidth(columnWidth, 2, versionPackage.Description.Length);
+									columnWidth.AdjustColumnWidth(0, versionPackage.Part.Length);
+									columnWidth.AdjustColumnWidth(1, versionPackage.Version.Length);
+									columnWidth.AdjustColumnWidth(2, versionPackage.Description.Length);
 								}
 
 								updateWriter.Write("Part".PadRight(columnWidth[0], ' ') + " ");
@@ -341,7 +341,7 @@ namespace ZenroFen.Model
 					i = Task.WaitAny(tlist.Select(x => x.Task).ToArray());
 					tlist[i]?.Task?.Exception?.LogAggregateException(logger, tlist[i]?.Name);
 				}
-				catch (AggregateException e) { e.LogAggregateException(logger); }
+				catch (AggregateException e) { e.LogAggregateException(logger, null); }
 				catch (Exception e) { logger.Error(e); }
 				tlist.RemoveAt(i);
 				jackson?.Invoke();

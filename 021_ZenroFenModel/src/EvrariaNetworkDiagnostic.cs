@@ -1,4 +1,5 @@
 using System;
+using ZeroConfNetwork;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -393,7 +394,7 @@ namespace ZenroFen.Model
 
 							uint outgoingIPAddress = 0;
 
-							if(RetryScanPack<SPK_RC>(
+							if(RetryScanPack(
 								() => { return (SPK_RC)(spk_get_outgoing_interface_address(scanner_sdhandle, ref outgoingIPAddress)); },
 								ScanPackMaxRetries, ScanPackIntraRetryDelay_msec) == SPK_RC.SPK_OPERATION_OK)
 							{

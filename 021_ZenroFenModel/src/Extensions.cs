@@ -1,4 +1,5 @@
 using System;
+using ZeroConfNetwork;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -36,6 +37,19 @@ namespace ZenroFen.Model
             return sb.ToString(); 
         }
 
+        /// <summary>
+        /// Appends the message of an exception and of its inner exceptions, one a line, down to a
+        /// given number of levels.
+        /// </summary>
+        public static StringBuilder AppendException(this StringBuilder sb, Exception except, int maxLevels)
+        {
+            for (int level = 0; except != null && level < maxLevels; ++level, except = except.InnerException)
+            {
+                sb.AppendLine(except.Message);
+            }
+            return sb;
+        }
+
         public static string Windowsified(this string input)
         {
             return input.Replace(Definitions.ForwardSlashAsCharacter, Definitions.BackslashAsCharacter);
@@ -70,6 +84,14 @@ namespace ZenroFen.Model
             {
                 return UtilityMethods.ConstructDeviceDescription(laserInfo, containedString);
             }
+        }
+
+        /// <summary>
+        /// Tells whether an archive name is already taken in a list of file pairs (names compared ignoring case).
+        /// </summary>
+        internal static bool Holds(this List<FilePair> filePairs, string archiveFileName)
+        {
+            return filePairs.Any(x => string.Equals(x.ArchiveFileName, archiveFileName, StringComparison.InvariantCultureIgnoreCase));
         }
 
         /// <summary>

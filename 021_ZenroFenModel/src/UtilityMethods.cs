@@ -1,4 +1,5 @@
 using System;
+using ZeroConfNetwork;
 using System.Text;
 using System.Security.Cryptography;
 using System.Management;

@@ -1,5 +1,6 @@
 using NLog;
 using System;
+using ZeroConfNetwork;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -129,6 +130,10 @@ namespace ZenroFen.Model
             //This method circumvents HttpClientHandler's own BindIPEndPoint logic, inserting custom callback logic to be invoked when the actual request is kicked off
 
             var fieldInfo = handler.GetType().GetField("_startRequest", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            if (fieldInfo == null)  // Mono's handler has no such field: it keeps the default binding
+            {
+                return handler;
+            }
             var startRequest = (Action<object>)fieldInfo.GetValue(handler);
             Action<object> customStartRequest = obj =>
             {

@@ -48,6 +48,36 @@ namespace Utilities.Logging
         /// <summary>
         /// Emulator configuration
         /// </summary>
-        EmulatorConfiguration
+        EmulatorConfiguration,
+
+        /// <summary>
+        /// General message (problem report collectors).
+        /// </summary>
+        General,
+
+        /// <summary>
+        /// Information (problem report collectors).
+        /// </summary>
+        Information,
+
+        /// <summary>
+        /// Debugging output.
+        /// </summary>
+        Debug,
+
+        /// <summary>
+        /// Processing of core files.
+        /// </summary>
+        CoreFileProcessing,
+
+        /// <summary>
+        /// Data trace.
+        /// </summary>
+        DataTrace,
+
+        /// <summary>
+        /// Debugging output that was not expected.
+        /// </summary>
+        UnexpectedDebuggingOutput
     }
 }
