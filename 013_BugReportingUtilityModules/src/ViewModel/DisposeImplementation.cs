@@ -18,9 +18,9 @@ namespace BugReportingUtilityModules.ViewModel
         
         protected virtual void Dispose(bool disposing)
         {
-            UtilityMethods.DisposeImplementation(disposing, ref this.isDisposed, unmanagedDisposeAction: null, disposeAction: () =>
+            UtilityMethods.DisposeImplementation(disposing, ref this.isDisposed, actUnmanaged: null, actManaged: () =>
             {
-            }, invalidateAction: null);                        
+            }, actCallBase: null);                        
         }
 
         private bool isDisposed;

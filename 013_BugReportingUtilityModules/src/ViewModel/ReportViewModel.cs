@@ -71,16 +71,16 @@ namespace BugReportingUtilityModules.ViewModel
                 }
 
                 Func<object, bool> isValidated = (x => (this.IsFormValidated && this.IsSendReportEnabled && !this.IsFileOperationPending && !this.IsExiting));
-                this.SendReport = new RelayCommand(this, (x => this.GenerateReportExecute(new SendSaveOptionsBox(SendSaveOptionsBox.SendSaveOptions.Send, "Send Report Succeeded", "Send Report Failure"))), isValidated);
-                this.SaveReport = new RelayCommand(this, (x => this.GenerateReportExecute(new SendSaveOptionsBox(SendSaveOptionsBox.SendSaveOptions.Save, "Save Report Succeeded", "Save Report Failure"))), x => this.IsFormValidated && !this.IsFileOperationPending && !this.IsExiting);
-                this.SendAndSaveReport = new RelayCommand(this, (x => this.GenerateReportExecute(new SendSaveOptionsBox(SendSaveOptionsBox.SendSaveOptions.SendAndSave, "Send & Save Report Succeeded", "Send & Save Report Failure"))), isValidated);
-                this.CancelReport = new RelayCommand(this, delegate (object x)
+                this.SendReport = new Utilities.Command(this, (x => this.GenerateReportExecute(new SendSaveOptionsBox(SendSaveOptionsBox.SendSaveOptions.Send, "Send Report Succeeded", "Send Report Failure"))), isValidated);
+                this.SaveReport = new Utilities.Command(this, (x => this.GenerateReportExecute(new SendSaveOptionsBox(SendSaveOptionsBox.SendSaveOptions.Save, "Save Report Succeeded", "Save Report Failure"))), x => this.IsFormValidated && !this.IsFileOperationPending && !this.IsExiting);
+                this.SendAndSaveReport = new Utilities.Command(this, (x => this.GenerateReportExecute(new SendSaveOptionsBox(SendSaveOptionsBox.SendSaveOptions.SendAndSave, "Send & Save Report Succeeded", "Send & Save Report Failure"))), isValidated);
+                this.CancelReport = new Utilities.Command(this, delegate (object x)
                 {
                     this.IsCancellingUpload = true;
                     this.cancellationTokenSource.Cancel();
                 }, x => !this.IsExiting);
 
-                this.AddAttachment = new RelayCommand(this, delegate (object x)
+                this.AddAttachment = new Utilities.Command(this, delegate (object x)
                 {
                     try
                     {
@@ -100,7 +100,7 @@ namespace BugReportingUtilityModules.ViewModel
                     }
                 }, (o => (this.theReport != null) && !this.IsFileOperationPending && !this.ArchiveGenerated && !this.IsExiting));
 
-                this.RemoveAttachment = new RelayCommand(this, delegate (object x)
+                this.RemoveAttachment = new Utilities.Command(this, delegate (object x)
                 {
                     try
                     {
@@ -115,7 +115,12 @@ namespace BugReportingUtilityModules.ViewModel
                 }, (o => (this.theReport != null) && !this.IsFileOperationPending && !this.ArchiveGenerated && !this.IsExiting && ((this.selectedItems?.Count ?? 0) > 0)));
 
 
-                Task.Run(() => { communicationsCheckTimer = new Timer(CheckForServerAvailability()); });
+                Task.Run(() =>
+                {
+                    communicationsCheckTimer = new Timer(CheckForServerAvailability()) { AutoReset = false };
+                    communicationsCheckTimer.Elapsed += CommunicationsCheckTimer_Elapsed;
+                    communicationsCheckTimer.Start();
+                });
             }
             catch (Exception ex)
             {

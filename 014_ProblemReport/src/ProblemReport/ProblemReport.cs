@@ -250,6 +250,13 @@ namespace ProblemReport
             }
             report.Component = this.component;
             report.ProvidedException = this.clientException;
+            if (this.attachments?.Count > 0)
+            {
+                foreach (ArticulatedFilePath articulatedFilePath in this.fileOperations.AddAttachment(this.attachments.ToArray()))
+                {
+                    report.Attachments.Add(articulatedFilePath);
+                }
+            }
             return report;
         }
     }

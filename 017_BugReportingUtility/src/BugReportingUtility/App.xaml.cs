@@ -40,6 +40,8 @@ namespace BugReportingUtility
                     }
                 }
 
+                ZenroFen.Model.CurrentApplication.Instance.SetDispatcher( Dispatcher );
+
                 ProblemReport.ProblemReport problemReport = new ProblemReport.ProblemReport
                 {
                     IsCreatedInSeparateProcess = true
