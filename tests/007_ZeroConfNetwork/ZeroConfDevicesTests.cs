@@ -28,6 +28,11 @@ namespace Tests.ZeroConfNetworkTests
 
                 // a null logging window, as 024 passes it
                 var devices = ZeroConfDevices.Instance.CheckOnce(null);
+                // mDNS runs over UDP: a lost answer is asked again, as the 30 s poll of 024 would
+                for (int i = 0; i < 2 && !devices.Any(d => d.Id == "zcTestCtrl"); i++)
+                {
+                    devices = ZeroConfDevices.Instance.CheckOnce(null);
+                }
 
                 var dev = Assert.Single(devices, d => d.Id == "zcTestCtrl");
                 Assert.Equal("2222", dev.IpPortString);
