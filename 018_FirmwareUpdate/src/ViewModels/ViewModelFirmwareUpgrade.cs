@@ -35,7 +35,8 @@ namespace FirmwareUpdate.ViewModels
     public abstract class ViewModelFirmwareUpgrade : ViewModelLocalizable, INotifyPropertyChanged, IDisposable
     {
         #region Fields
-        private const string BoardTypeFolder = @"C:\ProgramData\ZALMETO\EVRARIAScan\BoardTypeMap";
+        // Rooted at the common application data folder (C:\ProgramData on Windows) so that it is found under Mono too.
+        private static readonly string BoardTypeFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ZALMETO", "EVRARIAScan", "BoardTypeMap");
         public const string DEFAULT_CONTROLLER_PART_NUMBER = "AlteraPartNumber";
         private const string SAMPLE_FILE_NAME = "SamplePartNumber";
         public const ThreeDScanning.EventsMsgType FAULT_MESSAGE_TYPE = ThreeDScanning.EventsMsgType.Error;
@@ -580,7 +581,7 @@ namespace FirmwareUpdate.ViewModels
             {
                 var dir = new StringBuilder();
                 dir.Append(Environment.GetEnvironmentVariable("SPK_DATA_DIR"));
-                dir.Append("\\");
+                dir.Append(Path.DirectorySeparatorChar);
                 return dir.ToString();
             }
         }

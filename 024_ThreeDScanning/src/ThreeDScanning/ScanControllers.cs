@@ -109,7 +109,7 @@ namespace ThreeDScanning
         private string DeviceLockedByMe = string.Empty;
         /// <summary>
         /// Name of the controller whose lock was lost while it stayed listed; when a new row with
-        /// this name shows up as CONNECTED, ApplyScannerSnapshot queues an automatic reconnect.
+        /// this name shows up as AVAILABLE, ApplyScannerSnapshot queues an automatic reconnect.
         /// Connect and Disconnect reset it to empty.
         /// </summary>
         private string DeviceWasLockedByMe = string.Empty;
@@ -342,7 +342,7 @@ namespace ThreeDScanning
         {
             set
             {
-                StartStopEvrariaLasersDiscoveryMonitor(false);
+                StartStopEvrariaLaserDiscoveryMonitor(false);
             }
         }
 
@@ -490,6 +490,15 @@ namespace ThreeDScanning
             var Scanners_BindingSource = new BindingSource();
             Scanners_BindingSource.DataSource = Scanners_Table;
             dgvScanners.DataSource = Scanners_BindingSource;
+            // Mono generates no grid column for a byte[] field: the image columns are inserted at
+            // the places the table gives them.
+            foreach (var imageColumn in new[] { "StatusImage", "LockButton", "UnlockButton" })
+            {
+                if (dgvScanners.Columns[imageColumn] == null)
+                {
+                    dgvScanners.Columns.Insert(Scanners_Table.Columns.IndexOf(imageColumn), new DataGridViewImageColumn { Name = imageColumn, DataPropertyName = imageColumn });
+                }
+            }
             Scanners_BindingSource.Filter = $"[IsForeignEmulator]  IS NULL OR [IsForeignEmulator] = 'false'";
 
             // Host name, status text, info object and emulator flag are data for code only, so
@@ -537,7 +546,7 @@ namespace ThreeDScanning
             dgvScanners.DataError += DgvScanners_DataError;
 
             // Started last, so the first tick finds the table, icons and bindings ready.
-            StartStopEvrariaLasersDiscoveryMonitor(true);
+            StartStopEvrariaLaserDiscoveryMonitor(true);
 
             dgvScanners.Focus();
 
@@ -569,7 +578,7 @@ namespace ThreeDScanning
             var sdRemoved = false;
             try
             {
-                StartStopEvrariaLasersDiscoveryMonitor(false);
+                StartStopEvrariaLaserDiscoveryMonitor(false);
             }
             catch { }
             try
@@ -885,7 +894,7 @@ namespace ThreeDScanning
                 return;
             }
 
-            StartStopEvrariaLasersDiscoveryMonitor(false);
+            StartStopEvrariaLaserDiscoveryMonitor(false);
             if (e.RowIndex >= 0)
             {
                 scannerNameSelected = dgvScanners.Rows[e.RowIndex].Cells[HostNameColumnIndex].Value.ToString();
@@ -893,10 +902,9 @@ namespace ThreeDScanning
 
                 if (name == "LockButton")
                 {
-                    if (!SecurityAtCurrentRole.IsLockUnlockScannerEnabled)
+                    if (SecurityAtCurrentRole?.IsLockUnlockScannerEnabled != true)
                     {
                         LogThatWeDontHaveSufficientPermission(true);
-                        return;
                     }
                     else
                     {
@@ -919,10 +927,9 @@ namespace ThreeDScanning
                 }
                 else if (name == "UnlockButton")
                 {
-                    if (!SecurityAtCurrentRole.IsLockUnlockScannerEnabled)
+                    if (SecurityAtCurrentRole?.IsLockUnlockScannerEnabled != true)
                     {
                         LogThatWeDontHaveSufficientPermission(false);
-                        return;
                     }
                     else
                     {
@@ -972,7 +979,7 @@ namespace ThreeDScanning
                     return;
                 }
             }
-            StartStopEvrariaLasersDiscoveryMonitor(true);
+            StartStopEvrariaLaserDiscoveryMonitor(true);
         }
 
         private bool IsScannerInfoQueryInProgress()
@@ -1008,7 +1015,7 @@ namespace ThreeDScanning
                 scannerInfoQueryInProgress = false;
                 if (!IsDisposed && !Disposing && resumeDiscoveryAfterScannerInfo)
                 {
-                    StartStopEvrariaLasersDiscoveryMonitor(true);
+                    StartStopEvrariaLaserDiscoveryMonitor(true);
                 }
             }
         }
@@ -1021,7 +1028,10 @@ namespace ThreeDScanning
         {
             // dynamic size of data grid
             dgvScanners.Columns["Status"].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
-            dgvScanners.Columns["StatusImage"].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
+            if (dgvScanners.Columns["StatusImage"] != null)
+            {
+                dgvScanners.Columns["StatusImage"].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
+            }
             dgvScanners.Columns[DisplayNameColumnIndex].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
         }
 
@@ -1419,7 +1429,7 @@ namespace ThreeDScanning
         #region Private methods
 
         // turns on/off Bonjour Evraria Lasers discovery monitor
-        public void StartStopEvrariaLasersDiscoveryMonitor(bool start)
+        public void StartStopEvrariaLaserDiscoveryMonitor(bool start)
         {
             // All state changes happen under monitorRegistrationLock so that concurrent start and
             // stop calls cannot register two waits or lose an unregister.
@@ -1643,8 +1653,8 @@ namespace ThreeDScanning
                     var dr = Scanners_Table.Rows.Find(name);
                     if (dr == null)
                     {
-                        // New row: anything other than CONNECTED is stored as the lower-case text
-                        // "locked", and the icon shows available, held by us, or held by another.
+                        // New row: anything other than AVAILABLE is stored as the lower-case text
+                        // "busy", and the icon shows available, held by us, or held by another.
                         var nr = Scanners_Table.NewRow();
                         var isLocalComputer = IsLocalComputer(name);
                         nr[DisplayNameColumnIndex] = isLocalComputer ? ConstructLocalEmulatorName(name) : name;
@@ -1706,7 +1716,7 @@ namespace ThreeDScanning
                             dr["Status"] = connectionStatus;
                             dr["StatusImage"] = scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE ? imgAvail : scanner.Name.ToLower() == DeviceLockedByMe.ToLower() ? imgBusy : imgBusyByOther;
 
-                            // Our controller reads as CONNECTED again, which means our lock is
+                            // Our controller reads as AVAILABLE again, which means our lock is
                             // gone: report a disconnect and the controller as offline, and
                             // remember the name for an automatic reconnect.
                             if (DeviceLockedByMe.Equals(scanner.Name) && scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE)
@@ -2047,8 +2057,8 @@ namespace ThreeDScanning
         #region LOCK AND UNLOCK
 
         /// <summary>
-        /// Sets the row's icons from status and ownership. CONNECTED or DISCONNECTED: lock enabled,
-        /// unlock disabled, and only CONNECTED changes the status image. LOCKED: lock disabled; the
+        /// Sets the row's icons from status and ownership. AVAILABLE or UNKNOWN: lock enabled,
+        /// unlock disabled, and only AVAILABLE changes the status image. BUSY: lock disabled; the
         /// status shows ours or another's, and unlock is enabled only for our row when allowed.
         /// Internal use overrides the status image and, when not locked, disables lock. Errors are
         /// swallowed.
