@@ -128,7 +128,7 @@ namespace SCEmuConfig
             // textBoxSelectedLens
             // 
             resources.ApplyResources(this.textBoxSelectedLens, "textBoxSelectedLens");
-            this.textBoxSelectedLens.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSourceDataContext, "SelectedLens", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            this.textBoxSelectedLens.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSourceDataContext, "SelectedLens", false, System.Windows.Forms.DataSourceUpdateMode.Never));
             this.textBoxSelectedLens.Name = "textBoxSelectedLens";
             this.textBoxSelectedLens.ReadOnly = true;
             // 
@@ -139,14 +139,14 @@ namespace SCEmuConfig
             // textBoxSelectedLaser
             // 
             resources.ApplyResources(this.textBoxSelectedLaser, "textBoxSelectedLaser");
-            this.textBoxSelectedLaser.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSourceDataContext, "SelectedLaser", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            this.textBoxSelectedLaser.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSourceDataContext, "SelectedLaser", false, System.Windows.Forms.DataSourceUpdateMode.Never));
             this.textBoxSelectedLaser.Name = "textBoxSelectedLaser";
             this.textBoxSelectedLaser.ReadOnly = true;
             // 
             // textBoxSelectedProcessHead
             // 
             resources.ApplyResources(this.textBoxSelectedProcessHead, "textBoxSelectedProcessHead");
-            this.textBoxSelectedProcessHead.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSourceDataContext, "SelectedProcessHead", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            this.textBoxSelectedProcessHead.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSourceDataContext, "SelectedProcessHead", false, System.Windows.Forms.DataSourceUpdateMode.Never));
             this.textBoxSelectedProcessHead.Name = "textBoxSelectedProcessHead";
             this.textBoxSelectedProcessHead.ReadOnly = true;
             // 

@@ -76,6 +76,20 @@ namespace SCEmuConfig
 
             InitializeComponent();
 
+            // Mono takes no table styles from the resources and sizes a column or row only by the
+            // controls that do not span it: the two tables with spanning cells get even shares.
+            foreach (var table in new[] { tableLayoutPanelMain, tableLayoutPanelSelectConfiguration })
+            {
+                for (var i = 0; i < table.ColumnCount; i++)
+                {
+                    table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / table.ColumnCount));
+                }
+                for (var i = 0; i < table.RowCount; i++)
+                {
+                    table.RowStyles.Add(new RowStyle(SizeType.Percent, 100f / table.RowCount));
+                }
+            }
+
             // Replaces the type-only data source set by the designer with the live view model, so
             // the bound text boxes and button states start tracking it.
             bindingSourceDataContext.DataSource = DataContext;
