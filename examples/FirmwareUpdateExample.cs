@@ -23,13 +23,13 @@ namespace Examples
             }
             var map = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ZALMETO", "EVRARIAScan", "BoardTypeMap");
             Directory.CreateDirectory(map);
-            using (var stream = File.Create(Path.Combine(map, "PN-100.xml")))
+            using (var stream = File.Create(Path.Combine(map, "PN-100.XML")))
             {
                 new XmlSerializer(typeof(ViewModelBoardType)).Serialize(stream, new ViewModelBoardType("SC", "SC100", "Scan controller", 10, 3, string.Empty, string.Empty) { Part = "PN-100" });
             }
             var version = Directory.CreateDirectory(Path.Combine(data, "SC100", "2.0.0")).FullName;
             File.WriteAllText(Path.Combine(version, "EVRARIA-2.0.0.EVRARIA"), "firmware");
-            File.WriteAllText(Path.Combine(version, "mark-app-2.0.0-1.x86_64.RPM"), "package");
+            File.WriteAllText(Path.Combine(version, "mark-app-2.0.0-r1.x86_64.RPM"), "package");
             var stub = Environment.GetEnvironmentVariable("SPK_STUB_DIR") ?? "/tmp/ScanPackStub";
             foreach (var controller in (Environment.GetEnvironmentVariable("SPK_STUB_CONTROLLERS") ?? string.Empty).Split(','))
             {
