@@ -35,7 +35,15 @@ namespace Examples
             ScanControllers.SetSavedJobsPermissions(new SecurityAtCurrentRole(true, true, true, true));
             ScanControllers.EnableJobCommands = true;
             ScanControllers.LogEvent += (s, e) => LogMsg(e.GetLogText(), e.GetMessageType());
-            ScanControllers.ConnectionStatusChanged += (s, e) => LogMsg(e.GetConnected() ? "Connected to " + e.GetDisplayLastConnected() : "Not connected", EventsMsgType.Info);
+            ScanControllers.ConnectionStatusChanged += (s, e) =>
+            {
+                LogMsg(e.GetConnected() ? "Connected to " + e.GetDisplayLastConnected() : "Not connected", EventsMsgType.Info);
+                if (e.GetConnected())
+                {
+                    // A locked controller is checked for an upgrade (the host hears of it through InformUpgradableVersionNumber).
+                    FirmwareUpgradeManager.Instance.CheckForUpgrade(this, e.GetLastConnected(), ScanControllers.ScannerHandle);
+                }
+            };
             // The info of a clicked controller goes into the property grid, whose Name editor offers the job commands.
             ScanControllers.ScanControllerInfo += (s, e) => BeginInvoke(new Action(() => info.SelectedObject = e.GetScanControllerInfo()));
             ScanControllers.JobCommandSend += (s, e) => LogMsg("Job command " + e.Command + " for " + e.ScannerName, EventsMsgType.Info);

@@ -8,9 +8,10 @@ namespace Examples
 {
     /// <summary>
     /// 018 FirmwareUpdate: the firmware dialog over the stand-in controllers, "upgrade" (default) or
-    /// "rpm" (apply RPM packages; a file picker comes first). The host lays out what an installation
+    /// "rpm" (apply RPM packages; a file picker comes first), the "password" dialog, or "check": no
+    /// dialog, a controller locked in the list is checked for an upgrade. The host lays out what an installation
     /// has: a board-type map and a version folder (2.0.0) with an .EVRARIA and an .RPM under
-    /// %SPK_DATA_DIR%, and each controller's version list (1.0.0) in the stand-in.
+    /// %SPK_DATA_DIR%, and each controller's version list and installed RPM (1.0.0) in the stand-in.
     /// </summary>
     public static class FirmwareUpdateExample
     {
@@ -38,15 +39,20 @@ namespace Examples
                 {
                     Directory.CreateDirectory(Path.Combine(stub, name));
                     File.WriteAllText(Path.Combine(stub, name, "versions"), "Controller Part Number|PN-100|1.0.0|SC\nLinux system infrastructure|PN-100|1.0.0|SC\n");
+                    File.WriteAllText(Path.Combine(stub, name, "rpms"), "mark-app-1.0.0-r1.x86_64.RPM\n");
                 }
             }
             ControllerWebPages.Start();
 
             var form = new ControllerHostForm("Firmware update (018)");
+            var mode = args.Length > 0 ? args[0] : "upgrade";
             form.Shown += (s, e) => form.BeginInvoke(new Action(() =>
             {
                 var manager = FirmwareUpgradeManager.Instance;
-                form.LogMsg("Dialog closed: " + (args.Length > 0 && args[0] == "rpm" ? manager.ShowDialogApplyRPM(form) : manager.ShowDialogUpgradeScannerFirmware(form)), ThreeDScanning.EventsMsgType.Info);
+                if (mode != "check")
+                {
+                    form.LogMsg("Dialog closed: " + (mode == "rpm" ? manager.ShowDialogApplyRPM(form) : mode == "password" ? manager.ShowDialogPassword() : manager.ShowDialogUpgradeScannerFirmware(form)), ThreeDScanning.EventsMsgType.Info);
+                }
             }));
             Application.Run(form);
         }
