@@ -4,14 +4,15 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
+using Makaretu.Dns;
 
 namespace Examples
 {
     /// <summary>
-    /// The web pages of the stand-in controllers (stubs/ScanPack), served on this machine at each
-    /// controller's address from SPK_STUB_CONTROLLERS (port 80): /cgi-bin/rpm.sh lists the RPMs the
-    /// controller took in (SPK_STUB_DIR/&lt;name&gt;/rpms), /IsEmulator answers Yes for a controller whose
-    /// version list names an emulator.
+    /// The network side of the stand-in controllers (stubs/ScanPack) on this machine: each controller
+    /// of SPK_STUB_CONTROLLERS is announced by mDNS at its address, and its web pages are served there
+    /// (port 80): /cgi-bin/rpm.sh lists the RPMs the controller took in (SPK_STUB_DIR/&lt;name&gt;/rpms),
+    /// /IsEmulator answers Yes for a controller whose version list names an emulator.
     /// </summary>
     internal static class ControllerWebPages
     {
@@ -25,6 +26,15 @@ namespace Examples
                 listener.Prefixes.Add("http://" + address + ":80/");
             }
             listener.Start();
+            var announcer = new ServiceDiscovery();
+            foreach (var controller in controllers)
+            {
+                var address = IPAddress.Parse(controller.Length > 1 ? controller[1] : "127.0.0.1");
+                announcer.Advertise(new ServiceProfile(controller[0], "_ipgos._tcp", 22, new[] { address }));
+                var laser = new ServiceProfile(controller[0], "_ipglaser._tcp", 5000, new[] { address });
+                laser.AddProperty("username", "laser");
+                announcer.Advertise(laser);
+            }
             Task.Run(() =>
             {
                 while (listener.IsListening)
