@@ -9,5 +9,10 @@ namespace PriraTor
             : base(message)
         {
         }
+
+        public LibraryException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
     }
 }

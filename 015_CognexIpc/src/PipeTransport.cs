@@ -62,9 +62,10 @@ namespace CognexIpc
             {
                 var buffer = new byte[4096];
                 var remaining = new BinaryReader(pipe).ReadInt32();
+                int readLength;
                 do
                 {
-                    var readLength = pipe.Read(buffer, 0, System.Math.Min(buffer.Length, remaining));
+                    readLength = pipe.Read(buffer, 0, System.Math.Min(buffer.Length, remaining));
                     if (readLength == 0)
                     {
                         break;

@@ -1,4 +1,3 @@
-using PriraTor.EVRARIACommon.DescriptionConverters.Localization;
 
 namespace PriraTor.AlignmentObjects
 {

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using PriraTor.EVRARIACommon.DescriptionConverters.Localization;
 using PriraTor.EVRARIACommon.Factories;
 using Resources = PriraTor.Properties.Resources;
 

@@ -23,7 +23,7 @@ namespace PriraTor.AlignmentObjects
     [XmlInclude(typeof(DetectorEdge))]
     [XmlInclude(typeof(DetectorSeam))]
     [XmlInclude(typeof(DetectorCognexPatMax))]
-    [XmlInclude(typeof(DetectorNormalizedCorrelation))]
+    [XmlInclude(typeof(DetectorCorrelation))]
     [XmlInclude(typeof(DetectorForge))]
 
     public class AlignmentComponentXmlTemplate

@@ -1266,7 +1266,7 @@ namespace PriraTor.AlignmentObjects
 
                 if (!foundAcInGlobalComponents && foundAcParentNotSelf && !skipDeregistration)
                 {
-                    owner.DeregisterInputComponent(foundAC, deleteFoundComponent: false);
+                    owner.DeregisterInputComponent(foundAC, false);
                     continue;
                 }
 
@@ -1568,7 +1568,7 @@ namespace PriraTor.AlignmentObjects
 
         private bool RequiresCameraOperationReservation()
         {
-            if (ImageDatabaseConfig.OverrideSensorsWithDB || ImageDatabaseConfig.OverrideSensorsWithMasterImages || ImageDatabaseConfig.Source != DataSour.Camera)
+            if (ImageDatabaseConfig.OverrideSensorsWithDB || ImageDatabaseConfig.OverrideSensorsWithMasterImages || ImageDatabaseConfig.Source != AcquisitionSource.LiveCamera)
                 return false;
 
             return Sensors.Any(sensor => sensor is ICameraSensor && sensor.DatabaseOverrideEnabled == false);
@@ -1712,7 +1712,7 @@ namespace PriraTor.AlignmentObjects
 
             if (!ImageDatabaseConfig.OverrideSensorsWithDB
                 && !ImageDatabaseConfig.OverrideSensorsWithMasterImages
-                && ImageDatabaseConfig.Source == DataSour.Camera)
+                && ImageDatabaseConfig.Source == AcquisitionSource.LiveCamera)
             {
                 ThrowIfCameraNotInitialized();
             }
@@ -1818,7 +1818,7 @@ namespace PriraTor.AlignmentObjects
                         alignmentComponent.ResetComponentPreloadExecution();
                         break;
                     case ExecutionMode.PrimaryMode:
-                        alignmentComponent.ResetComponentPrimaryExecution(preserveResults: false);
+                        alignmentComponent.ResetComponentPrimaryExecution(false);
                         break;
                     default:
                         throw EnumHelper.GetEnumNotHandledException(executionMode);
@@ -2340,7 +2340,7 @@ namespace PriraTor.AlignmentObjects
 
             CancelIfInProgress();
 
-            if (ImageDatabaseConfig.Source != DataSour.Camera)
+            if (ImageDatabaseConfig.Source != AcquisitionSource.LiveCamera)
                 return false;
 
             foreach (SensorComponent sensor in Sensors)

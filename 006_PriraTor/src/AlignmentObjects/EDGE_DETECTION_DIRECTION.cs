@@ -1,4 +1,3 @@
-using PriraTor.EVRARIACommon.DescriptionConverters.Localization;
 using Resources = PriraTor.Properties.Resources;
 
 namespace PriraTor.AlignmentObjects

@@ -34,7 +34,7 @@ namespace PriraTor.AlignmentObjects
         public void MoveAndStrobeCameraViaScanPack(uint Sdh, Point3d Pos, float exposureTimeUs, float minPeriod)
         {
             // Select a calibration table.  Only do this once after the application starts.
-            spk_set_calibration_table(Sdh, LASER_SELECT.NONE);
+            SetCalibrationTable(Sdh, LASER_SELECT.NONE);
             var pos = new Point_3d_type { x = Pos.X, y = Pos.Y, z = Pos.Z };
             // A strobe without a capture when the camera is stationary.  This may take minPeriod if longer than the exposure + overhead.
             spk_strobe_image(Sdh, 1f, ref pos, 6, exposureTimeUs / 1000000f, minPeriod);

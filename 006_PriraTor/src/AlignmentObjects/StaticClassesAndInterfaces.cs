@@ -8,7 +8,6 @@ using System.Resources;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using static PriraTor.AlignmentObjects.AlignmentRunData.CameraInfo;
 using static PriraTor.AlignmentObjects.HelperClasses.HelperMethods;
 
 namespace PriraTor.AlignmentObjects

@@ -37,7 +37,7 @@ namespace PriraTor.AlignmentObjects.AlignmentComponentResults
         [DisplayNameLocalizedML(typeof(Properties.Resources), nameof(Properties.Resources.Errorcode))]
         public VISION_ECR Errorcode { get; private set; }
         [DisplayNameLocalizedML(typeof(Properties.Resources), nameof(Properties.Resources.IsInFailureCondition))]
-        public virtual bool IsInFailureCondition { get { return Errorcode != VISION_ECR.PASS; } }
+        public virtual bool IsInFailureCondition { get { return Errorcode != VISION_ECR.VISION_OK; } }
         [DisplayNameLocalizedML(typeof(Properties.Resources), nameof(Properties.Resources.ErrorMessage))]
         public string ErrorMessage { get; private set; }
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultsParameters;
 using PriraTor.AlignmentObjects.DataConverters;
 using PriraTor.AlignmentObjects.HelperClasses;
-using PriraTor.Attributes;
 
 #endregion Using Directives
 

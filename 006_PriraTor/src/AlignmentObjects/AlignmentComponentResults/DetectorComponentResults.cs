@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultsParameters;
 using PriraTor.AlignmentObjects.DataConverters;
 using PriraTor.AlignmentObjects.UITypeEditors;
-using PriraTor.Attributes;
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultWeighting;
 using ScanPackHelper;
 using devDept.Geometry;

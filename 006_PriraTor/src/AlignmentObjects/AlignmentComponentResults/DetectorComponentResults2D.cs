@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultsParameters;
 using PriraTor.AlignmentObjects.HelperClasses.Point;
-using PriraTor.Helpers;
 using ScanPackHelper;
 
 #endregion Using Directives

@@ -2,7 +2,6 @@
 
 using System.ComponentModel;
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultsParameters;
-using PriraTor.Helpers;
 
 #endregion Using Directives
 

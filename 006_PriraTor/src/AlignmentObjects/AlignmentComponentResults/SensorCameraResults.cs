@@ -1,8 +1,6 @@
 #region Using Directives
 
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultsParameters;
-using PriraTor.Attributes;
-using PriraTor.Helpers;
 
 #endregion Using Directives
 

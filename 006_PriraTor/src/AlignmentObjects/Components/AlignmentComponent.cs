@@ -484,7 +484,7 @@ namespace PriraTor.AlignmentObjects.Components
         /// </summary>
         public bool RegisterInputComponent(AlignmentComponent alignmentComponent)
         {
-            alignmentComponent.ThrowIfNullArg();
+            NullCheckHelper.ThrowIfNullArg(alignmentComponent);
             bool success = _inputComponents.Add(alignmentComponent);
             if (success)
             {
@@ -495,7 +495,7 @@ namespace PriraTor.AlignmentObjects.Components
 
         public bool DeregisterInputComponent(AlignmentComponent alignmentComponent, bool forceOutputDeregistration = false)
         {
-            alignmentComponent.ThrowIfNullArg();
+            NullCheckHelper.ThrowIfNullArg(alignmentComponent);
             bool? success = _inputComponents.Remove(alignmentComponent);
             if (success == true || forceOutputDeregistration)
             {
@@ -506,7 +506,7 @@ namespace PriraTor.AlignmentObjects.Components
 
         public bool ReplaceComponent(AlignmentComponent existingInputComponent, AlignmentComponent selectedInputComponent)
         {
-            selectedInputComponent.ThrowIfNullArg();
+            NullCheckHelper.ThrowIfNullArg(selectedInputComponent);
             bool success = _inputComponents.Replace(existingInputComponent, selectedInputComponent);
             if (success)
             {
@@ -518,7 +518,7 @@ namespace PriraTor.AlignmentObjects.Components
 
         public bool CheckCircularDependency(AlignmentComponent target)
         {
-            target.ThrowIfNullArg();
+            NullCheckHelper.ThrowIfNullArg(target);
             if (Equals(target))
             {
                 return true;
@@ -646,13 +646,13 @@ namespace PriraTor.AlignmentObjects.Components
 
         protected bool RegisterOutputComponent(AlignmentComponent alignmentComponent)
         {
-            alignmentComponent.ThrowIfNullArg();
+            NullCheckHelper.ThrowIfNullArg(alignmentComponent);
             return _outputUsers.Add(alignmentComponent);
         }
 
         protected bool DeregisterOutputComponent(AlignmentComponent alignmentComponent)
         {
-            alignmentComponent.ThrowIfNullArg();
+            NullCheckHelper.ThrowIfNullArg(alignmentComponent);
             if (_outputUsers == null)
             {
                 return true;

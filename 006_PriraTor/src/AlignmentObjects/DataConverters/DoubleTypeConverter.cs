@@ -105,7 +105,7 @@ namespace PriraTor.AlignmentObjects.DataConverters
 		{
 			if ((destType == typeof(string)) && (value is int i))
 			{
-				return BindableTransform.Transforms[i].Name;
+				return Singleton<DataInterface.DataInterface>.Instance.Configuration.Transforms[i].Name;
 			}
 
 			return base.ConvertTo(context, culture, value, destType);
@@ -177,7 +177,7 @@ namespace PriraTor.AlignmentObjects.DataConverters
 		{
 			if (destinationType == typeof(string) && value is VISION_ECR ecr)
 			{
-				return ecr.GetErrorString();
+				return VisionErrorHelper.GetErrorString(ecr);
 			}
 
 			return base.ConvertTo(context, culture, value, destinationType);

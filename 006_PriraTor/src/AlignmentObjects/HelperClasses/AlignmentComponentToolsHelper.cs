@@ -9,12 +9,12 @@ namespace PriraTor.AlignmentObjects.HelperClasses
         internal static bool IsCognexTool(AlignmentComponentTools inputTool)
         {
             // Returns true only for the six values listed. Every other value returns false.
-            return inputTool == AlignmentComponentTools.CognexPMAlignMatcher ||
-                   inputTool == AlignmentComponentTools.CognexGenericCaliperMatcher ||
-                   inputTool == AlignmentComponentTools.CognexIntercept ||
-                   inputTool == AlignmentComponentTools.CognexTwoPartGeo ||
-                   inputTool == AlignmentComponentTools.CognexThreePartGeo ||
-                   inputTool == AlignmentComponentTools.CognexFourPartGeo;
+            return inputTool == AlignmentComponentTools.DetectorCognexPatMax ||
+                   inputTool == AlignmentComponentTools.DetectorCognexCaliper ||
+                   inputTool == AlignmentComponentTools.DetectorCognexBlob ||
+                   inputTool == AlignmentComponentTools.DetectorCognexFindLine ||
+                   inputTool == AlignmentComponentTools.DetectorCognexFindCircle ||
+                   inputTool == AlignmentComponentTools.DetectorCognexFindEllipse;
         }
     }
 }

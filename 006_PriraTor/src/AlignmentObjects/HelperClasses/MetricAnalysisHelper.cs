@@ -25,7 +25,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
 			return Math.Sqrt(sum / arr.Length);
 		}
 
-		public static (string Name, Func<RunData, double> Selector)[] GetAxes() => new[]
+		public static (string Name, Func<RunData, double> Selector)[] GetAxes() => new (string Name, Func<RunData, double> Selector)[]
 		{
 			("Time[ms]", (RunData r) => Convert.ToDouble(r.ExecutionTime)),
 			("X[mm]", (RunData r) => r.X),

@@ -5,13 +5,9 @@ using System.ComponentModel;
 namespace PriraTor.AlignmentObjects.HelperClasses
 {
     [Serializable]
-    [TypeConverter(typeof(ResultsLimitsConverter))]
-    public class ResultsLimits : INotifyPropertyChanged
+    public partial class ResultsLimits : INotifyPropertyChanged
     {
         #region Members
-        private bool _xLimitEnabled;
-        private bool _yLimitEnabled;
-        private bool _angleLimitEnabled;
         private double _xLimit;
         private double _yLimit;
         private double _angleRz;
@@ -80,56 +76,8 @@ namespace PriraTor.AlignmentObjects.HelperClasses
             }
         }
 
-        [DisplayNameLocalizedML(typeof(Properties.Resources), "XLimitEnabled")]
-        public bool XLimitEnabled
-        {
-            get
-            {
-                return _xLimitEnabled;
-            }
-            set
-            {
-                if (_xLimitEnabled != value)
-                {
-                    _xLimitEnabled = value;
-                    OnPropertyChanged(null);
-                }
-            }
-        }
 
-        [DisplayNameLocalizedML(typeof(Properties.Resources), "YLimitEnabled")]
-        public bool YLimitEnabled
-        {
-            get
-            {
-                return _yLimitEnabled;
-            }
-            set
-            {
-                if (_yLimitEnabled != value)
-                {
-                    _yLimitEnabled = value;
-                    OnPropertyChanged(null);
-                }
-            }
-        }
 
-        [DisplayNameLocalizedML(typeof(Properties.Resources), "AngleLimitEnabled")]
-        public bool AngleLimitEnabled
-        {
-            get
-            {
-                return _angleLimitEnabled;
-            }
-            set
-            {
-                if (_angleLimitEnabled != value)
-                {
-                    _angleLimitEnabled = value;
-                    OnPropertyChanged(null);
-                }
-            }
-        }
         #endregion
 
 

@@ -54,7 +54,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
             set
             {
                 xLimitEnabled = value;
-                notifyPropertyChanged();
+                OnPropertyChanged(null);
             }
         }
 
@@ -93,7 +93,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
             set
             {
                 yLimitEnabled = value;
-                notifyPropertyChanged();
+                OnPropertyChanged(null);
             }
         }
 
@@ -131,7 +131,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
             set
             {
                 angleLimitEnabled = value;
-                notifyPropertyChanged();
+                OnPropertyChanged(null);
             }
         }
         #endregion

@@ -25,6 +25,8 @@ using PriraTor.EVRARIACommon.UIControls;
 
 namespace PriraTor.AlignmentObjects.UIControls
 {
+    using Point = System.Drawing.Point;
+
     /// <summary>
     /// Window for AO PAGe
     /// </summary>
@@ -1175,7 +1177,7 @@ namespace PriraTor.AlignmentObjects.UIControls
                 return;
             }
 
-            newDetector.Name = alignmentObject.GetNameForComponent(newDetector, overrideNameCheck: false);
+            newDetector.Name = alignmentObject.GetNameForComponent(newDetector, false);
             AddComponent(detectorsGrid, newDetector);
         }
 

@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace PriraTor.AlignmentObjects.UIControls
 {
+    using Point = System.Drawing.Point;
+
     [Designer(typeof(FourWaySplitterDesigner))]
     public class FourWaySplitter : UserControl
     {

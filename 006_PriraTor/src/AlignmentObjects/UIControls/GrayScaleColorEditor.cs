@@ -8,6 +8,8 @@ using System.Windows.Forms.Design;
 
 namespace PriraTor.AlignmentObjects.UIControls
 {
+    using Point = System.Drawing.Point;
+
     public class GrayScaleColorEditor : UITypeEditor
     {
         private IWindowsFormsEditorService _editorService;

@@ -9,6 +9,8 @@ using System.Windows.Forms;
 
 namespace PriraTor.AlignmentObjects.UIControls
 {
+    using Point = System.Drawing.Point;
+
     /// <summary>
     /// Horizontal strip of the image database: the master images first, then one group of
     /// thumbnails per timestamp. A click selects a group; each group shows its last run status.

@@ -15,6 +15,8 @@ using System.Windows.Forms;
 
 namespace PriraTor.AlignmentObjects.UIControls
 {
+    using Point = System.Drawing.Point;
+
     public partial class LocationSelectionForm : Form
     {
         private readonly ILocationSelectionHost _host = null;

@@ -35,9 +35,9 @@ namespace PriraTor.AlignmentObjects.UITypeEditors
             listBox.SelectionMode = SelectionMode.One;
             listBox.SelectedValueChanged += OnListBoxSelectedValueChanged;
 
-            if (Singleton<DataInterface>.Instance.Initialized)
+            if (Singleton<DataInterface.DataInterface>.Instance.Initialized)
             {
-                BindableTransform[] transforms = Singleton<DataInterface>.Instance.Configuration.Transforms;
+                BindableTransform[] transforms = Singleton<DataInterface.DataInterface>.Instance.Configuration.Transforms;
 
                 int refTransformIndex = (int)value;
 

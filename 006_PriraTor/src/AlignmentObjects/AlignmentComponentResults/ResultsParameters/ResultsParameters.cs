@@ -9,7 +9,6 @@ using Cognex.VisionPro;
 using Cognex.VisionPro.PMAlign;
 using Cognex.VisionPro.Caliper;
 using Cognex.VisionPro.Blob;
-using PriraTor.Helpers;
 using PriraTor.EVRARIACommon.DLLImports;
 using PriraTor.AlignmentObjects.Components;
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultWeighting;
@@ -244,7 +243,7 @@ namespace PriraTor.AlignmentObjects.AlignmentComponentResults.ResultsParameters
                 resultWeight,
                 detectorResults == DetectorResultEnum.Pass ?
                     VISION_ECR.VISION_OK :
-                    VISION_ECR.VISION_INSPECTION_FAIL,
+                    VISION_ECR.VISION_FAILED,
                 errorMessage)
         {
             this.CognexResults = cognexResults;

@@ -114,7 +114,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 				return null;
 			}
 
-			var blobArray = EnumerateResults(BlobResults.GetBlobs(true));
+			var blobArray = EnumerateResults<CogBlobResult>(BlobResults.GetBlobs(true));
 			var highestScoreBlob = GetBestResult(blobArray, GetScore);
 			return highestScoreBlob;
 		}
@@ -143,7 +143,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
             return result is not null ? ScoreBlobFound : DefaultScore;
         }
 		#endregion
-		internal override void UpdateCogTool<TTool>(TTool? updatedTool)
+		internal override void UpdateCogTool<TTool>(TTool updatedTool)
 		{
 			ThrowIfDisposed();
 			if (updatedTool is not CogBlobTool newTool)
@@ -177,8 +177,8 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 		protected override void Dispose(bool disposing)
 		{
 			PerformDispose(disposing,
-				releaseManagedResources: () => this.DisposeAndNull(ref _blobTool),
-				callBase: () => base.Dispose(disposing));
+				actManaged: () => this.DisposeAndNull(ref _blobTool),
+				actCallBase: () => base.Dispose(disposing));
 		}
 
 		public bool TryDeserializeTool(byte[] bytes, out string? errorMessage) => CognexSerializationHelper.TryDeserialize(bytes, out _blobTool!,

@@ -112,7 +112,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 				return null;
 			}
 
-			var resultsArray = EnumerateResults(CaliperResults);
+			var resultsArray = EnumerateResults<CogCaliperResult>(CaliperResults);
 			var highestScoreResult = GetBestResult(resultsArray, GetScore);
 			return highestScoreResult;
 		}
@@ -152,7 +152,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 			return result.Score;
 		}
 		#endregion
-		internal override void UpdateCogTool<TTool>(TTool? updatedTool)
+		internal override void UpdateCogTool<TTool>(TTool updatedTool)
 		{
 			ThrowIfDisposed();
 			if (updatedTool is not CogCaliperTool newTool)
@@ -207,8 +207,8 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 		protected override void Dispose(bool disposing)
 			{
 				PerformDispose(disposing,
-					releaseManagedResources: () => this.DisposeAndNull(ref _caliperTool),
-					callBase: () => base.Dispose(disposing));
+					actManaged: () => this.DisposeAndNull(ref _caliperTool),
+					actCallBase: () => base.Dispose(disposing));
 			}
 
 			public byte[] GetSerialization()

@@ -135,8 +135,8 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Toolsets
 		protected override void Dispose(bool disposing)
 		{
 			PerformDispose(disposing,
-				releaseManagedResources: () => this.DisposeAndNull(ref _pixelToWorkFixture),
-				callBase: () => base.Dispose(disposing));
+				actManaged: () => this.DisposeAndNull(ref _pixelToWorkFixture),
+				actCallBase: () => base.Dispose(disposing));
 		}
 		internal abstract void UpdateCogTool(CogToolBase updatedTool);
 	}
@@ -235,8 +235,8 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Toolsets
 		protected override void Dispose(bool disposing)
 		{
 			PerformDispose(disposing,
-				releaseManagedResources: () => this.DisposeAndNull(ref _toolDriver),
-				callBase: () => base.Dispose(disposing));
+				actManaged: () => this.DisposeAndNull(ref _toolDriver),
+				actCallBase: () => base.Dispose(disposing));
 		}
 	}
 }

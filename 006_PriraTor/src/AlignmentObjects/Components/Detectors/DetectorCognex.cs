@@ -792,7 +792,7 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
         protected override bool IsReferenceOffsetReady()
         {
             return (!this.ReferenceOffsetWrapper.UseReferenceOffset ||
-                    (BindableTransform.Transforms[this.ReferenceOffsetWrapper.ReferenceOffset].State != BindableTransform.TransformUpdateState.Initializing));
+                    (Singleton<DataInterface.DataInterface>.Instance.Configuration.Transforms[this.ReferenceOffsetWrapper.ReferenceOffset].State != TransformStates.Uninitialized));
         }
 
         /// <summary>Releases unmanaged and - optionally - managed resources.</summary>

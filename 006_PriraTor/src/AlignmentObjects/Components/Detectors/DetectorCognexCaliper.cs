@@ -1,5 +1,4 @@
 using devDept.Geometry;
-using devDept.Graphics;
 using PriraTor.AlignmentObjects.AlignmentComponentResults;
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultWeighting;
 using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultsParameters;

@@ -15,7 +15,6 @@ using PriraTor.AlignmentObjects.HelperClasses;
 using PriraTor.AlignmentObjects.HelperClasses.Point;
 using PriraTor.AlignmentObjects.HelperClasses.SpatialRegion;
 using PriraTor.EVRARIACommon.DLLImports;
-using Localization;
 using System.Linq;
 using ScanPackHelper;
 

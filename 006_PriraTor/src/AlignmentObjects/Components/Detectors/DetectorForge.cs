@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Threading;
+using PriraTor.AlignmentObjects.AlignmentComponentResults;
+using PriraTor.AlignmentObjects.HelperClasses;
 using System.ComponentModel;
 using System.Drawing.Design;
 using PriraTor.AlignmentObjects;
@@ -6,7 +10,6 @@ using PriraTor.AlignmentObjects.Components.Interfaces;
 using PriraTor.AlignmentObjects.DataConverters;
 using PriraTor.AlignmentObjects.HelperClasses.SpatialRegion;
 using PriraTor.EVRARIACommon.Events;
-using Localization;
 using ScanPackHelper;
 
 namespace PriraTor.AlignmentObjects.Components.Detectors
@@ -33,5 +36,17 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
         }
 
         public event GenericDelegate TrainingImageUpdated;
+
+        // Completed only as far as its callers need: nothing creates or runs a forge detector.
+        public DisplayImage GetTrainingImage() => null;
+
+        protected override void SetToolEnum()
+        {
+        }
+
+        protected override void PrimaryExecutionVarientSpecific(IReadOnlyList<AlignmentComponentResultsBase> inputResults, CancellationToken cancellationToken)
+        {
+            throw new NotSupportedException(nameof(DetectorForge));
+        }
     }
 }

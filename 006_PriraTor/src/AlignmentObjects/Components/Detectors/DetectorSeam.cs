@@ -16,7 +16,6 @@ using PriraTor.AlignmentObjects.HelperClasses;
 using PriraTor.AlignmentObjects.HelperClasses.Point;
 using PriraTor.AlignmentObjects.HelperClasses.SpatialRegion;
 using PriraTor.EVRARIACommon.DLLImports;
-using Localization;
 using ScanPackHelper;
 
 namespace PriraTor.AlignmentObjects.Components.Detectors

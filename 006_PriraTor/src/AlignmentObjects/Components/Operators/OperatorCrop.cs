@@ -100,19 +100,19 @@ public class OperatorCrop : OperatorComponent, Interfaces.IAoiComponent
                 originalXformMatrix.Invert();
                 
                 var adjustedAoiCenter = 
-                    HelperMethods.TransformPoint(pointToTransform: Aoi.CenterLocation.EffectivePoint, 
-                                                 transformationToApply: originalXformMatrix);
+                    HelperMethods.TransformPoint(inputPoint: Aoi.CenterLocation.EffectivePoint, 
+                                                 Xform: originalXformMatrix);
                 var adjustedSize = 
                     HelperMethods.TransformSizeWithoutRotation(inputSize: new SizeF((float)Aoi.Size.Width, (float)Aoi.Size.Height),
-                                                               transformationToApply: originalXformMatrix,
+                                                               Xform: originalXformMatrix,
                                                                true);
 
                 var points = HelperMethods.
-                    GetRotatedRectanglePoints(centerPoint: new Point2d { X = adjustedAoiCenter.X + bitmapInfo.Width / 2,
+                    GetRotatedRectanglePoints(center: new Point2d { X = adjustedAoiCenter.X + bitmapInfo.Width / 2,
                                                                          Y = adjustedAoiCenter.Y + bitmapInfo.Height / 2 },
                                               width: adjustedSize.Width,
                                               height: adjustedSize.Height,
-                                              rotationY: 0);
+                                              angleRad: 0);
                 
                 int left = (int)points[3].X;
                 int right = (int)points[2].X;
@@ -138,7 +138,7 @@ public class OperatorCrop : OperatorComponent, Interfaces.IAoiComponent
                 new Pose(),
                 bitmapInformation,
                 (VISION_ECR)ECR,
-                resultMessage: null);
+                errorMessage: null);
         ComponentResults = new ProcessingComponentResults2D(componentResultR1);
     }
 

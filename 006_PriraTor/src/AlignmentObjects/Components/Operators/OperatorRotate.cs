@@ -9,7 +9,7 @@ using PriraTor.AlignmentObjects.HelperClasses;
 using PriraTor.Properties;
 using System.Drawing.Design;
 using System.ComponentModel;
-using PriraTor.AlignmentObjects.HelperClasses.ColorHelper;
+using static PriraTor.AlignmentObjects.HelperClasses.ColorHelper;
 using System.Threading;
 
 namespace PriraTor.AlignmentObjects.Components.Operators
@@ -104,8 +104,8 @@ namespace PriraTor.AlignmentObjects.Components.Operators
                 }
             }
 
-            ResultsParameters.ProcessingComponentResults2DParameters processingResultParameters =
-              new ResultsParameters.ProcessingComponentResults2DParameters(this, inputResults.ToList(), new Pose(), resultBitmapInfo, (VISION_ECR)ecrValue);
+            ProcessingComponentResults2DParameters processingResultParameters =
+              new ProcessingComponentResults2DParameters(this, inputResults.ToList(), new Pose(), resultBitmapInfo, (VISION_ECR)ecrValue, null);
 
             ComponentResults = new ProcessingComponentResults2D(processingResultParameters);
         }

@@ -78,8 +78,8 @@ namespace PriraTor.AlignmentObjects.Components.Operators
                 resultBitmapInfo = bitmapInfo;
             }
 
-            ResultsParameters.ProcessingComponentResults2DParameters processingResultParameters =
-             new ResultsParameters.ProcessingComponentResults2DParameters(this, inputResults.ToList(), new Pose(), resultBitmapInfo, (VISION_ECR)ecrValue);
+            ProcessingComponentResults2DParameters processingResultParameters =
+             new ProcessingComponentResults2DParameters(this, inputResults.ToList(), new Pose(), resultBitmapInfo, (VISION_ECR)ecrValue, null);
 
             ComponentResults = new ProcessingComponentResults2D(processingResultParameters);
         }

@@ -10,7 +10,7 @@ using PriraTor.Properties;
 using System.Drawing.Design;
 using System.ComponentModel;
 using System.Drawing;
-using PriraTor.AlignmentObjects.HelperClasses.ColorHelper;
+using static PriraTor.AlignmentObjects.HelperClasses.ColorHelper;
 using System.Threading;
 
 namespace PriraTor.AlignmentObjects.Components.Operators
@@ -119,8 +119,8 @@ namespace PriraTor.AlignmentObjects.Components.Operators
                 }
             }
 
-            ResultsParameters.ProcessingComponentResults2DParameters processingResultParameters =
-              new ResultsParameters.ProcessingComponentResults2DParameters(this, inputResults.ToList(), new Pose(), resultBitmapInfo, (VISION_ECR)ecrValue);
+            ProcessingComponentResults2DParameters processingResultParameters =
+              new ProcessingComponentResults2DParameters(this, inputResults.ToList(), new Pose(), resultBitmapInfo, (VISION_ECR)ecrValue, null);
 
             ComponentResults = new ProcessingComponentResults2D(processingResultParameters);
         }

@@ -466,7 +466,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
             {
               system.DestroyDevice(device);
             }
-            Arena.CloseSystem(system);
+            ArenaNET.Arena.CloseSystem(system);
           }
           DataInterface.CameraProperties.CameraSystemObject = null;
         }

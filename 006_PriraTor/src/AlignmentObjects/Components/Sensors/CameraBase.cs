@@ -105,10 +105,10 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
     [Serializable]
     public class ImageCaptureSettings
     {
-        [Common.DisplayNameLocalizedML(typeof(Properties.Resources), "ImageCaptureSettingsGain"), Common.DescriptionLocalizedML(typeof(Properties.Resources), "ImageCaptureSettingsGainDescription")]
+        [DisplayNameLocalizedML(typeof(Properties.Resources), "ImageCaptureSettingsGain"), DescriptionLocalizedML(typeof(Properties.Resources), "ImageCaptureSettingsGainDescription")]
         public double Gain { get; set; } = 20;
 
-        [Common.DisplayNameLocalizedML(typeof(Properties.Resources), "ImageCaptureSettingsExposureTime"), Common.DescriptionLocalizedML(typeof(Properties.Resources), "ImageCaptureSettingsExposureTimeDescription")]
+        [DisplayNameLocalizedML(typeof(Properties.Resources), "ImageCaptureSettingsExposureTime"), DescriptionLocalizedML(typeof(Properties.Resources), "ImageCaptureSettingsExposureTimeDescription")]
         public double ExposureTime { get; set; } = 5000;
     }
 }

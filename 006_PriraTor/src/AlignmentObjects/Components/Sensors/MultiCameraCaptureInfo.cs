@@ -67,7 +67,7 @@ internal class ProxySensorCamera : SensorCamera
     internal override void ImageCaptureFailed(uint scanPackStartFrame, uint scanPackEndTime, string errorMessage)
     {
         var failedBitmapInfo = SensorComponent.InvalidBitmapInfo;
-        parent.OnSingleImageCaptured(captureInfo, failedBitmapInfo, scanPackStartFrame, scanPackEndTime);
+        parent.OnSingleImageCaptured(captureInfo, failedBitmapInfo, scanPackStartFrame, scanPackEndTime, 0);
         captureCompleteEvent.Set();
     }
 }

@@ -11,7 +11,6 @@ using PriraTor.AlignmentObjects.HelperClasses.Dimensions;
 using PriraTor.AlignmentObjects.HelperClasses.Point;
 using PriraTor.EVRARIACommon.DLLImports;
 using DPoint = devDept.Geometry.Point;
-using StringUtils = PriraTor.AlignmentObjects.HelperClasses.StringUtils;
 
 namespace PriraTor.AlignmentObjects.Components.Sensors
 {
@@ -97,7 +96,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                 new Pose(0, 0, 0, 0, 0, 0),
                 bitmapInfo,
                 result,
-                ResultsMessageString: null);
+                errorMessage: null);
 
             ComponentResults = new ProcessingComponentResults2D(parameters);
         }

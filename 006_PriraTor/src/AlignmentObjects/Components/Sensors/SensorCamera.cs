@@ -3,8 +3,6 @@ using PriraTor.AlignmentObjects.AlignmentComponentResults.ResultsParameters;
 using PriraTor.AlignmentObjects.Components.Sensors.CaptureTriggers;
 using PriraTor.AlignmentObjects.DataConverters;
 using PriraTor.AlignmentObjects.DataInterface;
-using PriraTor.AlignmentObjects.DataInterface.CameraInterface;
-using PriraTor.AlignmentObjects.DataInterface.Database;
 using PriraTor.AlignmentObjects.HelperClasses;
 using PriraTor.AlignmentObjects.HelperClasses.Location;
 using PriraTor.AlignmentObjects.HelperClasses.Point;
@@ -56,8 +54,8 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
         /// For multi-camera capture, width needed (mm) to from camera to capture the image.
         /// </summary>
         [VariantProperty]
-        [CategoryLocalizedMLAttribute(typeof(Properties.Resources), "CaptureDimensions")]
-        [DisplayNameLocalizedMLAttribute(typeof(Properties.Resources), "SensorCameraWidth")]
+        [CategoryLocalizedML(typeof(Properties.Resources), "CaptureDimensions")]
+        [DisplayNameLocalizedML(typeof(Properties.Resources), "SensorCameraWidth")]
         public double Width
         {
             get { return width; }
@@ -72,8 +70,8 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
         /// For multi-camera capture, Height needed (mm) to from camera to capture the image.
         /// </summary>
         [VariantProperty]
-        [CategoryLocalizedMLAttribute(typeof(Properties.Resources), "CaptureDimensions")]
-        [DisplayNameLocalizedMLAttribute(typeof(Properties.Resources), "SensorCameraHeigth")]
+        [CategoryLocalizedML(typeof(Properties.Resources), "CaptureDimensions")]
+        [DisplayNameLocalizedML(typeof(Properties.Resources), "SensorCameraHeigth")]
         public double Height
         {
             get { return height; }
@@ -85,8 +83,8 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
         }
 
         [VariantProperty]
-        [CategoryLocalizedMLAttribute(typeof(Properties.Resources), "CaptureDimensions")]
-        [DisplayNameLocalizedMLAttribute(typeof(Properties.Resources), "ResetCaptureDimensions")]
+        [CategoryLocalizedML(typeof(Properties.Resources), "CaptureDimensions")]
+        [DisplayNameLocalizedML(typeof(Properties.Resources), "ResetCaptureDimensions")]
         [DescriptionLocalizedML(typeof(Properties.Resources), "ResetCaptureDimensionsDescription")]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(ResetCaptureDimensionsEditor), typeof(UITypeEditor))]
@@ -425,7 +423,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
             {
                 foreach (var point in layout.AcquisitionPoints)
                 {
-                    if (!scannerBounds.Contains(point.AdjustedLocation))
+                    if (!scannerBounds.Contains(point.AdjustedLocation, false))
                     {
                         CompleteWithError(Properties.Resources.SensorLocationOutOfBounds);
                         return;
@@ -889,7 +887,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
             // Skip when Location3d or ReferenceOffsets are not set
             if (camera == null || this.Location3d == null || !IsReferenceOffsetReady())
             {
-                return new CanvasBoundsCheckRequest(Array.Empty<Point3d>());
+                return new CanvasBoundsCheckRequest(Array.Empty<Point3d>(), false);
             }
 
             if (IsMultiCapture())
@@ -897,17 +895,17 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                 var layout = GetAcquisitionLayout();
                 if (layout?.AcquisitionPoints == null || layout.AcquisitionPoints.Count == 0)
                 {
-                    return new CanvasBoundsCheckRequest(Array.Empty<Point3d>());
+                    return new CanvasBoundsCheckRequest(Array.Empty<Point3d>(), false);
                 }
 
                 var tiles = new Point3d[layout.AcquisitionPoints.Count];
                 for (int i = 0; i < tiles.Length; i++)
                     tiles[i] = layout.AcquisitionPoints[i].AdjustedLocation;
-                return new CanvasBoundsCheckRequest(tiles);
+                return new CanvasBoundsCheckRequest(tiles, false);
             }
 
             var pictureLocation = ImageHelper.PictureLocation(Location3d.EffectivePoint);
-            return new CanvasBoundsCheckRequest(new[] { pictureLocation });
+            return new CanvasBoundsCheckRequest(new[] { pictureLocation }, false);
         }
         /// <summary>
         /// Queue the lower level sensor and scanner commands.
@@ -940,7 +938,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
             // guarantee the commanded value is reachable. Catch the out-of-range
             // case here and surface it through the normal capture-failure channel.
             var cameraBounds = Singleton<DataInterface.DataInterface>.Instance?.Configuration?.ScannerProperties?.CanvasBounds;
-            if (cameraBounds != null && !cameraBounds.Contains(this.adjustedCameraLocation))
+            if (cameraBounds != null && !cameraBounds.Contains(this.adjustedCameraLocation, false))
             {
                 ImageCaptureFailed(0, 0, Properties.Resources.SensorLocationOutOfBounds);
                 return;
@@ -1018,7 +1016,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
         protected override bool IsReferenceOffsetReady()
         {
             if (!Location3d.UseReferenceOffset) return true;
-            return BindableTransform.Transforms[Location3d.ReferenceOffset].State != BasicXFormState.UNINITIALIZED;
+            return Singleton<DataInterface.DataInterface>.Instance.Configuration.Transforms[Location3d.ReferenceOffset].State != TransformStates.Uninitialized;
         }
         /// <summary>
         /// Implements the IDeserializationCallback.OnDeserialization method.

@@ -10,7 +10,6 @@ using PriraTor.AlignmentObjects.HelperClasses;
 using PriraTor.AlignmentObjects.HelperClasses.Point;
 using PriraTor.EVRARIACommon.DLLImports;
 using DPoint = devDept.Geometry.Point;
-using StringUtils = PriraTor.AlignmentObjects.HelperClasses.StringUtils;
 
 namespace PriraTor.AlignmentObjects.Components.Sensors
 {
@@ -75,7 +74,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                 new Pose(0, 0, 0, 0, 0, 0),
                 inputBitmapInfo,
                 VISION_ECR.VISION_OK,
-                ResultsMessageString: null);
+                errorMessage: null);
 
             ComponentResults = new ProcessingComponentResults2D(parameters);
             PreloadResults = new ProcessingComponentResults2D(parameters);
@@ -121,7 +120,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                 new Pose(0, 0, 0, 0, 0, 0),
                 bitmapInfo,
                 result,
-                ResultsMessageString: null);
+                errorMessage: null);
 
             ComponentResults = new ProcessingComponentResults2D(parameters);
         }

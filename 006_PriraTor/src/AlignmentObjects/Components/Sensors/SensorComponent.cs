@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using StringUtils = PriraTor.AlignmentObjects.HelperClasses.StringUtils;
 
 namespace PriraTor.AlignmentObjects.Components.Sensors
 {
@@ -112,7 +111,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                         new Pose(0, 0, 0, 0, 0, 0),
                         null,
                         VISION_ECR.VISION_NO_DB_MATCH,
-                        ResultsMessageString: Properties.Resources.AOImageDatabase_DatabaseOverrideFailed);
+                        errorMessage: Properties.Resources.AOImageDatabase_DatabaseOverrideFailed);
 
                     ComponentResults = new ProcessingComponentResults2D(parameters);
                 }
@@ -153,7 +152,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                 new Pose(0, 0, 0, 0, 0, 0),
                 bitmapInfoToUse,
                 VISION_ECR.VISION_OK,
-                ResultsMessageString: null);
+                errorMessage: null);
 
             parameters.Bitmap = bitmapInfoToUse;
             ComponentResults = new ProcessingComponentResults2D(parameters);

@@ -10,7 +10,6 @@ using PriraTor.AlignmentObjects.HelperClasses;
 using PriraTor.AlignmentObjects.HelperClasses.Point;
 using PriraTor.AlignmentObjects.UITypeEditors;
 using DPoint = devDept.Geometry.Point;
-using StringUtils = PriraTor.AlignmentObjects.HelperClasses.StringUtils;
 
 namespace PriraTor.AlignmentObjects.Components.Sensors
 {
@@ -95,7 +94,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                 new Pose(0, 0, 0, 0, 0, 0),
                 bitmap,
                 result,
-                ResultsMessageString: null);
+                errorMessage: null);
 
             ComponentResults = new ProcessingComponentResults2D(parameters);
         }
@@ -130,7 +129,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                         width,
                         height,
                         BindableTransform.IDENTITY_TRANSFORM,
-                        canProvideRealFilename: true);
+                        takeOwnership: true);
                 }
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Xml.Serialization;
-using PriraTor.AlignmentObjects.AlignmentData.AlignmentDestinations;
 using PriraTor.AlignmentObjects.DataConverters;
 using PriraTor.AlignmentObjects.DataInterface;
 using PriraTor.AlignmentObjects.HelperClasses.Point;

@@ -15,6 +15,8 @@ using PriraTor.Properties;
 
 namespace PriraTor.AlignmentObjects.UIControls.Visualizations
 {
+    using Point = System.Drawing.Point;
+
     public class ImageVisualizationsControl : UserControl, INotifyPropertyChanged
     {
         #region Constants
