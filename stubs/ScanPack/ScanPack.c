@@ -872,3 +872,94 @@ const char *spk_stub_name(uint32_t sdh)
 {
     return valid_handle(sdh) ? sd[sdh - 1].name : NULL;
 }
+
+/* ---- alignment: the scan field and the transform from detector measurements ---- */
+
+/* Local scan-field transform at a work point: the stand-in head has an ideal flat field (identity) */
+spk_rc spk_get_jacobian_xform(uint32_t sdh, const Point_3d_type *point, Xform_3d_type *x)
+{
+    static const float identity[12] = { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0 };
+    if (!point || !x)
+        return SPK_BAD_DATA_POINTER;
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    memcpy(x->m, identity, sizeof identity);
+    return SPK_OPERATION_OK;
+}
+
+/*
+ * The 2D transform (rotation th about Z, translation tx, ty) that best explains the measurements,
+ * by weighted Gauss-Newton least squares. Measurement i: a detector at (Dx, Dy) of orient[i] with
+ * axes X = (Xx, Xy), Y = (Yx, Yy) saw the offset posData[i] (x, y along its axes) and the rotation
+ * rotData[i].z (radians). The model offset is the displacement R(th) c + t - c of the detector point c
+ * seen along the detector axes; each residual is scaled by its weight. posRef gets the first
+ * measurement point moved by the result (world coordinates).
+ */
+spk_rc spk_meas_2_xform_gn_2d(uint32_t *control, uint32_t count, const Xform_3d_type *orient,
+                              const Point_3d_type *posWeight, const Point_3d_type *posData,
+                              const Point_3d_type *rotWeight, const Point_3d_type *rotData,
+                              Xform_3d_type *out, Point_3d_type *posRef)
+{
+    double p[3] = { 0, 0, 0 }; /* th, tx, ty */
+    if (!orient || !posWeight || !posData || !rotWeight || !rotData || !out || !posRef)
+        return SPK_BAD_DATA_POINTER;
+    if (count == 0)
+        return SPK_OPERATION_FAILED;
+    for (int iter = 0; iter < 20; iter++)
+    {
+        double A[3][3] = { { 0 } }, g[3] = { 0 };
+        double c = cos(p[0]), s = sin(p[0]);
+        for (uint32_t i = 0; i < count; i++)
+        {
+            const float *m = orient[i].m;
+            double cx = m[3], cy = m[7];
+            double axis[2][2] = { { m[0], m[4] }, { m[1], m[5] } };
+            double w[2] = { posWeight[i].x, posWeight[i].y }, meas[2] = { posData[i].x, posData[i].y };
+            double dx = c * cx - s * cy + p[1] - cx, dy = s * cx + c * cy + p[2] - cy;
+            double ddth[2] = { -s * cx - c * cy, c * cx - s * cy };
+            for (int k = 0; k < 2; k++)
+            {
+                double r = w[k] * (axis[k][0] * dx + axis[k][1] * dy - meas[k]);
+                double J[3] = { w[k] * (axis[k][0] * ddth[0] + axis[k][1] * ddth[1]), w[k] * axis[k][0], w[k] * axis[k][1] };
+                for (int a = 0; a < 3; a++)
+                {
+                    g[a] += J[a] * r;
+                    for (int b = 0; b < 3; b++)
+                        A[a][b] += J[a] * J[b];
+                }
+            }
+            double wr = rotWeight[i].z;
+            A[0][0] += wr * wr;
+            g[0] += wr * wr * (p[0] - rotData[i].z);
+        }
+        /* a small damping keeps the unobserved parameters at zero */
+        for (int a = 0; a < 3; a++)
+            A[a][a] += 1e-9 * (A[0][0] + A[1][1] + A[2][2]) + 1e-12;
+        /* solve A d = -g (Cramer's rule) */
+        double det = A[0][0] * (A[1][1] * A[2][2] - A[1][2] * A[2][1]) - A[0][1] * (A[1][0] * A[2][2] - A[1][2] * A[2][0])
+                   + A[0][2] * (A[1][0] * A[2][1] - A[1][1] * A[2][0]);
+        if (det == 0)
+            return SPK_OPERATION_FAILED;
+        double d[3];
+        for (int col = 0; col < 3; col++)
+        {
+            double M[3][3];
+            memcpy(M, A, sizeof M);
+            for (int r = 0; r < 3; r++)
+                M[r][col] = -g[r];
+            d[col] = (M[0][0] * (M[1][1] * M[2][2] - M[1][2] * M[2][1]) - M[0][1] * (M[1][0] * M[2][2] - M[1][2] * M[2][0])
+                    + M[0][2] * (M[1][0] * M[2][1] - M[1][1] * M[2][0])) / det;
+        }
+        for (int a = 0; a < 3; a++)
+            p[a] += d[a];
+        if (fabs(d[0]) < 1e-12 && fabs(d[1]) < 1e-9 && fabs(d[2]) < 1e-9)
+            break;
+    }
+    double c = cos(p[0]), s = sin(p[0]);
+    float m[12] = { (float)c, (float)-s, 0, (float)p[1], (float)s, (float)c, 0, (float)p[2], 0, 0, 1, 0 };
+    memcpy(out->m, m, sizeof m);
+    posRef->x = (float)(c * orient[0].m[3] - s * orient[0].m[7] + p[1]);
+    posRef->y = (float)(s * orient[0].m[3] + c * orient[0].m[7] + p[2]);
+    posRef->z = orient[0].m[11];
+    return SPK_OPERATION_OK;
+}

@@ -544,7 +544,9 @@ namespace PriraTor.AlignmentObjects.HelperClasses
 		/// <returns></returns>
 		public static string GetAccessibleFolder()
 		{
-			return Path.Combine(Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)), DataInterface.DataInterface.CompanyNameForAccessiblePathCreationAndImageDatabasePath, DataInterface.DataInterface.ProductNameForAccessiblePathCreationAndImageDatabasePath);
+			// Mono on Linux has no system folder: the root of the file system stands for the system drive there.
+			string systemFolder = Environment.GetFolderPath(Environment.SpecialFolder.System);
+			return Path.Combine(Path.GetPathRoot(systemFolder.Length > 0 ? systemFolder : Path.GetTempPath()), DataInterface.DataInterface.CompanyNameForAccessiblePathCreationAndImageDatabasePath, DataInterface.DataInterface.ProductNameForAccessiblePathCreationAndImageDatabasePath);
 		}
 
 		/// <summary>
