@@ -1,0 +1,186 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using PriraTor.AlignmentObjects;
+using PriraTor.AlignmentObjects.AlignmentComponentResults;
+using PriraTor.AlignmentObjects.Components;
+using PriraTor.AlignmentObjects.Components.Detectors;
+using PriraTor.AlignmentObjects.Components.Operators;
+using PriraTor.AlignmentObjects.Components.Sensors;
+using PriraTor.AlignmentObjects.DataInterface;
+using PriraTor.AlignmentObjects.HelperClasses.CognexHelpers.Infrastructure;
+using PriraTor.AlignmentObjects.ImageDatabase;
+using PriraTor.EVRARIACommon.Factories;
+using Xunit;
+
+namespace Tests.PriraTorTests
+{
+    /// <summary>Alignment objects built in code from an image file of a dark/bright edge 1 mm right of the centre.</summary>
+    public class AlignmentTests
+    {
+        private static readonly AOConfiguration Configuration = new AOConfiguration
+        {
+            // 100 x 100 px seeing 10 x 10 mm: 0.1 mm a pixel
+            CameraProperties = new CameraProperties { Pixels = new SizeF(100, 100), FOV = new SizeF(10, 10) },
+            ScannerProperties = new ScannerProperties(),
+            Transforms = new[] { new BindableTransform() }
+        };
+
+        private static readonly string EdgeFile = Path.Combine(Path.GetTempPath(), "alignment-test-edge.png");
+
+        static AlignmentTests()
+        {
+            DataInterface.Instance.Initialize(Configuration, "PriraTorTests", "Alignment");
+            using (var bmp = new Bitmap(100, 100))
+            {
+                for (int y = 0; y < 100; y++)
+                    for (int x = 0; x < 100; x++)
+                        bmp.SetPixel(x, y, x < 60 ? Color.Black : Color.FromArgb(200, 200, 200));
+                bmp.Save(EdgeFile);
+            }
+        }
+
+        private static T Add<T>(AlignmentObject ao, AlignmentComponentTools tool, params AlignmentComponent[] inputs) where T : AlignmentComponent
+        {
+            var component = (T)Factory.Construct(tool, tool.ToString());
+            if (component is SensorFile file)
+                file.FileName = EdgeFile;
+            ao.AddComponent(component);
+            foreach (var input in inputs)
+                component.RegisterInputComponent(input);
+            return component;
+        }
+
+        private static AlignmentObject NewObject()
+        {
+            var ao = new AlignmentObject("test") { DestinationTransform = 0 };
+            ao.ImageDatabaseConfig.Source = AcquisitionSource.ImageDatabase;
+            return ao;
+        }
+
+        private static void Run(AlignmentObject ao) => ao.ExecutePrimaryAsync(true).GetAwaiter().GetResult();
+
+        private static BitmapInfo Image(AlignmentComponent c) => ((ProcessingComponentResults2D)c.ComponentResults).BitmapInfo;
+
+        [Theory]
+        [InlineData(AlignmentComponentTools.OperatorAdd)]
+        [InlineData(AlignmentComponentTools.OperatorSubtract)]
+        [InlineData(AlignmentComponentTools.OperatorShift)]
+        [InlineData(AlignmentComponentTools.OperatorCrop)]
+        [InlineData(AlignmentComponentTools.OperatorRotate)]
+        [InlineData(AlignmentComponentTools.OperatorScale)]
+        [InlineData(AlignmentComponentTools.OperatorMirror)]
+        [InlineData(AlignmentComponentTools.OperatorMap)]
+        [InlineData(AlignmentComponentTools.OperatorLowPass)]
+        [InlineData(AlignmentComponentTools.OperatorHighPass)]
+        public void EachOperatorTurnsTheSensorImageIntoItsOwn(AlignmentComponentTools tool)
+        {
+            using (var ao = NewObject())
+            {
+                var sensor = Add<SensorFile>(ao, AlignmentComponentTools.SensorFile);
+                var two = tool == AlignmentComponentTools.OperatorAdd || tool == AlignmentComponentTools.OperatorSubtract;
+                var inputs = two ? new AlignmentComponent[] { sensor, Add<SensorFile>(ao, AlignmentComponentTools.SensorFile) } : new AlignmentComponent[] { sensor };
+                var op = Add<OperatorComponent>(ao, tool, inputs);
+                if (op is OperatorShift shift)
+                    shift.HorizontalShift = 1; // 10 px
+                Run(ao);
+
+                byte[] input = Image(sensor).BitmapByteArray, output = Image(op).BitmapByteArray;
+                switch (tool)
+                {
+                    case AlignmentComponentTools.OperatorScale:
+                    case AlignmentComponentTools.OperatorMirror:
+                    case AlignmentComponentTools.OperatorMap:
+                    case AlignmentComponentTools.OperatorLowPass:
+                    case AlignmentComponentTools.OperatorHighPass:
+                        Assert.Same(input, output); // as written, these hand their input image on
+                        return;
+                    case AlignmentComponentTools.OperatorAdd:
+                        Assert.Equal(new byte[] { 0, 255 }, output.Distinct().OrderBy(b => b));
+                        break;
+                    case AlignmentComponentTools.OperatorSubtract:
+                        Assert.All(output, b => Assert.Equal(0, b));
+                        break;
+                    case AlignmentComponentTools.OperatorShift:
+                        Assert.Equal(input[50 * 100 + 55], output[50 * 100 + 65]);
+                        Assert.NotEqual(input[50 * 100 + 65], output[50 * 100 + 65]);
+                        break;
+                    case AlignmentComponentTools.OperatorCrop: // the default 5 x 5 mm area of interest
+                        Assert.Equal(51 * 51, output.Length);
+                        break;
+                    case AlignmentComponentTools.OperatorRotate:
+                        Assert.Equal(input, output); // by 0 degrees
+                        break;
+                }
+                Assert.Equal(VISION_ECR.VISION_OK, op.ComponentResults.Errorcode);
+            }
+        }
+
+        [Fact]
+        public void EdgeRunPassesInsideItsLimitAndFailsOutsideWithTheTransform()
+        {
+            using (var ao = NewObject())
+            {
+                var sensor = Add<SensorFile>(ao, AlignmentComponentTools.SensorFile);
+                var edge = Add<DetectorEdge>(ao, AlignmentComponentTools.DetectorEdge, sensor);
+                edge.ResultsLimits.XLimitEnabled = true;
+                edge.ResultsLimits.XLimit = 2;
+                Run(ao);
+
+                Assert.Equal(AlignmentStatus.Pass, ao.AlignmentStatus);
+                Assert.Equal(0.95, ((DetectorComponentResults)edge.ComponentResults).ResultPose.X, 3);
+                Assert.Equal(TransformStates.Valid, Configuration.Transforms[0].State);
+                Assert.Equal(0.95, Configuration.Transforms[0].Value.Dx, 3);
+
+                edge.ResultsLimits.XLimit = 0.5;
+                Run(ao);
+
+                Assert.Equal(AlignmentStatus.DetectorFailed, ao.AlignmentStatus);
+                Assert.Equal(VISION_ECR.VISION_X_THRESHOLD_EXCEEDED, edge.ComponentResults.Errorcode);
+                Assert.Equal(TransformStates.Invalid, Configuration.Transforms[0].State);
+            }
+        }
+
+        [Fact]
+        public void ImagesSavedToTheDatabaseAreReplayedInPlaceOfTheSensors()
+        {
+            using (var ao = NewObject())
+            {
+                var sensor = Add<SensorFile>(ao, AlignmentComponentTools.SensorFile);
+                var edge = Add<DetectorEdge>(ao, AlignmentComponentTools.DetectorEdge, sensor);
+                Run(ao);
+                ao.ImageDatabaseConfig.Source = AcquisitionSource.LiveCamera; // runs are saved from the camera only
+                ao.AfterRunDatabaseUpdate(true);
+
+                ao.aODatabase.FlushAndStopBackgroundWriter();
+
+                var db = new AODatabase(ao.ImageDatabasePath);
+                db.Load();
+                Assert.Single(db.ImageGroupsByTime);
+
+                sensor.FileName = Path.Combine(Path.GetTempPath(), "no-such-image.png");
+                ao.ImageDatabaseConfig.Source = AcquisitionSource.ImageDatabase;
+                ao.ImageDatabaseConfig.OverrideSensorsWithDB = true;
+                ao.aODatabase = db;
+                Assert.True(ao.SetSensorDBOverride(db.ImageGroupsByTime.Keys.Single()));
+                Run(ao);
+                Assert.Equal(AlignmentStatus.Pass, ao.AlignmentStatus);
+                Assert.Equal(0.95, ((DetectorComponentResults)edge.ComponentResults).ResultPose.X, 3);
+
+                ao.ClearAllDBOverrides();
+                Run(ao);
+                Assert.Equal(VISION_ECR.VISION_ERROR_LOADING_IMAGE, sensor.ComponentResults.Errorcode);
+            }
+        }
+
+        [Fact]
+        public void CognexDetectorsStayBehindTheRefusedLicence()
+        {
+            Assert.False(CognexLicenseHelper.FullyLicensed(out string error));
+            Assert.False(string.IsNullOrEmpty(error));
+            Assert.Throws<PriraTor.LibraryException>(() => CognexLicenseHelper.ThrowIfUnlicensed());
+            Assert.Null(Factory.Construct(AlignmentComponentTools.DetectorCognexPatMax, "patmax"));
+        }
+    }
+}
