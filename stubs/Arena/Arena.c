@@ -3,7 +3,7 @@
  * GenApi node maps it hands out), built into libArena_v140.so, and for the camera itself:
  * - one GigE camera on this machine: its address comes from ARENA_STUB_CAMERA_IP (default
  *   127.0.0.1), its model name from ARENA_STUB_CAMERA_MODEL; UpdateDevices finds it, ForceIp
- *   changes its address;
+ *   changes its address until the system is closed (a forced address is temporary);
  * - its nodes (device, stream and transport-layer maps) keep the values written to them; ranges,
  *   increments, enumeration entries and read-only access are checked; image format nodes are
  *   locked while the stream runs;
@@ -106,10 +106,15 @@ static void add_enum(int map, const char *name, int flags, const char *entries)
     }
 }
 
+static void set_address(void)
+{
+    const char *ip = getenv("ARENA_STUB_CAMERA_IP");
+    snprintf(cam.info.ip, sizeof cam.info.ip, "%s", ip && *ip ? ip : "127.0.0.1");
+}
+
 static void init_camera(void)
 {
-    const char *ip = getenv("ARENA_STUB_CAMERA_IP"), *model = getenv("ARENA_STUB_CAMERA_MODEL");
-    snprintf(cam.info.ip, sizeof cam.info.ip, "%s", ip && *ip ? ip : "127.0.0.1");
+    const char *model = getenv("ARENA_STUB_CAMERA_MODEL");
     snprintf(cam.info.model, sizeof cam.info.model, "%s", model && *model ? model : "STANDIN-5MP-M");
     cam.info.mac = 0x1C0FAF000001LL;
     for (int m = 0; m < 3; m++) cam.maps[m].which = m;
@@ -240,6 +245,7 @@ sys_t *OpenSystem(void)
 {
     pthread_mutex_lock(&mtx);
     if (!cam.ready) init_camera();
+    set_address();
     sys.open = 1; sys.found = 0;
     pthread_mutex_unlock(&mtx);
     return &sys;

@@ -207,7 +207,8 @@ int StitchMultiCameraImages(const TileInfo *tiles, int count, uint8_t *out, int 
     return VISION_OK;
 }
 
-/* Fills each output pixel from the tile whose inverse transform maps it inside that tile (or its placeholder grey) */
+/* Fills each output pixel from the tile whose inverse transform maps it inside that tile (or its placeholder grey);
+   the tile's pixel coordinates are taken from its centre, as the camera image transform has them */
 int StitchFullCanvasScan(const FullCanvasTileInfo *tiles, int count, uint8_t *out, int ow, int oh, int overlapX, int overlapY)
 {
     if (!tiles || !out) return VISION_NO_IMAGE;
@@ -215,8 +216,8 @@ int StitchFullCanvasScan(const FullCanvasTileInfo *tiles, int count, uint8_t *ou
         const FullCanvasTileInfo *t = &tiles[k];
         for (int y = 0; y < oh; y++)
             for (int x = 0; x < ow; x++) {
-                double sx = t->InverseM11 * x + t->InverseM12 * y + t->InverseDx;
-                double sy = t->InverseM21 * x + t->InverseM22 * y + t->InverseDy;
+                double sx = t->InverseM11 * x + t->InverseM12 * y + t->InverseDx + t->SourceWidth / 2.0;
+                double sy = t->InverseM21 * x + t->InverseM22 * y + t->InverseDy + t->SourceHeight / 2.0;
                 int ix = (int)floor(sx), iy = (int)floor(sy);
                 if (ix < 0 || iy < 0 || ix >= t->SourceWidth || iy >= t->SourceHeight) continue;
                 out[y * ow + x] = t->IsPlaceholder ? t->PlaceholderGrayValue : t->SourceData[iy * t->SourceStride + ix];

@@ -963,3 +963,29 @@ spk_rc spk_meas_2_xform_gn_2d(uint32_t *control, uint32_t count, const Xform_3d_
     posRef->z = orient[0].m[11];
     return SPK_OPERATION_OK;
 }
+
+/* ---- camera captures of the alignment: a strobe moves to the location, flashes and ends a frame ---- */
+
+static uint32_t frame_number[MAX_SD];
+
+spk_rc spk_strobe_image(uint32_t sdh, float rate, const Point_3d_type *p, float settle, float strobe_time, float min_period)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    frame_number[sdh - 1]++;
+    return spk_stub_record(sdh, "strobe %g %g %g %g %g %g %g", rate, p->x, p->y, p->z, settle, strobe_time, min_period);
+}
+
+spk_rc spk_get_frame_number(uint32_t sdh, uint32_t *frame)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    *frame = frame_number[sdh - 1];
+    return SPK_OPERATION_OK;
+}
+
+/* dry run: the output stream to the head off (0) or on (1) */
+spk_rc spk_stream_enable(uint32_t sdh, uint32_t enable)
+{
+    return spk_stub_record(sdh, "stream_enable %u", enable);
+}

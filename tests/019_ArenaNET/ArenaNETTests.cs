@@ -34,6 +34,7 @@ namespace Tests.ArenaNETTests
             WithDevice(device =>
             {
                 INodeMap map = device.NodeMap;
+                ((IInteger)map.GetNode("BinningHorizontal")).Value = 1;
                 var offsetX = (IInteger)map.GetNode("OffsetX");
                 var width = (IInteger)map.GetNode("Width");
                 offsetX.Value = 0;
