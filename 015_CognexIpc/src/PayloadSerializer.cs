@@ -17,6 +17,11 @@ namespace CognexIpc
         /// <returns></returns>
         public static byte[] SerializeVpObject(object vpObject)
         {
+            // 空对象(如没有标记图形)以空消息传递
+            if (vpObject == null)
+            {
+                return new byte[0];
+            }
             using (var memoryStream = new MemoryStream())
             {
                 CogSerializer.SaveObjectToStream(vpObject, memoryStream);
@@ -32,6 +37,10 @@ namespace CognexIpc
         /// <returns></returns>
         public static T DeserializeVpObject<T>(byte[] data) where T : class
         {
+            if (data.Length == 0)
+            {
+                return null;
+            }
             using (var memoryStream = new MemoryStream(data))
             {
                 return (T)CogSerializer.LoadObjectFromStream(memoryStream);

@@ -62,17 +62,16 @@ namespace CognexIpc
             {
                 var buffer = new byte[4096];
                 var remaining = new BinaryReader(pipe).ReadInt32();
-                int readLength;
-                do
+                while (remaining > 0)
                 {
-                    readLength = pipe.Read(buffer, 0, System.Math.Min(buffer.Length, remaining));
+                    var readLength = pipe.Read(buffer, 0, System.Math.Min(buffer.Length, remaining));
                     if (readLength == 0)
                     {
                         break;
                     }
                     localMemoryStream.Write(buffer, 0, readLength);
+                    remaining -= readLength;
                 }
-                while ((remaining -= readLength) > 0);
                 return localMemoryStream.ToArray();
             }
         }
