@@ -283,11 +283,21 @@ namespace Cognex.VisionPro
     [Serializable]
     public class CogEllipticalArc : CogShapeBase
     {
+        private double _rotation;
+
         public double CenterX { get; set; }
         public double CenterY { get; set; }
         public double RadiusX { get; set; }
         public double RadiusY { get; set; }
-        public double Rotation { get; set; }
+        public double Rotation
+        {
+            get => _rotation;
+            set { _rotation = value; Changed?.Invoke(this, EventArgs.Empty); }
+        }
+
+        /// <summary>Raised when the arc's rotation is set.</summary>
+        [field: NonSerialized]
+        public event EventHandler Changed;
         public double AngleStart { get; set; }
         public double AngleSpan { get; set; } = 2 * Math.PI;
     }
