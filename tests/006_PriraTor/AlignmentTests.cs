@@ -17,6 +17,7 @@ using Xunit;
 namespace Tests.PriraTorTests
 {
     /// <summary>Alignment objects built in code from an image file of a dark/bright edge 1 mm right of the centre.</summary>
+    [Collection("Camera")]
     public class AlignmentTests
     {
         private static readonly AOConfiguration Configuration = new AOConfiguration
@@ -29,9 +30,14 @@ namespace Tests.PriraTorTests
 
         private static readonly string EdgeFile = Path.Combine(Path.GetTempPath(), "alignment-test-edge.png");
 
-        static AlignmentTests()
+        // DataInterface is one per process: each test sets the configuration it runs with
+        public AlignmentTests()
         {
             DataInterface.Instance.Initialize(Configuration, "PriraTorTests", "Alignment");
+        }
+
+        static AlignmentTests()
+        {
             using (var bmp = new Bitmap(100, 100))
             {
                 for (int y = 0; y < 100; y++)
