@@ -989,3 +989,34 @@ spk_rc spk_stream_enable(uint32_t sdh, uint32_t enable)
 {
     return spk_stub_record(sdh, "stream_enable %u", enable);
 }
+
+/* ---- the rest of the camera strobe path of ScanPack.cs: port C, delay, trigger, bandwidth ---- */
+
+static spk_rc port_c(uint32_t sdh, uint32_t mask, int set, const char *what)
+{
+    if (!valid_handle(sdh))
+        return SPK_SYNC_DOMAIN_NOT_AVAILABLE;
+    if (set)
+        dev[sdh - 1].port[2] |= mask;
+    else
+        dev[sdh - 1].port[2] &= ~mask;
+    return spk_stub_record(sdh, "%s 0x%x", what, mask);
+}
+
+spk_rc spk_set_port_c(uint32_t sdh, uint32_t mask) { return port_c(sdh, mask, 1, "port_c_set"); }
+spk_rc spk_clear_port_c(uint32_t sdh, uint32_t mask) { return port_c(sdh, mask, 0, "port_c_clear"); }
+spk_rc spk_set_port_c_msg(uint32_t sdh, uint32_t mask) { return port_c(sdh, mask, 1, "port_c_msg_set"); }
+spk_rc spk_clear_port_c_msg(uint32_t sdh, uint32_t mask) { return port_c(sdh, mask, 0, "port_c_msg_clear"); }
+spk_rc spk_delay(uint32_t sdh, float seconds) { return spk_stub_record(sdh, "delay %g", seconds); }
+spk_rc spk_set_trigger(uint32_t sdh, uint32_t immediate) { return spk_stub_record(sdh, "trigger %u", immediate); }
+
+/* The -3 dB bandwidth of the head's first-order response: 1 / (2 pi tau), tau from the system parameters */
+spk_rc spk_get_xy_3db_bandwidth(uint32_t sdh, float *bandwidth)
+{
+    float params[5];
+    spk_rc rc = spk_get_system_parameters(sdh, params);
+    if (rc)
+        return rc;
+    *bandwidth = (float)(1.0 / (2 * M_PI * params[0]));
+    return SPK_OPERATION_OK;
+}

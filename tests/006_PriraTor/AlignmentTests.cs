@@ -9,6 +9,7 @@ using PriraTor.AlignmentObjects.Components.Detectors;
 using PriraTor.AlignmentObjects.Components.Operators;
 using PriraTor.AlignmentObjects.Components.Sensors;
 using PriraTor.AlignmentObjects.DataInterface;
+using PriraTor.AlignmentObjects.HelperClasses;
 using PriraTor.AlignmentObjects.HelperClasses.CognexHelpers.Infrastructure;
 using PriraTor.AlignmentObjects.ImageDatabase;
 using PriraTor.EVRARIACommon.Factories;
@@ -124,6 +125,62 @@ namespace Tests.PriraTorTests
         }
 
         [Fact]
+        public void ComponentsAreInsertedMovedReplacedDuplicatedAndDeleted()
+        {
+            using (var ao = NewObject())
+            {
+                var sensor = Add<SensorFile>(ao, AlignmentComponentTools.SensorFile);
+                var seam = Add<DetectorSeam>(ao, AlignmentComponentTools.DetectorSeam, sensor);
+                var edge = (DetectorEdge)Factory.Construct(AlignmentComponentTools.DetectorEdge, "edge");
+                Assert.True(ao.InsertComponent(0, edge));
+                Assert.Equal(new DetectorComponent[] { edge, seam }, ao.Detectors);
+                ao.MoveComponent(edge, seam, RelativePosition.After);
+                Assert.Equal(new DetectorComponent[] { seam, edge }, ao.Detectors);
+
+                var copy = (DetectorComponent)ao.DuplicateComponent(seam);
+                Assert.Equal(3, ao.Detectors.Count);
+                Assert.NotEqual(seam.Guid, copy.Guid);
+                var correlation = (DetectorComponent)Factory.Construct(AlignmentComponentTools.DetectorCorrelation, "correlation");
+                Assert.True(ao.ReplaceComponent(copy, correlation));
+                Assert.Contains(correlation, ao.Detectors);
+                Assert.True(ao.DeleteComponent(correlation));
+                Assert.Equal(new DetectorComponent[] { seam, edge }, ao.Detectors);
+
+                ao.ExecutePreloadAsync().GetAwaiter().GetResult();
+                ColdStartHelper.ColdStart();
+            }
+        }
+
+        [Fact]
+        public void AProcessingSessionWritesARowPerRunToTheMetricsCsv()
+        {
+            using (var ao = NewObject())
+            {
+                var edge = Add<DetectorEdge>(ao, AlignmentComponentTools.DetectorEdge, Add<SensorFile>(ao, AlignmentComponentTools.SensorFile));
+                // the metrics folder C:\IPGP\EVRARIAScan\Metrics as Mono's file streams map it (relative to this folder)
+                var metrics = Directory.CreateDirectory("C:/IPGP/EVRARIAScan/Metrics");
+                ao.SaveMetricsToCSV = true;
+                ao.StartProcessingSession();
+                Run(ao);
+                Run(ao);
+
+                string csv = metrics.GetFiles(ao.Name + "_*.csv").OrderBy(f => f.LastWriteTimeUtc).Last().FullName;
+                // each run's row is written in the background; read without blocking the writer
+                Func<string[]> read = () =>
+                {
+                    using (var reader = new StreamReader(new FileStream(csv, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                        return reader.ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                };
+                string[] lines = read();
+                for (int i = 0; i < 50 && lines.Length < 3; i++, System.Threading.Thread.Sleep(100))
+                    lines = read();
+                ao.EndProcessingSession();
+                Assert.Equal(3, lines.Length);
+                Assert.Contains(",0.950,", lines[2]);
+            }
+        }
+
+        [Fact]
         public void EdgeRunPassesInsideItsLimitAndFailsOutsideWithTheTransform()
         {
             using (var ao = NewObject())
@@ -163,13 +220,13 @@ namespace Tests.PriraTorTests
 
                 var db = new AODatabase(ao.ImageDatabasePath);
                 db.Load();
-                Assert.Single(db.ImageGroupsByTime);
+                DateTime saved = db.ImageGroupsByTime.Single(g => g.Value.Any(i => i.SensorGUID == sensor.Guid)).Key;
 
                 sensor.FileName = Path.Combine(Path.GetTempPath(), "no-such-image.png");
                 ao.ImageDatabaseConfig.Source = AcquisitionSource.ImageDatabase;
                 ao.ImageDatabaseConfig.OverrideSensorsWithDB = true;
                 ao.aODatabase = db;
-                Assert.True(ao.SetSensorDBOverride(db.ImageGroupsByTime.Keys.Single()));
+                Assert.True(ao.SetSensorDBOverride(saved));
                 Run(ao);
                 Assert.Equal(AlignmentStatus.Pass, ao.AlignmentStatus);
                 Assert.Equal(0.95, ((DetectorComponentResults)edge.ComponentResults).ResultPose.X, 3);
