@@ -221,6 +221,10 @@ namespace Tests.PriraTorTests
                 var db = new AODatabase(ao.ImageDatabasePath);
                 db.Load();
                 DateTime saved = db.ImageGroupsByTime.Single(g => g.Value.Any(i => i.SensorGUID == sensor.Guid)).Key;
+                string export = Path.Combine(Path.GetTempPath(), "alignment-export-" + Guid.NewGuid().ToString("N"));
+                db.ExportToImage(export, "run", "png");
+                using (var exported = new Bitmap(Directory.GetFiles(export, "*.png", SearchOption.AllDirectories).First()))
+                    Assert.Equal(100, exported.Width);
 
                 sensor.FileName = Path.Combine(Path.GetTempPath(), "no-such-image.png");
                 ao.ImageDatabaseConfig.Source = AcquisitionSource.ImageDatabase;
