@@ -90,6 +90,36 @@ namespace PriraTor.EVRARIACommon.DLLImports
         ALGORITHM_RING,
     };
 
+    // VISION_ECR is built once, from the fuller copy in AlignmentObjects/VISION_ECR.cs
+#if false
+    public enum VISION_ECR
+    {
+        VISION_OK,
+        VISION_HOLE_TOO_BIG,
+        VISION_HOLE_TOO_SMALL,
+        VISION_INVALID_AOI = 3,
+        VISION_CENTER_OUT_OF_FOV = 6,
+        VISION_CENTER_OUT_OF_AOI = 7,
+        VISION_TOO_MUCH_IMAGE_NOISE = 8,
+        VISION_CANT_ALLOCATE_MEMORY = 10,
+        VISION_CORRELATION_PEAK_NOT_FOUND = 11,
+        VISION_MATH_DLL_NOT_FOUND = 12,
+        VISION_ARRAY_INDEXING_ERROR = 16,
+        VISION_CANNOT_CREATE_FILE = 17,
+        VISION_CANNOT_OPEN_FILE = 18,
+        VISION_NO_IMAGE = 19,
+        VISION_TOO_FEW_FITTING_POINTS = 20,
+        VISION_TOO_MANY_FITTING_POINTS = 21,
+        VISION_NUM_HANDLES_EXCEED_MAX = 22,
+        VISION_ALGORITHM_NOT_SPECIFIED = 23,
+        VISION_POINT_OUTSIDE_RING = 24,
+        VISION_SHIFT_BIGGER_FOV = 25,
+        VISION_RECTANGLE_NOT_CORRECT = 26,
+        VISION_CIRCLE_OUT_OF_FOV = 27,
+        VISION_TEMPLATE_TOO_LARGE = 28,
+    }
+#endif
+
     public enum EDGE_CONTROL
     {
         EDGE_DIR_LIGHT_TO_DARK = 0x1,
