@@ -1004,7 +1004,7 @@ namespace PriraTor.AlignmentObjects.UIControls
                 ClearSelection();
                 grid.CurrentRow.DefaultCellStyle.SelectionBackColor = selectionColor;
                 var result = list
-                    .Where(s => s != null && s.Guid == (Guid)grid.CurrentRow.Cells[columnIndex].Value)
+                    .Where(s => s != null && s.Guid == grid.CurrentRow.Cells[columnIndex].Value as Guid?)
                     .FirstOrDefault();
 
                 if (result != null)
