@@ -75,6 +75,11 @@ namespace Examples
             steps.Enqueue(() => Click(Find<DataGridView>(editor, "sensorsGrid"), "editColumn1"));
             steps.Enqueue(() => Click(Find<DataGridView>(editor, "detectorsGrid"), "editColumn3"));
             steps.Enqueue(() => Find<Button>(editor, "btn_viewComposite").PerformClick());
+            steps.Enqueue(() => Find<Button>(editor, "addSensorBtn").PerformClick());
+            // the new detector is a Cognex one: behind the Cognex licence and installation checks
+            steps.Enqueue(() => Find<Button>(editor, "addDetectorBtn").PerformClick());
+            steps.Enqueue(() => Console.WriteLine("sensors: " + string.Join(", ", editor.AlignmentObject.Sensors.Select(c => c.Name))
+                + "; detectors: " + string.Join(", ", editor.AlignmentObject.Detectors.Select(c => c.Name))));
             steps.Enqueue(() => typeof(AlignmentObjectEditor).GetMethod("ShowImageDatabaseSettingsDialog", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, null));
             steps.Enqueue(() => new PriraTor.AlignmentObjects.ImageDatabase.ExportDatabaseForm().ShowDialog(editor));
             steps.Enqueue(() => Find<Button>(editor, "closeButton").PerformClick());
@@ -132,7 +137,8 @@ namespace Examples
         private static void Print(Form form)
         {
             Console.WriteLine("form '{0}' {1}", form.Text, form.Size);
-            foreach (Control c in All(form).Where(c => c.Visible && !string.IsNullOrEmpty(c.Name) && (c is ButtonBase || c is Label || c is GroupBox || c is DataGridView || c is PropertyGrid)))
+            foreach (Control c in All(form).Where(c => c.Visible && (c is Label && c.Text.Length > 0
+                || !string.IsNullOrEmpty(c.Name) && (c is ButtonBase || c is GroupBox || c is DataGridView || c is PropertyGrid))))
                 Console.WriteLine("  {0} '{1}' {2}", c.Name, c.Text, c.Bounds);
         }
 
