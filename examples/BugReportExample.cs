@@ -51,14 +51,7 @@ namespace Examples
                 fileOperations.CreateReportFile(report, false);
                 AzureDevOps azureDevOps = AzureDevOps.Instance;
                 int bugId = azureDevOps.CreateEntry(report, false, CancellationToken.None);
-                try
-                {
-                    fileOperations.CreateZipFile(report, bugId, false);
-                }
-                catch (TypeLoadException e)
-                {
-                    Console.WriteLine("Zip created without its files (WPF types under Mono): " + e.Message);
-                }
+                fileOperations.CreateZipFile(report, bugId, false);
 
                 // GDI+ (libgdiplus) saved the capture under its backslash path as one file name: MONO_IOMAP does not reach it.
                 if (!fileOperations.OriginalCaptureScreenMethodFailed && File.Exists(fileOperations.ScreenCaptureFilePath))

@@ -15,21 +15,8 @@ namespace Tests.BugReporting
 {
     // One class: the reports share FileOperations' working directory. ReportViewModel and ReportProcessor
     // can't load here (they hold a WPF Window), so the send path is driven as ReportProcessor drives it.
-    // FileOperations.AddFiles can't be compiled here either (its error path builds a message-box event of
-    // WPF types): the zip is named, listed (AllFiles.txt) and created, but its files are not added.
     public class ReportTests
     {
-        private static void CreateZipFile(Action create)
-        {
-            try
-            {
-                create();
-            }
-            catch (TypeLoadException)
-            {
-            }
-        }
-
         private static Report NewReport(out FileOperations fileOperations)
         {
             fileOperations = new FileOperations();
@@ -51,7 +38,7 @@ namespace Tests.BugReporting
             fileOperations.AddAttachment(new[] { Path.Combine(dir, "a", "log.txt"), Path.Combine(dir, "b", "log.txt") });
             Assert.Throws<ExceptionAddingAttachedFile>(() => fileOperations.AddAttachment(new[] { Path.Combine(dir, "a", "log.txt") }));
             fileOperations.CreateReportFile(report, true);
-            CreateZipFile(() => fileOperations.CreateZipFile(report, 42, true));
+            fileOperations.CreateZipFile(report, 42, true);
 
             Assert.Matches(@"BugID_0042_\d{8}-\d{6}\.crpt$", report.ReportFileName);
             Assert.True(File.Exists(report.ReportFileName));
@@ -60,9 +47,14 @@ namespace Tests.BugReporting
             Assert.Contains(@"Archive Name: UserAddedAttachments\log(1).txt", allFiles);
             Assert.Contains("Archive Name: MissingFiles.txt", allFiles);
             Assert.Contains("Summary:  [CRPT] Head does not lock", File.ReadAllText(Path.Combine(fileOperations.CurrentDirectory, "Report.txt")));
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(report.ReportFileName))
+            {
+                Assert.Contains(zip.Entries, e => e.FullName == @"UserAddedAttachments\log(1).txt");
+                Assert.Contains(zip.Entries, e => e.FullName == "Report.txt");
+            }
 
             Report unsent = NewReport(out FileOperations fileOperations2);
-            CreateZipFile(() => fileOperations2.CreateZipFile(unsent, false));
+            fileOperations2.CreateZipFile(unsent, false);
             Assert.Matches(@"BugID_XXXX_\d{8}-\d{6}\.brpt$", unsent.ReportFileName);
         }
 
@@ -80,7 +72,7 @@ namespace Tests.BugReporting
                 Report report = NewReport(out FileOperations fileOperations);
                 fileOperations.CreateReportFile(report, false);
                 int bugId = azureDevOps.CreateEntry(report, false, CancellationToken.None);
-                CreateZipFile(() => fileOperations.CreateZipFile(report, bugId, false));
+                fileOperations.CreateZipFile(report, bugId, false);
                 azureDevOps.AddComment(bugId, "The one user-attached file in the attached archive is: log.txt.", CancellationToken.None);
                 azureDevOps.AddZippedAttachment(report, bugId, "Problem Report Files", CancellationToken.None);
 

@@ -794,6 +794,12 @@ namespace BugReportingUtilityModules.Model
             return retval;
         }
 
+        // Its own method: the message box is made of WPF types, and AddFiles must compile where WPF can't load (Mono).
+        private void DisplayMessageBoxAsynchronously(string msgText, string msgCaption)
+        {
+            ReportViewModel.DisplayMessageBoxAsynchronously(this, new EventArgsMessageBoxParameters(msgText, msgCaption));
+        }
+
         private bool AddFiles(ZipArchive archive, Report report, List<ArchiveFile> fileNames, long maxArchiveSize)
         {
             bool isMaximumSizeExceeded = false;
@@ -832,7 +838,7 @@ namespace BugReportingUtilityModules.Model
                                     string msgCaption = "Exception Caught!";
                                     string msgText = x.ConstructExceptionDescription($"Exception Caught while adding a file ({archiveFile.FileName}) to the Bug Report");
                                     if (fileExceptions++ < MAX_NOTIFICATIONS_ADD_FILE_EXCEPTIONS)
-                                        ReportViewModel.DisplayMessageBoxAsynchronously(this, new EventArgsMessageBoxParameters(msgText, msgCaption));
+                                        DisplayMessageBoxAsynchronously(msgText, msgCaption);
                                     if (!isLogClosed)
                                     {
                                         logger.Error(msgText);
