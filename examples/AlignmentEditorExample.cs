@@ -74,6 +74,12 @@ namespace Examples
             });
             steps.Enqueue(() => Click(Find<DataGridView>(editor, "sensorsGrid"), "editColumn1"));
             steps.Enqueue(() => Click(Find<DataGridView>(editor, "detectorsGrid"), "editColumn3"));
+            steps.Enqueue(() =>
+            {
+                var metrics = Find<DataGridView>(editor, "metricsGrid");
+                var details = new DataGridViewCellEventArgs(metrics.Columns["detailsColumn"].Index, 0);
+                typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(metrics, new object[] { details });
+            });
             steps.Enqueue(() => Find<Button>(editor, "btn_viewComposite").PerformClick());
             steps.Enqueue(() => Find<Button>(editor, "addSensorBtn").PerformClick());
             // the new detector is a Cognex one: behind the Cognex licence and installation checks
