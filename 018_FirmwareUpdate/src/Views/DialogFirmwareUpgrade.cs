@@ -153,6 +153,13 @@ namespace FirmwareUpdate.Views
         {
             if (e?.Record != null)
             {
+                if (!nameDataGridViewTextBoxColumn.IsDataBound)
+                {
+                    // The columns find their properties on the first record's own type: bind the grid again once one is in.
+                    dataGridViewControllers.DataSource = null;
+                    dataGridViewControllers.DataSource = controllersBindingSource;
+                }
+
                 e.Record.PropertyChanged += Record_PropertyChanged;
                 Record_PropertyChanged(e.Record, new System.ComponentModel.PropertyChangedEventArgs(nameof(ViewModelFirmwareRecord.IsEngineeringVersionSelectedCheckBoxEnabled)));
                 Record_PropertyChanged(e.Record, new System.ComponentModel.PropertyChangedEventArgs(nameof(ViewModelFirmwareRecord.IsUpgradeCheckBoxEnabled)));
@@ -231,6 +238,12 @@ namespace FirmwareUpdate.Views
             if (e == null || string.Compare(nameof(DataContext.DisplayColumnCurrentVersion), e.PropertyName) == 0)
             {
                 currentVersionDataGridViewTextBoxColumn.Visible = DataContext.DisplayColumnCurrentVersion;
+            }
+
+            if (e == null || string.Compare(nameof(DataContext.IsButtonUpgradeAllEnabled), e.PropertyName) == 0)
+            {
+                // Under Mono a binding does not follow a changed property of its data source's item: read it again.
+                evrariaScanButtonUpgradeAll.DataBindings[nameof(Enabled)].ReadValue();
             }
 
             if (e == null || string.Compare(nameof(DataContext.DisplayColumnUpgradeVersion), e.PropertyName) == 0)
@@ -339,6 +352,7 @@ namespace FirmwareUpdate.Views
         protected override void OnLoad(EventArgs e)
         {
             bindingSourceViewModelFirmwareUpgrade.DataSource = DataContext;
+            controllersBindingSource.DataMember = nameof(DataContext.Controllers);
             DataContext_PropertyChanged(null, null);
             DataBindings.Add(new Binding(nameof(Text), bindingSourceViewModelFirmwareUpgrade, nameof(DataContext.DialogTitle), true, DataSourceUpdateMode.Never));
             DataBindings.Add(new Binding(nameof(ControlBox), bindingSourceViewModelFirmwareUpgrade, nameof(DataContext.IsControlBox), true, DataSourceUpdateMode.Never));
