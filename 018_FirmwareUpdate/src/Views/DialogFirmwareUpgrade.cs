@@ -352,6 +352,7 @@ namespace FirmwareUpdate.Views
         protected override void OnLoad(EventArgs e)
         {
             bindingSourceViewModelFirmwareUpgrade.DataSource = DataContext;
+            // Mono drops the DataMember set in InitializeComponent before its data source had the property: set it again.
             controllersBindingSource.DataMember = nameof(DataContext.Controllers);
             DataContext_PropertyChanged(null, null);
             DataBindings.Add(new Binding(nameof(Text), bindingSourceViewModelFirmwareUpgrade, nameof(DataContext.DialogTitle), true, DataSourceUpdateMode.Never));
