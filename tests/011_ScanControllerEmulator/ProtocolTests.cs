@@ -16,7 +16,7 @@ namespace Tests.ScanControllerEmulatorTests
 
         public void Dispose() => emulator.Dispose();
 
-        private NetworkStream Messages() => emulator.Connect(s => new ViewModelProcessorTCPMessages(emulator.Root, new ViewModelTCPListenerMessages(emulator.Root, DisplayMessage.MessageOrigin.Messages, "m", 0, DisplayMessage.MessageSource.ListenerMessages), s));
+        private NetworkStream Messages() => emulator.Connect(s => new ViewModelProcessorTCPMessages(emulator.Root, new ViewModelTCPListenerMessages(emulator.Root, DisplayMessage.MessageOrigin.Messages, "m", 0, DisplayMessage.MessageSource.IncomingMessages), s));
 
         private static void Send(NetworkStream stream, CommandCommand command, byte sub, bool wantResponse, params uint[] payload)
         {
@@ -50,7 +50,7 @@ namespace Tests.ScanControllerEmulatorTests
         [Fact]
         public void SystemStatusNamesTheHostOnTheCommandPortOnly()
         {
-            var commands = emulator.Connect(s => new ViewModelProcessorTCPCommands(emulator.Root, new ViewModelTCPListenerCommands(emulator.Root, DisplayMessage.MessageOrigin.Commands, "c", 0, DisplayMessage.MessageSource.ListenerCommands), s));
+            var commands = emulator.Connect(s => new ViewModelProcessorTCPCommands(emulator.Root, new ViewModelTCPListenerCommands(emulator.Root, DisplayMessage.MessageOrigin.Commands, "c", 0, DisplayMessage.MessageSource.IncomingCommands), s));
             var reply = Ask(commands, CommandCommand.SW_SYS_STATUS, 0);
             Assert.Equal(0x80FF0001u, reply[0]);
             Assert.Equal(254, reply.Length - 2);

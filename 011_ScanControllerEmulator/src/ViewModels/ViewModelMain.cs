@@ -231,7 +231,7 @@ namespace ScanControllerEmulator.ViewModels
 				{
 					string msg = @"Exception caught setting window title: " + ex.Message;
 					emulatorService.WriteEntry(new EventLogItem(EventLogEntryType.Warning,msg));
-					OutputAreaError.Write(new DisplayMessage(-1, DisplayMessage.MessageOrigin.Main, msg, DisplayMessage.MessageSource.Exception));
+					OutputAreaError.Write(new DisplayMessage(-1, DisplayMessage.MessageOrigin.Main, msg, DisplayMessage.MessageSource.ExceptionText));
 				}
 
 				WindowTitle = titleStringBuilder.ToString();
@@ -352,14 +352,14 @@ namespace ScanControllerEmulator.ViewModels
 			{
 				var msg = $@"Exception caught: {ex.LocallyGeneratedErrorcode}: {ex.Message}";
 				emulatorService.WriteEntry(new EventLogItem(EventLogEntryType.Error, msg));
-				OutputAreaError.Write(new DisplayMessage(-1, DisplayMessage.MessageOrigin.Main, msg, DisplayMessage.MessageSource.Exception));
+				OutputAreaError.Write(new DisplayMessage(-1, DisplayMessage.MessageOrigin.Main, msg, DisplayMessage.MessageSource.ExceptionText));
 				LocallyGeneratedException = ex;
 			}
 			catch (Exception ex)
 			{
 				string msg = $@"Exception caught: " + ex.Message;
 				emulatorService.WriteEntry(new EventLogItem(EventLogEntryType.Error, msg));
-				OutputAreaError.Write(new DisplayMessage(-1, DisplayMessage.MessageOrigin.Main, msg, DisplayMessage.MessageSource.Exception));
+				OutputAreaError.Write(new DisplayMessage(-1, DisplayMessage.MessageOrigin.Main, msg, DisplayMessage.MessageSource.ExceptionText));
 				LocallyGeneratedException = new ExceptionLocallyGenerated(LocallyGeneratedErrorcodes.ExceptionCaught, null, ex);
 			}
 		}
@@ -1025,7 +1025,7 @@ namespace ScanControllerEmulator.ViewModels
 			{
 				try
 				{
-					this.ViewModelTCPListenerCommands = new ViewModelTCPListenerCommands(this, DisplayMessage.MessageOrigin.Commands, "Command Listener", viewModelEmulatorSettings.ListeningPortCommands, DisplayMessage.MessageSource.ListenerCommands);
+					this.ViewModelTCPListenerCommands = new ViewModelTCPListenerCommands(this, DisplayMessage.MessageOrigin.Commands, "Command Listener", viewModelEmulatorSettings.ListeningPortCommands, DisplayMessage.MessageSource.IncomingCommands);
 					ViewModelTCPListenerCommands.StartListening();
 				}
 				catch (Exception ex)
@@ -1036,7 +1036,7 @@ namespace ScanControllerEmulator.ViewModels
 			{
 				try
 				{
-					this.ViewModelTCPListenerMessages = new ViewModelTCPListenerMessages(this, DisplayMessage.MessageOrigin.Messages, "Message Listener", viewModelEmulatorSettings.ListeningPortMessages, DisplayMessage.MessageSource.ListenerMessages);
+					this.ViewModelTCPListenerMessages = new ViewModelTCPListenerMessages(this, DisplayMessage.MessageOrigin.Messages, "Message Listener", viewModelEmulatorSettings.ListeningPortMessages, DisplayMessage.MessageSource.IncomingMessages);
 					ViewModelTCPListenerMessages.StartListening();
 				}
 				catch (Exception ex)
@@ -1047,7 +1047,7 @@ namespace ScanControllerEmulator.ViewModels
 			{
 				try
 				{
-					this.ViewModelTCPListenerSignalMonitor = new ViewModelTCPListenerSignalMonitor(this, DisplayMessage.MessageOrigin.SignalMonitor, "Message Listener", viewModelEmulatorSettings.ListeningPortSignalMonitor, DisplayMessage.MessageSource.ListenerSignalMonitor);
+					this.ViewModelTCPListenerSignalMonitor = new ViewModelTCPListenerSignalMonitor(this, DisplayMessage.MessageOrigin.SignalMonitor, "Message Listener", viewModelEmulatorSettings.ListeningPortSignalMonitor, DisplayMessage.MessageSource.IncomingSignalMonitor);
 					ViewModelTCPListenerSignalMonitor.StartListening();
 				}
 				catch (Exception ex)

@@ -131,8 +131,8 @@ namespace ScanControllerEmulator.ViewModels
                 {
                   lock (Root.OutputAreaError.MessageQueue)
                   {
-                    Root.OutputAreaError.Write(new DisplayMessageWithCRLF(ForeignPort, Parent.MessageOriginator, "Exception Caught Processing Queue:", DisplayMessage.MessageSource.Error));
-                    Root.OutputAreaError.Write(new DisplayMessage(ForeignPort, Parent.MessageOriginator, exc.ToString(), DisplayMessage.MessageSource.ErrorDisplay));
+                    Root.OutputAreaError.Write(new DisplayMessageWithCRLF(ForeignPort, Parent.MessageOriginator, "Exception Caught Processing Queue:", DisplayMessage.MessageSource.ErrorTextProper));
+                    Root.OutputAreaError.Write(new DisplayMessage(ForeignPort, Parent.MessageOriginator, exc.ToString(), DisplayMessage.MessageSource.ErrorTextProper));
                   }
 
                   foundException = true;
@@ -159,8 +159,8 @@ namespace ScanControllerEmulator.ViewModels
           {
             lock (Root.OutputAreaError.MessageQueue)
             {
-              Root.OutputAreaError.Write(new DisplayMessageWithCRLF(ForeignPort, Parent.MessageOriginator, "Exception Caught Listening:", DisplayMessage.MessageSource.Error));
-              Root.OutputAreaError.Write(new DisplayMessage(ForeignPort, Parent.MessageOriginator, exc.ToString(), DisplayMessage.MessageSource.ErrorDisplay));
+              Root.OutputAreaError.Write(new DisplayMessageWithCRLF(ForeignPort, Parent.MessageOriginator, "Exception Caught Listening:", DisplayMessage.MessageSource.ErrorTextProper));
+              Root.OutputAreaError.Write(new DisplayMessage(ForeignPort, Parent.MessageOriginator, exc.ToString(), DisplayMessage.MessageSource.ErrorTextProper));
             }
           }
         }
@@ -314,7 +314,7 @@ namespace ScanControllerEmulator.ViewModels
             {
               if (Root.ViewModelEmulatorSettings?.OutputSendingBytesStatements ?? true)
               {
-                Root.OutputAreaMain.Write(new DisplayMessage(ForeignPort, Parent.MessageOriginator, string.Format("Sending {0} little-endian bytes{1}", bytesToSend.Length, builder.ToString()), DisplayMessage.MessageSource.Sent));
+                Root.OutputAreaMain.Write(new DisplayMessage(ForeignPort, Parent.MessageOriginator, string.Format("Sending {0} little-endian bytes{1}", bytesToSend.Length, builder.ToString()), DisplayMessage.MessageSource.Outgoing));
               }
             }
             SocketReceiving.Send(bytesToSend);
@@ -329,14 +329,14 @@ namespace ScanControllerEmulator.ViewModels
             }
             lock(Root.OutputAreaError.MessageQueue)
             {
-              Root.OutputAreaError.Write(new DisplayMessageWithCRLF(ForeignPort, Parent.MessageOriginator, "Exception Caught Sending:", DisplayMessage.MessageSource.Error));
-              Root.OutputAreaError.Write(new DisplayMessage(ForeignPort, Parent.MessageOriginator, exc.ToString(), DisplayMessage.MessageSource.ErrorDisplay));
+              Root.OutputAreaError.Write(new DisplayMessageWithCRLF(ForeignPort, Parent.MessageOriginator, "Exception Caught Sending:", DisplayMessage.MessageSource.ErrorTextProper));
+              Root.OutputAreaError.Write(new DisplayMessage(ForeignPort, Parent.MessageOriginator, exc.ToString(), DisplayMessage.MessageSource.ErrorTextProper));
             }
           }
           return;
         }
       }
-      Root.OutputAreaError.Write(new DisplayMessageWithCRLF(ForeignPort, Parent.MessageOriginator, "The system is not connected.", DisplayMessage.MessageSource.Error));
+      Root.OutputAreaError.Write(new DisplayMessageWithCRLF(ForeignPort, Parent.MessageOriginator, "The system is not connected.", DisplayMessage.MessageSource.ErrorTextProper));
 
       OnPropertyChanged("OutputAreaError");
     }

@@ -342,7 +342,7 @@ namespace ScanControllerEmulator.ViewModels
                     lock (root.OutputAreaError.MessageQueue)
                     {
                         root.OutputAreaError.Write(new Utilities.OutputArea.DisplayMessageWithCRLF(ForeignPort, parent.MessageOriginator, "Exception Caught Listening:", Utilities.OutputArea.DisplayMessage.MessageSource.Assertion));
-                        root.OutputAreaError.Write(new Utilities.OutputArea.DisplayMessage(ForeignPort, parent.MessageOriginator, ex.ToString(), Utilities.OutputArea.DisplayMessage.MessageSource.UnexpectedException));
+                        root.OutputAreaError.Write(new Utilities.OutputArea.DisplayMessage(ForeignPort, parent.MessageOriginator, ex.ToString(), Utilities.OutputArea.DisplayMessage.MessageSource.ExceptionText));
                     }
                 }
                 finally

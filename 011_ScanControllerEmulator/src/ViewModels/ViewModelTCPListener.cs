@@ -70,7 +70,7 @@ namespace ScanControllerEmulator.ViewModels
                 {
                     if (!isShutDown)
                     {
-                        root.OutputAreaError.Write(new DisplayMessageWithCRLF(DisplayMessage.UnspecifiedForeignPort, MessageOriginator, $"{name} stopped listening: {ex.Message}", DisplayMessage.MessageSource.Error));
+                        root.OutputAreaError.Write(new DisplayMessageWithCRLF(DisplayMessage.UnspecifiedForeignPort, MessageOriginator, $"{name} stopped listening: {ex.Message}", DisplayMessage.MessageSource.ErrorTextProper));
                     }
                 }
             });

@@ -36,15 +36,7 @@ namespace Utilities.OutputArea
             Bonjour,
             Connection,
             Disconnection,
-            Error,
-            ErrorDisplay,
-            Exception,
-            ListenerCommands,
-            ListenerMessages,
-            ListenerSignalMonitor,
             ScanControllerEmulator,
-            Sent,
-            UnexpectedException,
             WriteLine
         }
         public DisplayMessage(int foreignPort, MessageOrigin messageOriginator, string text, MessageSource messageType)
