@@ -12,7 +12,7 @@ namespace Examples
     /// <summary>
     /// 002 SCEmuConfig: the configure dialog of the emulator, over the ScanControllers list (024) of the
     /// host form, which it reconnects through. The host lays out what a ScanPack installation has:
-    /// a folder per laser of the catalogue, the robot, servo and lens folders.
+    /// a folder per laser of the catalogue, the robot, servo and lens folders, and connects to its emulator.
     /// </summary>
     public static class ConfigureEmulatorExample
     {
@@ -36,8 +36,18 @@ namespace Examples
             }
             Directory.CreateDirectory(ViewModelConfigure.EmulatorDestinationFolder);
 
+            // The host is connected to the emulator on this machine (a ScanPack stand-in controller, with its
+            // ScanPack folder, where the configuration is recorded), which the configuration reconnects to.
+            var emulator = SystemInformation.ComputerName + ViewModelConfigure.LocalExtension;
+            Directory.CreateDirectory(Path.Combine(ViewModelConfigure.ScanPackFolder, emulator.TrimEnd('.')));
+            if (Environment.GetEnvironmentVariable("SPK_STUB_CONTROLLERS") == null)
+                Environment.SetEnvironmentVariable("SPK_STUB_CONTROLLERS", emulator + "=127.0.0.1");
             var form = new ControllerHostForm("Emulator configuration (002)");
-            form.Shown += (s, e) => form.BeginInvoke(new Action(() => new DialogConfigureEmulator(form, form.ScanControllers, true).ShowDialog(form)));
+            form.Shown += (s, e) => form.BeginInvoke(new Action(() =>
+            {
+                form.ScanControllers.Connect(emulator, true);
+                new DialogConfigureEmulator(form, form.ScanControllers, true).ShowDialog(form);
+            }));
             Application.Run(form);
         }
     }

@@ -90,6 +90,10 @@ namespace SCEmuConfig
                 }
             }
 
+            // With even rows the current configuration takes the empty row below it too, so its
+            // three boxes fit.
+            tableLayoutPanelMain.SetRowSpan(groupBoxCurrentConfiguration, 2);
+
             // Replaces the type-only data source set by the designer with the live view model, so
             // the bound text boxes and button states start tracking it.
             bindingSourceDataContext.DataSource = DataContext;
@@ -112,6 +116,7 @@ namespace SCEmuConfig
             DataContext.UseWaitCursor += DataContext_UseWaitCursor;
             DataContext.ConfigurationErrorOccurred += DataContext_ConfigurationErrorOccurred;
             DataContext.SelectedProcessHeadChanged += DataContext_SelectedProcessHeadChanged;
+            DataContext.PropertyChanged += DataContext_PropertyChanged;
 
             // Display formats and the not-found text come from resources and are given to the view
             // model once, here in the constructor.
@@ -257,6 +262,19 @@ namespace SCEmuConfig
                                 MessageBoxIcon.Error, 
                                 MessageBoxDefaultButton.Button1);
             }));
+        }
+
+        /// <summary>
+        /// Under Mono a binding does not follow a changed property of its data source's item: as on
+        /// Windows, a change of any property makes every binding of the item read it again (the view
+        /// model raises it on this thread).
+        /// </summary>
+        private void DataContext_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            foreach (Binding binding in bindingSourceDataContext.CurrencyManager.Bindings)
+            {
+                binding.ReadValue();
+            }
         }
 
         private void EvrariaScanButtonExit_Click(object sender, EventArgs e)

@@ -46,6 +46,26 @@ namespace Tests.SCEmuConfigTests
             }
         }
 
+        // As on Windows, a changed property of the view model makes every bound box and button read it again.
+        [Fact]
+        public void TheBoundBoxesAndTheConfigureButtonFollowTheViewModel()
+        {
+            using (var form = new Form())
+            {
+                var control = new SCEmuConfig.UserControlConfigure();
+                form.Controls.Add(control);
+                form.Show();
+                var vm = control.DataContext;
+                vm.IsFunctionAuthorizedConfigureEmulator = true;
+                vm.IsButtonConfigureEnabled = false;
+                Assert.False(control.Controls.Find("evrariaScanButtonConfigure", true)[0].Enabled);
+                vm.CurrentConfigurationProcessHead = "IR Integrated Marker";
+                vm.IsButtonConfigureEnabled = true;
+                Assert.True(control.Controls.Find("evrariaScanButtonConfigure", true)[0].Enabled);
+                Assert.Equal("IR Integrated Marker", control.Controls.Find("textBoxCurrentConfigurationProcessHead", true)[0].Text);
+            }
+        }
+
         // The machine's ScanPack data (robot, servo, lens and laser folders) and the emulator's folders
         // are laid out as an installation has them; configuring copies the selection into the
         // emulator, deletes the old servo files and the signature, records the choice, and reconnects.

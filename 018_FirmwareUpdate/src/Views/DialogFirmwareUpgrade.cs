@@ -233,17 +233,25 @@ namespace FirmwareUpdate.Views
             }
         }
 
+        /// <summary>
+        /// Under Mono a binding does not follow a changed property of its data source's item: as on
+        /// Windows, a change of any property makes every binding of the item read it again.
+        /// </summary>
+        private static void ReadBindingsAgain(BindingSource bindingSource)
+        {
+            foreach (Binding binding in bindingSource.CurrencyManager.Bindings)
+            {
+                binding.ReadValue();
+            }
+        }
+
         private void DataContext_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            ReadBindingsAgain(bindingSourceViewModelFirmwareUpgrade);
+
             if (e == null || string.Compare(nameof(DataContext.DisplayColumnCurrentVersion), e.PropertyName) == 0)
             {
                 currentVersionDataGridViewTextBoxColumn.Visible = DataContext.DisplayColumnCurrentVersion;
-            }
-
-            if (e == null || string.Compare(nameof(DataContext.IsButtonUpgradeAllEnabled), e.PropertyName) == 0)
-            {
-                // Under Mono a binding does not follow a changed property of its data source's item: read it again.
-                evrariaScanButtonUpgradeAll.DataBindings[nameof(Enabled)].ReadValue();
             }
 
             if (e == null || string.Compare(nameof(DataContext.DisplayColumnUpgradeVersion), e.PropertyName) == 0)
@@ -354,6 +362,8 @@ namespace FirmwareUpdate.Views
             bindingSourceViewModelFirmwareUpgrade.DataSource = DataContext;
             // Mono drops the DataMember set in InitializeComponent before its data source had the property: set it again.
             controllersBindingSource.DataMember = nameof(DataContext.Controllers);
+            bindingSourceProgressBar.DataMember = nameof(DataContext.ViewModelProgressBar);
+            DataContext.ViewModelProgressBar.PropertyChanged += (s, a) => ReadBindingsAgain(bindingSourceProgressBar);
             DataContext_PropertyChanged(null, null);
             DataBindings.Add(new Binding(nameof(Text), bindingSourceViewModelFirmwareUpgrade, nameof(DataContext.DialogTitle), true, DataSourceUpdateMode.Never));
             DataBindings.Add(new Binding(nameof(ControlBox), bindingSourceViewModelFirmwareUpgrade, nameof(DataContext.IsControlBox), true, DataSourceUpdateMode.Never));

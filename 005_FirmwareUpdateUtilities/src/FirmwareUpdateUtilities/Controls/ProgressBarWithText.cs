@@ -21,7 +21,7 @@ namespace FirmwareUpdateUtilities.Controls
     {
       var viewModel = BindingSource?.Current as ViewModelProgressBar;
       Rectangle bounds = ClientRectangle;
-      ProgressBarRenderer.DrawHorizontalBar(e.Graphics, bounds);
+      ControlPaint.DrawBorder3D(e.Graphics, bounds, Border3DStyle.Sunken);
       int range = Maximum - Minimum;
       int width = range > 0 ? (int)((long)(bounds.Width - 2) * (Value - Minimum) / range) : 0;
       e.Graphics.FillRectangle(viewModel?.BrushDisplay ?? Brushes.Green, 1, 1, width, bounds.Height - 2);
