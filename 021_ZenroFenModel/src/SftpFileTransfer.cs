@@ -102,10 +102,7 @@ namespace ZenroFen.Model
                 if (LaserInfo.UserName != "laser")
                 {
                     LaserInfo.UserName = "laser";
-                    CurrentApplication.Instance.Dispatcher.Invoke(new Action(() =>
-                    {
-                        MessageBox.Show("Username set to laser in ControllerFileTransfer.InitializeCommunications");
-                    }));
+                    ShowUserNameSetToLaser();
                 }
 
                 var connectionInfo = new Renci.SshNet.ConnectionInfo(LaserInfo.IpAddressString,
@@ -128,6 +125,15 @@ namespace ZenroFen.Model
                 logger.Error(PrependHostInfo(exc.ConstructExceptionDescription($"{RSAKeyIndicator} {rsaKeyDescription}", true)));
             }
             return status;
+        }
+
+        // Its own method: Dispatcher.Invoke(Action) is missing from Mono's WindowsBase, and OpenSftpClient must compile there.
+        private void ShowUserNameSetToLaser()
+        {
+            CurrentApplication.Instance.Dispatcher.Invoke(new Action(() =>
+            {
+                MessageBox.Show("Username set to laser in ControllerFileTransfer.InitializeCommunications");
+            }));
         }
 
         private void LocalHostKeyReceived(object sender, HostKeyEventArgs e)
