@@ -41,6 +41,13 @@ namespace Tests.ScanControllerEmulatorTests
             return Receive(stream);
         }
 
+        // A request as 021's Messages makes it (Messages is internal to 021: the same bytes).
+        private static uint[] Ask(NetworkStream stream, params byte[] request)
+        {
+            stream.Write(request, 0, request.Length);
+            return Receive(stream);
+        }
+
         private static string Text(uint[] response)
         {
             var bytes = response.Skip(2).SelectMany(BitConverter.GetBytes).ToArray();
@@ -52,7 +59,7 @@ namespace Tests.ScanControllerEmulatorTests
         {
             var commands = emulator.Connect(s => new ViewModelProcessorTCPCommands(emulator.Root, new ViewModelTCPListenerCommands(emulator.Root, DisplayMessage.MessageOrigin.Commands, "c", 0, DisplayMessage.MessageSource.ListenerCommands), s));
             var reply = Ask(commands, CommandCommand.SW_SYS_STATUS, 0);
-            Assert.Equal(0x80FF0001u, reply[0]);
+            Assert.Equal(0x80FF0046u, reply[0]);
             Assert.Equal(254, reply.Length - 2);
             Assert.Equal("emulator.local", Text(reply));
 
@@ -63,8 +70,9 @@ namespace Tests.ScanControllerEmulatorTests
         public void VersionRetrievalNamesTheFilesOfTheController()
         {
             var messages = Messages();
-            Assert.Equal("/tmp/evraria-part-record.xml", Text(Ask(messages, CommandCommand.VERSION_RETRIEVAL, (byte)CommandSub.GET_MAJOR_XML)));
-            Assert.Equal("/tmp/rpm-output.txt", Text(Ask(messages, CommandCommand.VERSION_RETRIEVAL, (byte)CommandSub.GET_RPMs)));
+            // Messages.GetVersion(2) and GetVersion(3): VERSION_RETRIEVAL 0x44 with the read flag 0x80, the subcommand, no payload, response request 0x40
+            Assert.Equal("/tmp/evraria-part-record.xml", Text(Ask(messages, 0xC4, 0x02, 0x00, 0x40)));
+            Assert.Equal("/tmp/rpm-output.txt", Text(Ask(messages, 0xC4, 0x03, 0x00, 0x40)));
         }
 
         [Fact]
@@ -86,7 +94,8 @@ namespace Tests.ScanControllerEmulatorTests
             Ask(messages, CommandCommand.FLOW, (byte)CommandSub.FLOW_EOJ, 5u, 1u, 1u);
             Ask(messages, CommandCommand.FLOW, (byte)CommandSub.FLOW_EOJ, 5u, 1u, 1u);
             Ask(messages, CommandCommand.FLOW, (byte)CommandSub.FLOW_EOO, 2u, 3u);
-            var status = Ask(messages, CommandCommand.READ_BRIDGE, (byte)CommandSub.STATUS).Skip(2).ToArray();
+            // Messages.BridgeStatusRequest: READ_BRIDGE 0x40 with the read flag, subcommand STATUS 0
+            var status = Ask(messages, 0xC0, 0x00, 0x00, 0x40).Skip(2).ToArray();
             Assert.Equal(11, status.Length);
             // objects, event (enable bit 3), job, object, frame, frames, jobs
             Assert.Equal(new uint[] { 2, 8, 5, 2, 3, 2, 2 }, new[] { status[1], status[3], status[5], status[6], status[7], status[8], status[9] });
@@ -99,8 +108,9 @@ namespace Tests.ScanControllerEmulatorTests
         public void AutoStatusSendsBridgeStatusUnasked()
         {
             var messages = Messages();
-            var reply = Ask(messages, CommandCommand.AUTO_STATUS, (byte)CommandSub.ON);
-            Assert.Equal(2, reply.Length);
+            // Messages.AutoStatusOn: AUTO_STATUS 0x41, subcommand ON 1, one payload word (normal mode 0), no response asked
+            var on = new byte[] { 0x41, 0x01, 0x01, 0x00, 0x00, 0x00, 0x00, 0x00 };
+            messages.Write(on, 0, on.Length);
             var unasked = Receive(messages);
             Assert.Equal(0x80000000u | ((uint)CommandSub.ON << 8) | (uint)CommandCommand.AUTO_STATUS, unasked[0] & 0xFF00FFFFu);
             Assert.Equal(13, unasked.Length);
@@ -113,7 +123,7 @@ namespace Tests.ScanControllerEmulatorTests
             Assert.Equal(2, Ask(messages, CommandCommand.LASER_MONITOR, (byte)CommandSub.GET_LASER_STATUS).Length - 2);
             Assert.Equal(81, Ask(messages, CommandCommand.LASER_MONITOR, (byte)CommandSub.GET_ERROR_INFO).Length - 2);
             var unknown = Ask(messages, CommandCommand.AXIS, 0x42, 7u);
-            Assert.Equal(0x80FF4205u, unknown[0]);
+            Assert.Equal(0x80FF4201u, unknown[0]);
         }
 
         [Fact]

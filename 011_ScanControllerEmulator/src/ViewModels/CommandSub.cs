@@ -1,6 +1,8 @@
 /*
  * The subcommand byte (header bits 8-15) of the ECI messages the emulator answers; numbered
- * within each command, so a subcommand is unique only together with its command.
+ * within each command, so a subcommand is unique only together with its command. READ_BRIDGE,
+ * AUTO_STATUS and VERSION_RETRIEVAL are numbered as 021's Messages sends them; the others are the
+ * emulator's own.
  */
 namespace ScanControllerEmulator.ViewModels
 {
@@ -39,9 +41,10 @@ namespace ScanControllerEmulator.ViewModels
         STATUS = 0x00,
 
         // AUTO_STATUS
-        ON = 0x00,
-        MAX_PERIOD = 0x01,
+        OFF = 0x00,
+        ON = 0x01,
         MIN_PERIOD = 0x02,
+        MAX_PERIOD = 0x03,
 
         // MISCO
         CAMERA_MOVEV = 0x00,
@@ -78,7 +81,7 @@ namespace ScanControllerEmulator.ViewModels
         GET_ERROR_INFO = 0x02,
 
         // VERSION_RETRIEVAL
-        GET_MAJOR_XML = 0x00,
-        GET_RPMs = 0x01,
+        GET_MAJOR_XML = 0x02,
+        GET_RPMs = 0x03,
     }
 }
