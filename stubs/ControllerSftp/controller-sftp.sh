@@ -7,7 +7,7 @@
 #
 #   controller-sftp.sh <address> <root> <seconds>
 #
-# Generates the host key and laser's key pair in <root>.sshd/ (the controller announces laser's private
+# Generates the host key and laser's RSA key pair in <root>.sshd/ (the controller announces laser's private
 # key, <root>.sshd/laser_key, in its _ipgos._tcp TXT as KEY1..KEYn), then runs sshd in the foreground
 # for at most <seconds>.
 set -e
@@ -16,9 +16,10 @@ state=$root.sshd
 mkdir -p "$root"/home/laser "$root"/tmp "$root"/var/db "$root"/var/log "$state" /run/sshd
 chown root:root "$root" && chmod 755 "$root" "$state"
 id laser >/dev/null 2>&1 || useradd -M -d /home/laser -s /usr/sbin/nologin -p '*' laser
-# SSH.NET 2020 signs RSA keys with ssh-rsa only, which sshd no longer takes by default: ECDSA keys.
-[ -f "$state/host_key" ] || ssh-keygen -q -t ecdsa -b 256 -m PEM -N '' -f "$state/host_key"
-[ -f "$state/laser_key" ] || ssh-keygen -q -t ecdsa -b 256 -m PEM -N '' -f "$state/laser_key"
+# SSH.NET 2020 reads ECDSA keys through Windows' CNG only (not under Mono) and signs RSA keys with
+# ssh-rsa only, which sshd takes again below: an RSA key (PEM) for laser, an Ed25519 host key.
+[ -f "$state/host_key" ] || ssh-keygen -q -t ed25519 -N '' -f "$state/host_key"
+[ -f "$state/laser_key" ] || ssh-keygen -q -t rsa -b 2048 -m PEM -N '' -f "$state/laser_key"
 cp "$state/laser_key.pub" "$state/authorized_keys" && chmod 644 "$state/authorized_keys"
 cat > "$state/sshd_config" <<CONFIG
 ListenAddress $address:22
@@ -30,6 +31,7 @@ UsePAM no
 PasswordAuthentication no
 KbdInteractiveAuthentication no
 PubkeyAuthentication yes
+PubkeyAcceptedAlgorithms +ssh-rsa
 AllowUsers laser
 ChrootDirectory $root
 ForceCommand internal-sftp

@@ -1,0 +1,84 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using ScanControllerEmulator.ViewModels;
+using Tests.ScanControllerEmulatorTests;
+using Utilities.OutputArea;
+using Xunit;
+using ZenroFen.Model;
+using ZeroConfDeviceInfo = ZeroConfNetwork.ZeroConfDeviceInfo;
+
+namespace Tests.ZenroFenModel
+{
+    // 021's controller environment against a controller on loopback: its message port is 011's emulator,
+    // its SFTP side stubs/ControllerSftp's sshd (chrooted beside the test binaries: sshd wants the chroot
+    // root's all the way up, which /tmp is not).
+    public class ControllerEnvironmentTests
+    {
+        private const string Address = "127.0.0.27";
+
+        [Fact]
+        public void VersionsPackagesAndFilesComeFromTheController()
+        {
+            string binaries = AppDomain.CurrentDomain.BaseDirectory;
+            string root = Path.Combine(binaries, "ControllerSftp", Guid.NewGuid().ToString("N"));
+            string report = Path.Combine(Path.GetTempPath(), "zf-" + Guid.NewGuid().ToString("N"));
+            string script = Path.GetFullPath(Path.Combine(binaries, "../../../stubs/ControllerSftp/controller-sftp.sh"));
+            using (var emulator = new EmulatorHarness())
+            using (var sshd = Process.Start(new ProcessStartInfo("bash", $"{script} {Address} {root} 120") { UseShellExecute = false }))
+            {
+                try
+                {
+                    for (int i = 0; i < 100 && !Listening(); i++)
+                    {
+                        Thread.Sleep(100);
+                    }
+                    File.WriteAllText(Path.Combine(root, "tmp/evraria-part-record.xml"), "<parts><part Part=\"FPGA\" Version=\"1.2\" Description=\"Scanner logic\"/><part Part=\"Kernel\" Version=\"4.19\" Description=\"Linux\"/></parts>");
+                    File.WriteAllText(Path.Combine(root, "tmp/rpm-output.txt"), "evraria-app-1.0-1.rpm\nevraria-fpga-2.1-3.rpm\nDone.\n");
+                    File.WriteAllText(Path.Combine(root, "home/laser/ScanHead.xml"), "<ScanHead Name=\"ctrlT\"/>");
+                    int port = emulator.AcceptLater(s => new ViewModelProcessorTCPMessages(emulator.Root, new ViewModelTCPListenerMessages(emulator.Root, DisplayMessage.MessageOrigin.Messages, "m", 0, DisplayMessage.MessageSource.ListenerMessages), s));
+                    var info = new ZeroConfDeviceInfo("ctrlT", Address, null) { MessageIpAddress = "127.0.0.1", MessageIpPort = port.ToString(), UserName = "laser", RsaKey = File.ReadAllText(root + ".sshd/laser_key") };
+                    var controller = new ControllerEnvironment(info);
+
+                    controller.GetVersionInfo(report);
+                    Assert.Equal(new[] { "FPGA 1.2 Scanner logic", "Kernel 4.19 Linux" }, controller.ControllerSoftwareVersions.VersionInfo.Select(x => $"{x.Part} {x.Version} {x.Description}"));
+                    Assert.Equal(new[] { "evraria-app-1.0-1.rpm", "evraria-fpga-2.1-3.rpm" }, controller.ControllerPackages.PackageVersions);
+
+                    controller.GetAllFiles(report);
+                    controller.CopyAllFiles(controller.GenerateRootDirectory(report));
+                    Assert.Equal("<ScanHead Name=\"ctrlT\"/>", File.ReadAllText(controller.GenerateRootDirectory(report) + @"\home\laser\ScanHead.xml"));
+                }
+                finally
+                {
+                    // SIGTERM, which timeout hands on to sshd
+                    Process.Start("kill", sshd.Id.ToString()).WaitForExit();
+                    sshd.WaitForExit(10000);
+                    Directory.Delete(root, true);
+                    Directory.Delete(root + ".sshd", true);
+                    if (Directory.Exists(report))
+                    {
+                        Directory.Delete(report, true);
+                    }
+                }
+            }
+        }
+
+        private static bool Listening()
+        {
+            try
+            {
+                using (var client = new TcpClient(Address, 22))
+                {
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+    }
+}
