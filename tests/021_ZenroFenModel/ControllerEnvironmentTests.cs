@@ -39,7 +39,7 @@ namespace Tests.ZenroFenModel
                     File.WriteAllText(Path.Combine(root, "tmp/evraria-part-record.xml"), "<parts><part Part=\"FPGA\" Version=\"1.2\" Description=\"Scanner logic\"/><part Part=\"Kernel\" Version=\"4.19\" Description=\"Linux\"/></parts>");
                     File.WriteAllText(Path.Combine(root, "tmp/rpm-output.txt"), "evraria-app-1.0-1.rpm\nevraria-fpga-2.1-3.rpm\nDone.\n");
                     File.WriteAllText(Path.Combine(root, "home/laser/ScanHead.xml"), "<ScanHead Name=\"ctrlT\"/>");
-                    int port = emulator.AcceptLater(s => new ViewModelProcessorTCPMessages(emulator.Root, new ViewModelTCPListenerMessages(emulator.Root, DisplayMessage.MessageOrigin.Messages, "m", 0, DisplayMessage.MessageSource.ListenerMessages), s));
+                    int port = emulator.AcceptLater(s => new ViewModelProcessorTCPMessages(emulator.Root, new ViewModelTCPListenerMessages(emulator.Root, DisplayMessage.MessageOrigin.Messages, "m", 0, DisplayMessage.MessageSource.IncomingMessages), s));
                     var info = new ZeroConfDeviceInfo("ctrlT", Address, null) { MessageIpAddress = "127.0.0.1", MessageIpPort = port.ToString(), UserName = "laser", RsaKey = File.ReadAllText(root + ".sshd/laser_key") };
                     var controller = new ControllerEnvironment(info);
 

@@ -174,13 +174,6 @@ namespace ScanControllerEmulator.ViewModels
 		};
 		private static List<CommandOperationSub> autoStatusSubCommands = new List<CommandOperationSub>()
 		{
-			new CommandOperationSub((uint)CommandCommand.AUTO_STATUS, (uint)CommandSub.OFF, "(Off)",
-				(parms) =>
-				{
-					parms.ViewModelMain.SetAutoStatusMode(parms, false);
-					return new EciResponseStatusOnly(parms);
-				}
-			),
 			new CommandOperationSub((uint)CommandCommand.AUTO_STATUS, (uint)CommandSub.ON, "(On)",
 				(parms) =>
 				{
