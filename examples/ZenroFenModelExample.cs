@@ -28,8 +28,8 @@ namespace Examples
             string directory = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "ZenroFen");
             Directory.CreateDirectory(directory);
             var address = IPAddress.Parse("127.0.0.21");
-            // sshd wants the chroot root's all the way up, which /tmp is not: beside the example
-            string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ControllerSftp", "ctrlZ");
+            // sshd wants the chroot root's all the way up, which /tmp (or a clone under it) is not: under /srv
+            string root = "/srv/ControllerSftp/ctrlZ";
             if (Directory.Exists(root))
             {
                 Directory.Delete(root, true);

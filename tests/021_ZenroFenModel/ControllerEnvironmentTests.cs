@@ -14,8 +14,8 @@ using ZeroConfDeviceInfo = ZeroConfNetwork.ZeroConfDeviceInfo;
 namespace Tests.ZenroFenModel
 {
     // 021's controller environment against a controller on loopback: its message port is 011's emulator,
-    // its SFTP side stubs/ControllerSftp's sshd (chrooted beside the test binaries: sshd wants the chroot
-    // root's all the way up, which /tmp is not).
+    // its SFTP side stubs/ControllerSftp's sshd (chrooted under /srv: sshd wants the chroot root's all the
+    // way up, which /tmp, or a clone under it, is not).
     public class ControllerEnvironmentTests
     {
         private const string Address = "127.0.0.27";
@@ -24,7 +24,7 @@ namespace Tests.ZenroFenModel
         public void VersionsPackagesAndFilesComeFromTheController()
         {
             string binaries = AppDomain.CurrentDomain.BaseDirectory;
-            string root = Path.Combine(binaries, "ControllerSftp", Guid.NewGuid().ToString("N"));
+            string root = Path.Combine("/srv/ControllerSftp", Guid.NewGuid().ToString("N"));
             string report = Path.Combine(Path.GetTempPath(), "zf-" + Guid.NewGuid().ToString("N"));
             string script = Path.GetFullPath(Path.Combine(binaries, "../../../stubs/ControllerSftp/controller-sftp.sh"));
             using (var emulator = new EmulatorHarness())
