@@ -51,13 +51,6 @@ namespace Tests.ScanControllerEmulatorTests
             return stream;
         }
 
-        // The port a program under test connects to itself; the processor made by create takes the connection.
-        public int AcceptLater(Func<Socket, ViewModelProcessorRoot> create)
-        {
-            System.Threading.Tasks.Task.Run(() => create(accepter.AcceptSocket()));
-            return ((IPEndPoint)accepter.LocalEndpoint).Port;
-        }
-
         public static byte[] ReadExactly(Stream stream, int count)
         {
             var buffer = new byte[count];

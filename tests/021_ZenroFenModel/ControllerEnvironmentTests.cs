@@ -2,20 +2,18 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using ScanControllerEmulator.ViewModels;
-using Tests.ScanControllerEmulatorTests;
-using Utilities.OutputArea;
 using Xunit;
 using ZenroFen.Model;
 using ZeroConfDeviceInfo = ZeroConfNetwork.ZeroConfDeviceInfo;
 
 namespace Tests.ZenroFenModel
 {
-    // 021's controller environment against a controller on loopback: its message port is 011's emulator,
-    // its SFTP side stubs/ControllerSftp's sshd (chrooted under /srv: sshd wants the chroot root's all the
-    // way up, which /tmp, or a clone under it, is not).
+    // 021's controller environment against the stand-in controller on loopback: its message port the
+    // ZenroFenModel example's, its SFTP side stubs/ControllerSftp's sshd (chrooted under /srv: sshd wants
+    // the chroot root's all the way up, which /tmp, or a clone under it, is not).
     public class ControllerEnvironmentTests
     {
         private const string Address = "127.0.0.27";
@@ -27,7 +25,6 @@ namespace Tests.ZenroFenModel
             string root = Path.Combine("/srv/ControllerSftp", Guid.NewGuid().ToString("N"));
             string report = Path.Combine(Path.GetTempPath(), "zf-" + Guid.NewGuid().ToString("N"));
             string script = Path.GetFullPath(Path.Combine(binaries, "../../../stubs/ControllerSftp/controller-sftp.sh"));
-            using (var emulator = new EmulatorHarness())
             using (var sshd = Process.Start(new ProcessStartInfo("bash", $"{script} {Address} {root} 120") { UseShellExecute = false }))
             {
                 try
@@ -39,11 +36,15 @@ namespace Tests.ZenroFenModel
                     File.WriteAllText(Path.Combine(root, "tmp/evraria-part-record.xml"), "<parts><part Part=\"FPGA\" Version=\"1.2\" Description=\"Scanner logic\"/><part Part=\"Kernel\" Version=\"4.19\" Description=\"Linux\"/></parts>");
                     File.WriteAllText(Path.Combine(root, "tmp/rpm-output.txt"), "evraria-app-1.0-1.rpm\nevraria-fpga-2.1-3.rpm\nDone.\n");
                     File.WriteAllText(Path.Combine(root, "home/laser/ScanHead.xml"), "<ScanHead Name=\"ctrlT\"/>");
-                    int port = emulator.AcceptLater(s => new ViewModelProcessorTCPMessages(emulator.Root, new ViewModelTCPListenerMessages(emulator.Root, DisplayMessage.MessageOrigin.Messages, "m", 0, DisplayMessage.MessageSource.IncomingMessages), s));
-                    var info = new ZeroConfDeviceInfo("ctrlT", Address, null) { MessageIpAddress = "127.0.0.1", MessageIpPort = port.ToString(), UserName = "laser", RsaKey = File.ReadAllText(root + ".sshd/laser_key") };
+                    Examples.ControllerMessagePort.Start(IPAddress.Parse(Address), 5100, "/tmp/evraria-part-record.xml", "/tmp/rpm-output.txt");
+                    var info = new ZeroConfDeviceInfo("ctrlT", Address, null) { MessageIpAddress = Address, MessageIpPort = "5100", UserName = "laser", RsaKey = File.ReadAllText(root + ".sshd/laser_key") };
                     var controller = new ControllerEnvironment(info);
 
-                    controller.GetVersionInfo(report);
+                    // Under the test host Mono now and then reports SSH.NET's finished loopback connect after 021's
+                    // 1 s timeout (GetVersionInfo then answers true): ask again, twice at most.
+                    for (int attempt = 0; controller.GetVersionInfo(report) && attempt < 2; attempt++)
+                    {
+                    }
                     Assert.Equal(new[] { "FPGA 1.2 Scanner logic", "Kernel 4.19 Linux" }, controller.ControllerSoftwareVersions.VersionInfo.Select(x => $"{x.Part} {x.Version} {x.Description}"));
                     Assert.Equal(new[] { "evraria-app-1.0-1.rpm", "evraria-fpga-2.1-3.rpm" }, controller.ControllerPackages.PackageVersions);
 
