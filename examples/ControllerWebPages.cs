@@ -31,13 +31,16 @@ namespace Examples
             }
             listener.Start();
             var announcer = new ServiceDiscovery();
-            foreach (var controller in announce ? controllers : controllers.Take(0))
+            if (announce)
             {
-                var address = IPAddress.Parse(controller.Length > 1 ? controller[1] : "127.0.0.1");
-                announcer.Advertise(new ServiceProfile(controller[0], "_ipgos._tcp", 22, new[] { address }));
-                var laser = new ServiceProfile(controller[0], "_ipglaser._tcp", 5000, new[] { address });
-                laser.AddProperty("username", "laser");
-                announcer.Advertise(laser);
+                foreach (var controller in controllers)
+                {
+                    var address = IPAddress.Parse(controller.Length > 1 ? controller[1] : "127.0.0.1");
+                    announcer.Advertise(new ServiceProfile(controller[0], "_ipgos._tcp", 22, new[] { address }));
+                    var laser = new ServiceProfile(controller[0], "_ipglaser._tcp", 5000, new[] { address });
+                    laser.AddProperty("username", "laser");
+                    announcer.Advertise(laser);
+                }
             }
             Task.Run(() =>
             {

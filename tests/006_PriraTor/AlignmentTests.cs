@@ -210,6 +210,8 @@ namespace Tests.PriraTorTests
         {
             using (var ao = NewObject())
             {
+                // An object's database is named by the second it was made in: this one gets its own, apart from the other tests' objects.
+                ao.aODatabase = new AODatabase(Path.Combine(Path.GetTempPath(), "alignment-" + Guid.NewGuid().ToString("N") + ".db"));
                 var sensor = Add<SensorFile>(ao, AlignmentComponentTools.SensorFile);
                 var edge = Add<DetectorEdge>(ao, AlignmentComponentTools.DetectorEdge, sensor);
                 Run(ao);
