@@ -193,7 +193,7 @@ namespace SCEmuConfig
             if (box != null)
             {
                 SolidBrush brush = new SolidBrush(textColor);
-                Pen pen = new Pen(new SolidBrush(borderColor));
+                Pen pen = new Pen(borderColor);
                 SizeF totalSize = g.MeasureString(box.Text, box.Font);
                 // The frame starts half a caption height down and shrinks by one pixel so the
                 // right and bottom edges land inside the client area; a 14-pixel caption on a 200
@@ -209,6 +209,8 @@ namespace SCEmuConfig
                 // with Padding.Left 8 and a 60-pixel caption the gap spans x = 8 to 68.
                 g.DrawLine(pen, new Point(borderRect.X, borderRect.Y), new Point(borderRect.X + box.Padding.Left, borderRect.Y));                      // Top-Left.
                 g.DrawLine(pen, new Point(borderRect.X + box.Padding.Left + (int)totalSize.Width, borderRect.Y), new Point(borderRect.X + borderRect.Width, borderRect.Y)); // Top-Right.
+                pen.Dispose();
+                brush.Dispose();
             }
         }
 
