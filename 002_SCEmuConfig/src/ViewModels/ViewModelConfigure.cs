@@ -912,10 +912,11 @@ namespace SCEmuConfig.ViewModels
                     //
                     if (this.scanControllers != null)
                     {
-                        var fccuIsLocked = this.scanControllers.IsDeviceLockedByMe(this.machineName);
+                        var fccuIsLocked = false;
 
                         try
                         {
+                            fccuIsLocked = this.scanControllers.IsDeviceLockedByMe(this.machineName);
                             if (this.scanControllers.Disconnect(this.machineName, true, true) == false)
                             {
                                 this.Log(string.Format(Resources.ResourcesNonForms.CouldNotDisconnectFromTheEmulatorsSyncDomain));
@@ -965,6 +966,7 @@ namespace SCEmuConfig.ViewModels
                             }
                             catch (Exception exc)
                             {
+                                fReestablishConnectionFailed = true;
                                 this.Log(string.Format(Resources.ResourcesNonForms.ExceptionCaughtWhileAttemptingToReestablishConnection, exc.Message));
                             }
                         }
