@@ -137,7 +137,7 @@ namespace SCEmuConfig.ViewModels
                 {
                     foreach (var viewModelT in items)
                     {
-                        if (!g.ItemNames.Contains(viewModelT.Name))
+                        if (!g.ItemNames.Any(n => string.Compare(n, viewModelT.PrimaryKey, StringComparison.OrdinalIgnoreCase) == 0 || string.Compare(n, viewModelT.Name, StringComparison.OrdinalIgnoreCase) == 0))
                         {
                             children.Add(viewModelT);
                         }
