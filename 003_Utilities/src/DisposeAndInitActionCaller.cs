@@ -16,6 +16,7 @@ namespace Utilities
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
