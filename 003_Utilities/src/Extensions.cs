@@ -185,15 +185,15 @@ namespace Utilities
                     }
                 }
 
-                ret = (int)(0.5 + num);
+                ret = num.ToInt();
             }
             else if (parameter is double)
             {
-                ret = (int)(0.5 + (double)parameter);
+                ret = ((double)parameter).ToInt();
             }
             else if (parameter is float)
             {
-                ret = (int)(0.5 + (float)parameter);
+                ret = ((double)(float)parameter).ToInt();
             }
             else if (parameter is int)
             {
@@ -700,9 +700,9 @@ namespace Utilities
 
             try
             {
-                using (var fs1 = new FileStream(file1, FileMode.Open))
+                using (var fs1 = new FileStream(file1, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    using (var fs2 = new FileStream(file2, FileMode.Open))
+                    using (var fs2 = new FileStream(file2, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         if (fs1.Length != fs2.Length)
                         {
