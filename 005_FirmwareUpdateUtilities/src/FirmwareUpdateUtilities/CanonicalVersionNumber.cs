@@ -738,7 +738,16 @@ namespace FirmwareUpdateUtilities
                 result ^= GenerateHash(versionNumbers, revisionDash, iteration++, out finished);
             }
 
-            return base.GetHashCode() ^ result;
+            return result;
+        }
+
+        private static int CompareWithNullLowest(CanonicalVersionNumber oper1, CanonicalVersionNumber oper2)
+        {
+            if ((object)oper1 == null)
+            {
+                return (object)oper2 == null ? 0 : -1;
+            }
+            return oper1.CompareTo(oper2);
         }
 
         private static bool NullEqualsCheck(CanonicalVersionNumber oper1, CanonicalVersionNumber oper2, Func<CanonicalVersionNumber, CanonicalVersionNumber, bool> funct)
@@ -771,18 +780,12 @@ namespace FirmwareUpdateUtilities
 
         public static bool operator <= (CanonicalVersionNumber oper1, CanonicalVersionNumber oper2)
         {
-            return NullEqualsCheck(oper1, oper2, (op1, op2) =>
-            {
-                return op1.CompareTo(op2) <= 0;
-            });
+            return CompareWithNullLowest(oper1, oper2) <= 0;
         }
 
         public static bool operator >= (CanonicalVersionNumber oper1, CanonicalVersionNumber oper2)
         {
-            return NullEqualsCheck(oper1, oper2, (op1, op2) =>
-            {
-                return op1.CompareTo(op2) >= 0;
-            });
+            return CompareWithNullLowest(oper1, oper2) >= 0;
         }
 
         public static bool operator > (CanonicalVersionNumber oper1, CanonicalVersionNumber oper2)
