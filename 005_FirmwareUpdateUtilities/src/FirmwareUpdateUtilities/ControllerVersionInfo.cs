@@ -225,18 +225,12 @@ namespace FirmwareUpdateUtilities
 
         public static bool operator <=(ControllerVersionInfo oper1, ControllerVersionInfo oper2)
         {
-            return NullEqualsCheck(oper1, oper2, (op1, op2) =>
-            {
-                return op1.CompareTo(op2) <= 0;
-            });
+            return (object)oper1 == null || oper1.CompareTo(oper2) <= 0;
         }
 
         public static bool operator >=(ControllerVersionInfo oper1, ControllerVersionInfo oper2)
         {
-            return NullEqualsCheck(oper1, oper2, (op1, op2) =>
-            {
-                return op1.CompareTo(op2) >= 0;
-            });
+            return (object)oper1 == null ? (object)oper2 == null : oper1.CompareTo(oper2) >= 0;
         }
 
         public static bool operator >(ControllerVersionInfo oper1, ControllerVersionInfo oper2)
