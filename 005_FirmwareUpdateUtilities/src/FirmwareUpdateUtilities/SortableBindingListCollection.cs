@@ -83,8 +83,8 @@ namespace FirmwareUpdateUtilities
           PropertyDescriptor desiredProperty;
           PropertyDescriptor effectiveProperty = translationTable.TryGetValue(sortProperty.Name, out desiredProperty) ? desiredProperty : sortProperty;
 
-          // isSorted changes only inside the comparison, which List.Sort calls only when there are
-          // two or more items.
+          // Within a sort, isSorted changes only inside the comparison, which List.Sort calls only
+          // when there are two or more items.
           isSorted = true;
           object lhsValue = lhs == null ? null : effectiveProperty.GetValue(lhs);
           object rhsValue = rhs == null ? null : effectiveProperty.GetValue(rhs);
@@ -103,10 +103,12 @@ namespace FirmwareUpdateUtilities
           return 0;
         }
       }));
+      OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
     }
 
     protected override void RemoveSortCore()
     {
+      isSorted = false;
       sortDirection = ListSortDirection.Ascending;
       sortProperty = null;
     }
