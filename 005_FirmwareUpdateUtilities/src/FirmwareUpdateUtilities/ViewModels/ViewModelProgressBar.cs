@@ -74,6 +74,7 @@ namespace FirmwareUpdateUtilities.ViewModels
       {
         fontProperties = new ViewModelFontProperties();
       }
+      this.fontProperties = fontProperties;
 
       this.colorText = colorText != null ? colorText : new ViewModelColorGradient(Color.White, Color.White);
       // The text brush starts at the gradient's start colour, using a ratio of 0/1; BrushDisplay
