@@ -308,7 +308,9 @@ namespace PriraTor.AlignmentObjects.AlignmentComponentResults
             var clone = new BitmapInfo(newBytes, Width, Height, clonedTransform)
             {
                 _graphicsPath = _graphicsPath,
-                _fileName = FileName
+                _fileName = FileName,
+                _physicalWidthMm = _physicalWidthMm,
+                _physicalHeightMm = _physicalHeightMm
             };
 
             return clone;
