@@ -51,7 +51,7 @@ namespace PriraTor.AlignmentObjects.AlignmentComponentResults
                 var result = cognexResults[i];
                 if (result.Found)
                 {
-                    var resultGraphics = result.CreateResultGraphics(CogFindEllipseResultGraphicConstants.CaliperRegion);
+                    var resultGraphics = result.CreateResultGraphics(CogFindEllipseResultGraphicConstants.DataPoints);
                     if (resultGraphics != null)
                     {
                         foreach (ICogGraphicParentChild resultGraphicPoints in resultGraphics.Shapes)
