@@ -21,10 +21,12 @@ namespace PriraTor.AlignmentObjects.AlignmentComponentResults
 
             CogCompositeShape shapeChildren = CreateCompositeShape();
             CogLineSegment lineSegment = CreateLineSegment();
+            if (lineSegment != null)
+            {
+                shapeChildren.Shapes.Add(lineSegment);
+            }
 
-            shapeChildren.Shapes.Add(lineSegment);
-
-            foreach (var item in CreateDataPoints(lineSegment.Parent))
+            foreach (var item in CreateDataPoints(lineSegment?.Parent))
             {
                 shapeChildren.Shapes.Add(item);
             }
