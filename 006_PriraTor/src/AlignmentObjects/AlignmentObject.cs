@@ -1667,6 +1667,7 @@ namespace PriraTor.AlignmentObjects
                 localStopwatch.Restart();
             }
 
+            bool executionFailed = false;
             try
             {
                 await ExecuteAsync(ExecutionMode.PrimaryMode, resetExecution)
@@ -1675,11 +1676,11 @@ namespace PriraTor.AlignmentObjects
             catch (Exception)
             {
                 // Let the finally publish the failed state before observers react.
-                return;
+                executionFailed = true;
+                throw;
             }
             finally
             {
-                CalculateResult();
                 localStopwatch.Stop();
 
                 // Refresh per-run analytics so the UI completion event reads current values.
@@ -1688,6 +1689,11 @@ namespace PriraTor.AlignmentObjects
                 double totalMs = localStopwatch.Elapsed.TotalMilliseconds;
                 double cameraMs = GetFirstCameraExcludedMs();
                 ExecutionTimeMs = totalMs - cameraMs;
+
+                if (!executionFailed)
+                {
+                    CalculateResult();
+                }
 
                 ReleaseCameraOperationReservation();
 
