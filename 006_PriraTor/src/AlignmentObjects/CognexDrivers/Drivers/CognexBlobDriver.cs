@@ -148,7 +148,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 			ThrowIfDisposed();
 			if (updatedTool is not CogBlobTool newTool)
 			{
-				throw new InvalidCastException($"Expected CogTool of type {_blobTool.GetType().Name}");
+				throw new InvalidCastException($"Expected CogTool of type {typeof(CogBlobTool).Name}");
 			}
 			_blobTool = newTool;
 		}
@@ -181,8 +181,12 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 				actCallBase: () => base.Dispose(disposing));
 		}
 
-		public bool TryDeserializeTool(byte[] bytes, out string? errorMessage) => CognexSerializationHelper.TryDeserialize(bytes, out _blobTool!,
-			out errorMessage);
+		public bool TryDeserializeTool(byte[] bytes, out string? errorMessage)
+		{
+			this.DisposeAndNull(ref _blobTool);
+			return CognexSerializationHelper.TryDeserialize(bytes, out _blobTool!,
+				out errorMessage);
+		}
 
 		public void ClearTool() => _blobTool = null;
 	}
