@@ -199,6 +199,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 
         public bool TryDeserializeTool(byte[] bytes, out string errorMessage)
         {
+            DisposeAndNull(ref _findLineTool);
             return CognexSerializationHelper.TryDeserialize(bytes, out _findLineTool, out errorMessage);
         }
 
