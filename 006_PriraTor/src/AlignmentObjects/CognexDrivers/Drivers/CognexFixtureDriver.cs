@@ -99,6 +99,7 @@ using PriraTor.Properties;
                 {
                     throw new InvalidCastException($"Expected CogTool of type {cogTool.GetType().Name}");
                 }
+                obj.RunParams.UnfixturedFromFixturedTransform = cogTransform;
                 cogTool = obj;
             }
 
