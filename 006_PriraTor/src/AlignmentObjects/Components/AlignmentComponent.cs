@@ -612,7 +612,7 @@ namespace PriraTor.AlignmentObjects.Components
         public virtual AlignmentComponent DuplicateComponent()
         {
             AlignmentComponent component = (AlignmentComponent)(Clone());
-            component.Name = Name;
+            component.Name = name;
             component.Guid = Guid.NewGuid();
             if (InputComponents != null)
             {
@@ -683,7 +683,7 @@ namespace PriraTor.AlignmentObjects.Components
             long maxProcessExecutionTimeUs = 0;
             for (int i = 0; i < _inputResults.Count; ++i)
             {
-                long inputComponentProcessExecutionTimeUs = _inputResults[i].ProcessExecutionTimeUs;
+                long inputComponentProcessExecutionTimeUs = _inputResults[i]?.ProcessExecutionTimeUs ?? 0;
                 if (inputComponentProcessExecutionTimeUs > maxProcessExecutionTimeUs)
                 {
                     maxProcessExecutionTimeUs = inputComponentProcessExecutionTimeUs;
@@ -777,6 +777,16 @@ namespace PriraTor.AlignmentObjects.Components
                         }
                         cancellationToken.ThrowIfCancellationRequested();
                         CollectInputComponentResults();
+                        if (executionMode == ExecutionMode.PreloadMode)
+                        {
+                            for (int i = 0; i < _inputResults.Count; ++i)
+                            {
+                                lock (InputComponents[i])
+                                {
+                                    _inputResults[i] = InputComponents[i].PreloadResults;
+                                }
+                            }
+                        }
                     }
 
                     cancellationToken.ThrowIfCancellationRequested();
