@@ -418,6 +418,10 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
                     CogTransform2DLinear expectedLocation = _cogToolset.CogDriver.GetExpectedLocation(BindableTransform.IDENTITY_TRANSFORM);
                     _cognexExpectedLocationSerialized = CognexMathConverter.CogTransformToXform3d(expectedLocation);
                 }
+                else
+                {
+                    _cognexExpectedLocationSerialized = default;
+                }
             }
         }
         /// <summary>
@@ -546,7 +550,7 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
             }
             else if (!IsValid)
             {
-                errorMessage = _cogToolset.DeserializationError;
+                errorMessage = DeserializationError;
                 detectorResultEnum = DetectorResultEnum.Fail;
             }
             else if (transformInvalid)
@@ -655,7 +659,7 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
 
             // If there is a valid result, calculate result information.
             CogTransform2DLinear bestResultLocation = cogDriver.GetResultLocation(bestResult);
-            if (bestResultLocation == null)
+            if (bestResultLocation == null || expectedLocation == null)
             {
                 return false;
             }
