@@ -154,7 +154,7 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
                         );
                         resultLimitPose = new Pose(
                             ResultsLimits.XLimitEnabled ? ResultsLimits.XLimit : 0,
-                            ResultsLimits.YLimit,
+                            ResultsLimits.YLimitEnabled ? ResultsLimits.YLimit : 0,
                             0,
                             0,
                             0,
@@ -187,6 +187,10 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
                     };
 
                     traingingImageXform = sourceBitmapInfo.Transform;
+                }
+                else
+                {
+                    ecr = VISION_ECR.VISION_INVALID_INPUT;
                 }
             }
             else
