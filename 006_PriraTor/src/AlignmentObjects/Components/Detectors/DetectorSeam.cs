@@ -184,6 +184,10 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
 
                     traingingImageXform = sourceBitmapInfo.Transform;
                 }
+                else
+                {
+                    ecr = VISION_ECR.VISION_INVALID_INPUT;
+                }
             }
 
             DetectorComponentResults2DParameters componentResult = new DetectorComponentResults2DParameters(
