@@ -109,8 +109,8 @@ namespace PriraTor.AlignmentObjects.Components.Operators
                     resultBitmapInfo = new BitmapInfo(outputBitmap, width, height, BindableTransform.IDENTITY_TRANSFORM);
                     resultBitmapInfo.SetCameraTransform(width, height, new HelperClasses.Point.Point3d(0f, 0f, 0f));
 
-                    int horzShift = (int)HelperMethods.WorldToPixANumber(resultBitmapInfo, HorizontalShift);
-                    int vertShift = (int)HelperMethods.WorldToPixANumber(resultBitmapInfo, VerticalShift);
+                    int horzShift = (int)HelperMethods.WorldToPixANumber(inputBInfo, HorizontalShift);
+                    int vertShift = (int)HelperMethods.WorldToPixANumber(inputBInfo, VerticalShift);
 
                     ecrValue = VisionDLLImports.op_shift(width, height, inputBitmapByteArray, horzShift, vertShift, ShiftIsCircular, FillValue.Value, outputBitmap);
 
