@@ -118,12 +118,15 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
 
     public override Bitmap CaptureFrame()
     {
-      if (!TriggerCapture())
-        return null;
-
       waitCompleteEvent = new AutoResetEvent(false);
 
       waitCompleteEvent.Reset();
+      if (!TriggerCapture())
+      {
+        waitCompleteEvent = null;
+        return null;
+      }
+
       waitCompleteEvent.WaitOne();
       waitCompleteEvent = null;
 
@@ -230,6 +233,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
           }
 
           CameraImageCapturedEvent?.Invoke(capturedFrame, frameData.IsIncomplete);
+          waitCompleteEvent?.Set();
         }
         else
         {
@@ -346,11 +350,16 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
 
           device = system.CreateDevice(deviceInfo);
           if (!device.IsConnected)
+          {
+            CloseAndDestroy();
+            device = null;
             return false;
+          }
           Configure();
           IsConnected = true;
           device.StartStream(BufferStreams);
           // Partial GetBuffer() for cameras in a 'no ready' state following Configure 
+          keepRunning = true;
           WarmUpCapture();
 
           captureQueue = new ConcurrentQueue<CapturedFrameData>();
@@ -370,6 +379,11 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
       {
         Trace.WriteLine($"BelrirelVisionCamera.Connect failed: {ex}");
         Disconnect();
+        if (!IsConnected && device != null)
+        {
+          CloseAndDestroy();
+          device = null;
+        }
         returnValue = false;
       }
 
@@ -605,8 +619,8 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
       SetBool(streamMap, "StreamAutoNegotiatePacketSize", true);
       SetBool(streamMap, "StreamPacketResendEnable", true);
 
-      bool modeSettingStatus = SetBufferHandlingMode(BufferHandlingMode.OldestFirst);
-      if (modeSettingStatus)
+      bool modeSettingStatus = SetEnum(streamMap, "StreamBufferHandlingMode", "OldestFirst");
+      if (!modeSettingStatus)
         Debugger.Break();
 
       // Required for cameras that run at 100G to prevent link throughput from saturating
