@@ -347,6 +347,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                     this.camera.Dispose();
                     this.camera = null;
                     this.CameraInitialized = false;
+                    isDistroyed = true;
                     return isDistroyed;
                 }
             }
@@ -496,7 +497,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                 return true;
             }
 
-            if (!this.camera.IsConnected)
+            if ((this.camera == null) || !this.camera.IsConnected)
             {
                 return false;
             }
@@ -705,7 +706,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
 
                                 // capture failed at the driver level - unqueue the owner
                                 // and report back, or else the watchdog will time it out.
-                                this.pendingCameraOwners.TryDequeue(out _);
+                                this.RemovePendingCameraOwner(pendingOwner);
                                 cameraOwner.ImageCaptureFailed(pendingOwner.ScanPackStartFrame, pendingOwner.ScanPackEndFrame, Resources.CameraIsNotInitialized);
                                 return;
                             }
@@ -734,6 +735,26 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
             finally
             {
                 Interlocked.Decrement(ref this.cameraCaptureProcesses);
+            }
+        }
+
+        private void RemovePendingCameraOwner(PendingCameraOwner owner)
+        {
+            lock (this.cameraProcessLock)
+            {
+                ConcurrentQueue<PendingCameraOwner> remaining = new ConcurrentQueue<PendingCameraOwner>();
+                while (this.pendingCameraOwners.TryDequeue(out PendingCameraOwner item))
+                {
+                    if (!ReferenceEquals(item, owner))
+                    {
+                        remaining.Enqueue(item);
+                    }
+                }
+
+                while (remaining.TryDequeue(out PendingCameraOwner item))
+                {
+                    this.pendingCameraOwners.Enqueue(item);
+                }
             }
         }
 
