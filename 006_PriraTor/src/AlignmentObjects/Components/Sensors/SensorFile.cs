@@ -188,7 +188,6 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                     return grayscaleBytes;
                 }
 
-                int alphaOffset = pixelFormat == System.Drawing.Imaging.PixelFormat.Format32bppArgb ? 1 : 0;
                 for (int y = 0; y < height; y++)
                 {
                     int sourceRow = isBottomUp ? y : height - 1 - y;
@@ -197,8 +196,8 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
 
                     for (int x = 0; x < width; x++)
                     {
-                        int sourceIndex = sourceRowOffset + (x * bytesPerPixel) + alphaOffset;
-                        grayscaleBytes[targetRowOffset + x] = srcBytes[sourceIndex];
+                        int sourceIndex = sourceRowOffset + (x * bytesPerPixel);
+                        grayscaleBytes[targetRowOffset + x] = (byte)(((srcBytes[sourceIndex + 2] * 299) + (srcBytes[sourceIndex + 1] * 587) + (srcBytes[sourceIndex] * 114) + 500) / 1000);
                     }
                 }
 
