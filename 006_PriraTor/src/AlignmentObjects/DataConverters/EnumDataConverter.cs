@@ -56,7 +56,8 @@ public class EnumDataConverter : EnumConverter
     /// <returns></returns>
     public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destType)
     {
-        if (Attribute.GetCustomAttribute(_enumType.GetField(Enum.GetName(_enumType, value)), typeof(DescriptionAttribute)) is DescriptionAttribute descAttrib) return descAttrib.Description;
+        var name = Enum.GetName(_enumType, value);
+        if (name != null && Attribute.GetCustomAttribute(_enumType.GetField(name), typeof(DescriptionAttribute)) is DescriptionAttribute descAttrib) return descAttrib.Description;
         return value.ToString();
     }
 
