@@ -21,6 +21,10 @@ namespace PriraTor.AlignmentObjects.HelperClasses
 
                 foreach (AlignmentComponent dependent in current.OutputUsers)
                 {
+                    if (!inDegree.ContainsKey(dependent))
+                    {
+                        continue;
+                    }
                     inDegree[dependent]--;
                     if (inDegree[dependent] == 0)
                     {
