@@ -75,13 +75,15 @@ namespace PriraTor.AlignmentObjects.HelperClasses.CognexHelpers.Imaging
 
 		internal static CogImage8Grey ConvertToGreyscale(ICogImage inputImage)
 		{
-			CogImageConvertTool imageConvert = new CogImageConvertTool();
-			imageConvert.InputImage = inputImage;
-			imageConvert.RunParams.RunMode = CogImageConvertRunModeConstants.Grey;
-			imageConvert.Run();
-			ICogImage imageConverted = imageConvert.OutputImage;
+			using (CogImageConvertTool imageConvert = new CogImageConvertTool())
+			{
+				imageConvert.InputImage = inputImage;
+				imageConvert.RunParams.RunMode = CogImageConvertRunModeConstants.Grey;
+				imageConvert.Run();
+				ICogImage imageConverted = imageConvert.OutputImage;
 
-			return imageConverted as CogImage8Grey;
+				return imageConverted as CogImage8Grey;
+			}
 		}
 	}
 }
