@@ -302,6 +302,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses.CognexHelpers.Ipc
 						catch
 						{
 						}
+						process?.Dispose();
 					}
 				}
 			}
