@@ -60,6 +60,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
                 }
             }
 
+            bmp.Dispose();
             totalPixels = width * height;
             redPartial /= totalPixels;
             greenPartial /= totalPixels;
