@@ -24,7 +24,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
 		#region static helper methods
 		internal static double MaxValue(IEnumerable<double> inputValues)
 		{
-			double maxValue = 0;
+			double maxValue = inputValues.FirstOrDefault();
 
 			foreach (var item in inputValues)
 				if (item > maxValue)
@@ -35,7 +35,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
 
 		internal static long MaxValue(IEnumerable<long> inputValues)
 		{
-			long maxValue = 0;
+			long maxValue = inputValues.FirstOrDefault();
 
 			foreach (var item in inputValues)
 				if (item > maxValue)
