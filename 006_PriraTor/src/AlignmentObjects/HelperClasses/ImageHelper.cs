@@ -28,13 +28,14 @@ namespace PriraTor.AlignmentObjects.HelperClasses
     {
         internal static void SaveImage(System.Drawing.Bitmap bitmap)
         {
-            System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog
+            using (System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog
             {
                 InitialDirectory = @"C:\",
                 Filter = Properties.Resources.ImageFiles + " (*.bmp;*.jpg;*.jpeg;*.png)|*.bmp;*.jpg;*.jpeg;*.png|All files (*.*)|*.*",
                 FilterIndex = 1,
                 RestoreDirectory = true
-            };
+            })
+            {
 
             if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
@@ -65,10 +66,16 @@ namespace PriraTor.AlignmentObjects.HelperClasses
                 else if (extension == ".png")
                     format = System.Drawing.Imaging.ImageFormat.Png;
 
-                savedBitmap.Save(newFilePath, format);
-
-                // Dispose of the cloned bitmap after saving
-                savedBitmap.Dispose();
+                try
+                {
+                    savedBitmap.Save(newFilePath, format);
+                }
+                finally
+                {
+                    // Dispose of the cloned bitmap after saving
+                    savedBitmap.Dispose();
+                }
+            }
             }
         }
 
@@ -325,7 +332,8 @@ namespace PriraTor.AlignmentObjects.HelperClasses
                 using (SolidBrush shadowBrush = new SolidBrush(Color.FromArgb(100, Color.Black)))
                 {
                     // Manually create a GraphicsPath for the rectangle
-                    GraphicsPath overlayPath = new GraphicsPath();
+                    using (GraphicsPath overlayPath = new GraphicsPath())
+                    {
                     overlayPath.AddPolygon(new PointF[] {
                                         new PointF(0, 0), // Top-left
                                         new PointF(resultBitmap.Width, 0), // Top-right
@@ -345,13 +353,15 @@ namespace PriraTor.AlignmentObjects.HelperClasses
                         graphics.Transform = new Matrix(); // Reset transform for overlay
                         graphics.FillRegion(shadowBrush, overlayRegion);
                     }
+                    }
                 }
                 using (Pen pen = new Pen(bPass ? Color.Aqua : Color.Red, 2))
                 {
                     Point2d center1 = HelperMethods.ScalePoint(HelperMethods.AddPoints(aoiCorners[0], aoiCorners[1]), 0.5);
                     Point2d center2 = HelperMethods.ScalePoint(HelperMethods.AddPoints(aoiCorners[2], aoiCorners[3]), 0.5);
                     PointF[] pt = new PointF[2] { new PointF((float)center1.X, (float)center1.Y), new PointF((float)center2.X, (float)center2.Y) };
-                    Pen dotPen = new Pen(pen.Color, pen.Width);
+                    using (Pen dotPen = new Pen(pen.Color, pen.Width))
+                    {
                     dotPen.DashStyle = DashStyle.Dot; // dots
                     graphics.DrawLine(dotPen, pt[0], pt[1]);
 
@@ -362,6 +372,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
                         pt[0] = new PointF((float)center1.X, (float)center1.Y);
                         pt[1] = new PointF((float)center2.X, (float)center2.Y);
                         graphics.DrawLine(dotPen, pt[0], pt[1]);
+                    }
                     }
                 }
 
