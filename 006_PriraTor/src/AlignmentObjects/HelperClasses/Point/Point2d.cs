@@ -36,6 +36,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses.Point
                 {
                     _x = value;
                     PointLocationChanged?.Invoke(this, EventArgs.Empty);
+                    OnPropertyChanged(nameof(X));
                 }
             }
         }
@@ -55,6 +56,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses.Point
                 {
                     _y = value;
                     PointLocationChanged?.Invoke(this, EventArgs.Empty);
+                    OnPropertyChanged(nameof(Y));
                 }
             }
         }
@@ -204,6 +206,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses.Point
         /// <summary>
         /// Occurs when a property value changes.
         /// </summary>
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
         #endregion
     }
