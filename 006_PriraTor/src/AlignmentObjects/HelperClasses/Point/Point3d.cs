@@ -205,7 +205,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses.Point
         /// <returns>String representation.</returns>
         public override string ToString()
         {
-            return $"({X}, {Y})";
+            return $"({X}, {Y}, {Z})";
         }
         #endregion
 
