@@ -540,14 +540,15 @@ namespace PriraTor.AlignmentObjects.ImageDatabase
 							// Time-based flush
 							if (DateTime.UtcNow >= nextFlush && batch.Count > 0)
 							{
-								if (status == DiskSpaceGuard.DiskStatus.None)
-									status = DiskSpaceGuard.CanWrite(DbFilePath);
+								status = DiskSpaceGuard.CanWrite(DbFilePath);
 								if (status != DiskSpaceGuard.DiskStatus.Full)
 								{
 									Flush(col, batch);
 									nextFlush = DateTime.UtcNow + _flushInterval;
 									rotationConditionsReached |= IsDatabaseSizeLimitReached();
 								}
+								else if (_queue.IsCompleted)
+									batch.Clear(); // no more entries will arrive and the disk has no room left
 								
 								if (status == DiskSpaceGuard.DiskStatus.Warning && !warnedDiskWarning)
 									warnedDiskWarning = WarnUser(status, DbFilePath, warnedDiskWarning, warnedDiskFull);
@@ -590,7 +591,7 @@ namespace PriraTor.AlignmentObjects.ImageDatabase
 					if (!dataAlreadySaved && _queue.IsCompleted && batch.Count == 0)
 						break; // graceful shutdown with no pending data
 
-					if (cancelled && batch.Count == 0 && _queue.IsCompleted)
+					if (cancelled)
 						break; // flush whatever accumulated before cancel, then exit
 				}
 			}
