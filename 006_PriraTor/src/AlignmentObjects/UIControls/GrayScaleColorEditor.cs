@@ -52,7 +52,9 @@ namespace PriraTor.AlignmentObjects.UIControls
                 panel.Controls.Add(trackBar);
 
                 _editorService.DropDownControl(panel);
-                return new ColorHelper.GrayScaleColor { Value = (byte)trackBar.Value };
+                var result = new ColorHelper.GrayScaleColor { Value = (byte)trackBar.Value };
+                panel.Dispose();
+                return result;
             }
             return value;
         }
