@@ -166,7 +166,7 @@ namespace PriraTor.AlignmentObjects.UIControls
                     _suppressSourceChanged = true;
                     try { rb_Live.Checked = true; rb_DB.Checked = false; }
                     finally { _suppressSourceChanged = false; }
-                    MessageBox.Show(this, res.Error ?? Resources.AOImageDatabase_SwitchToLiveFailed, Resources.AOImageDatabase_SwitchFailedTitle);
+                    MessageBox.Show(this, res.Error ?? Resources.AOImageDatabse_SwitchToDBFailed, Resources.AOImageDatabase_SwitchFailedTitle);
                 }
             }
 
