@@ -151,7 +151,8 @@ namespace PriraTor.AlignmentObjects.UIControls.Inputs
 
                 // A negative or out-of-range ordinal leaves excludedComponent null, so the form
                 // adds a new input instead of replacing one.
-                InputSelectorForm form = new InputSelectorForm(component, excludedComponent, fieldOrdinalPosition);
+                using (InputSelectorForm form = new InputSelectorForm(component, excludedComponent, fieldOrdinalPosition))
+                {
   
                 // use an IWindowsFormsEditorService to show the selector form as a modal dialog.
                 service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
@@ -169,6 +170,7 @@ namespace PriraTor.AlignmentObjects.UIControls.Inputs
                         return form.SelectedComponent?.Name;
                     else if (result == DialogResult.Abort) // Abort was sent from the clear button, which should clear the input
                         return string.Empty;
+                }
                 }
             }
 
