@@ -306,7 +306,9 @@ namespace PriraTor.AlignmentObjects.UIControls
 
         private void SetStatus(bool error, string message)
         {
+            Image oldImage = _statusIcon.Image;
             _statusIcon.Image = (error ? SystemIcons.Error : SystemIcons.Warning).ToBitmap();
+            oldImage?.Dispose();
             _statusIcon.Visible = true;
             _statusLabel.Text = message;
             _statusLabel.Visible = true;
