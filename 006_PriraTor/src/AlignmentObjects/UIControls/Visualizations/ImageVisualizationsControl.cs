@@ -72,6 +72,9 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
         private bool zoomedInOnce = false;
         private float _configureButtonColumnOriginalWidth = -1f;
         private float _expandButtonColumnOriginalWidth = -1f;
+        private bool _configureButtonHidden = true;
+        private bool _expandButtonHidden = false;
+        private Cursor rotateCursor;
 
         #endregion Fields
 
@@ -252,12 +255,20 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
 
         public bool HideExpand
         {
-            set => SetButtonHiddenAndCollapseColumn(buttonExpand, value, ref _expandButtonColumnOriginalWidth);
+            set
+            {
+                _expandButtonHidden = value;
+                SetButtonHiddenAndCollapseColumn(buttonExpand, value, ref _expandButtonColumnOriginalWidth);
+            }
         }
 
         public bool HideConfigure
         {
-            set => SetButtonHiddenAndCollapseColumn(buttonConfigure, value, ref _configureButtonColumnOriginalWidth);
+            set
+            {
+                _configureButtonHidden = value;
+                SetButtonHiddenAndCollapseColumn(buttonConfigure, value, ref _configureButtonColumnOriginalWidth);
+            }
         }
 
         /// <summary>
@@ -339,7 +350,7 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
 
         private void CollapseColumnIfControlHidden(Control control)
         {
-            if (control == null || control.Visible)
+            if (control == null || (control == buttonConfigure ? !_configureButtonHidden : control == buttonExpand ? !_expandButtonHidden : control.Visible))
             {
                 return;
             }
@@ -725,6 +736,13 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
                     pictureBox.Dispose();
                 }
 
+                if (rotateCursor != null)
+                {
+                    DestroyIcon(rotateCursor.Handle);
+                    rotateCursor.Dispose();
+                    rotateCursor = null;
+                }
+
                 if (graphicsCollection != null)
                 {
                     graphicsCollection.Clear();
@@ -751,9 +769,11 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
             };
 
             // Apply rotation around the center of the AOI
-            Matrix matrix = new Matrix();
-            matrix.RotateAt(-AOIRotation, AOICenter);
-            matrix.TransformPoints(corners);
+            using (Matrix matrix = new Matrix())
+            {
+                matrix.RotateAt(-AOIRotation, AOICenter);
+                matrix.TransformPoints(corners);
+            }
 
             return corners;
         }
@@ -900,7 +920,7 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
         {
             if (cursorType == "Rotate")
             {
-                return CreateRotateCursor();
+                return rotateCursor ?? (rotateCursor = CreateRotateCursor());
             }
 
             if (cursorType == "Size" && handleIndex >= 0)
@@ -959,7 +979,7 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
 
             PointF mousePos = ScreenToImageCoordinates(new PointF(e.X, e.Y));
             UpdateHandles();
-            int handleIndex = HitTestHandles(mousePos);
+            int handleIndex = isAOIAdded ? HitTestHandles(mousePos) : -1;
 
             if (e.Button == MouseButtons.Left)
             {
@@ -981,7 +1001,7 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
                     initialWidth = AOIWidth;
                     initialHeight = AOIHeight;
                 }
-                else if (IsPointInAoiRectangle(mousePos))
+                else if (isAOIAdded && IsPointInAoiRectangle(mousePos))
                 {
                     isPanning = true;
                     isDraggingAoi = true;
