@@ -36,7 +36,8 @@ namespace PriraTor.AlignmentObjects.UITypeEditors
 
             if (edSvc != null)
             {
-                Point3DControl change = new Point3DControl();
+                using (Point3DControl change = new Point3DControl())
+                {
                 change.Point3D = (Point_3d_type)value; //Show the value and allow modification
 
                 edSvc.DropDownControl(change);
@@ -44,6 +45,7 @@ namespace PriraTor.AlignmentObjects.UITypeEditors
                     context.OnComponentChanged();
 
                 return change.Point3D;
+                }
             }
 
             return value;
