@@ -56,12 +56,16 @@ namespace PriraTor.AlignmentObjects.UITypeEditors
 
             listBox.SelectedValueChanged -= OnListBoxSelectedValueChanged;
 
-            if (listBox.SelectedItem == null) // no selection, return the passed-in value as is 
+            bool noSelection = listBox.SelectedItem == null;
+            int selectedIndex = listBox.SelectedIndex;
+            listBox.Dispose();
+
+            if (noSelection) // no selection, return the passed-in value as is 
             {
                 return value;
             }
 
-            return listBox.SelectedIndex;
+            return selectedIndex;
         }
 
         private void OnListBoxSelectedValueChanged(Object sender, EventArgs e)
