@@ -66,7 +66,7 @@ namespace PriraTor.EVRARIACommon.Events
                 {
                     if( sync is Control )
                     {
-                        sync.BeginInvoke( del, args );
+                        sync.Invoke( del, args );
                     }
                     else
                     {
@@ -156,7 +156,7 @@ namespace PriraTor.EVRARIACommon.Events
                 {
                     if (sync is Control)
                     {
-                        sync.BeginInvoke(d, new object[] {t});
+                        sync.Invoke(d, new object[] {t});
                     }
                     else
                     {
