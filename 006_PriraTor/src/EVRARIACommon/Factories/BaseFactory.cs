@@ -28,7 +28,7 @@ namespace PriraTor.EVRARIACommon.Factories
         public override Boolean CanConstruct(String szType)
 		{
 			// compare type
-			if (typeof(TType).ToString() == szType)
+			if (typeof(TType).ToString() == szType || Array.IndexOf(ConstructedTypes, szType) >= 0)
 			{
 				return true;
 			}
