@@ -77,7 +77,9 @@ namespace PriraTor.EVRARIACommon.Factories
                         Type ParameterType = szParameters[j].ParameterType;
 
                         // check if the parameter is of or inherited from the specified type
-                        if (ParameterType.IsAssignableFrom(parameters[j].GetType()))
+                        if (null == parameters[j]
+                            ? (!ParameterType.IsValueType || null != Nullable.GetUnderlyingType(ParameterType))
+                            : ParameterType.IsAssignableFrom(parameters[j].GetType()))
                         {
                             bFoundMatch = true;
                         }
@@ -102,6 +104,10 @@ namespace PriraTor.EVRARIACommon.Factories
 		static public object Construct(String szAssembly, String szClass, params object[] parameters)
 		{
 			Type myType = CreateType(szAssembly, szClass);
+			if (null == myType)
+			{
+				throw new CannotConstructException(szClass);
+			}
 			return Construct(myType, parameters);
 		}
 
@@ -129,6 +135,7 @@ namespace PriraTor.EVRARIACommon.Factories
             }
             catch
             {
+                throw;
             }
 
 			return resultType;
