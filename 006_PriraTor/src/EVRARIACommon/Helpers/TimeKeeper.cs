@@ -21,7 +21,7 @@ namespace PriraTor.EVRARIACommon.Helpers
 
         public static DateTime MicrosecondsToDateTime(long microseconds)
         {
-            return UnixEpoch.AddTicks((GetSystemTimeInMicroseconds() + microseconds) * 10);
+            return UnixEpoch.AddTicks(microseconds * 10);
         }
 
         /// <summary>
