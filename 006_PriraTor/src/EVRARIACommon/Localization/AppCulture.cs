@@ -14,6 +14,7 @@ namespace PriraTor.EVRARIACommon.Localization
         // Set this fields to the Culture (CultureInfo) object of the language the current culture is set to.
         private static CultureInfo m_Culture = new CultureInfo("en-US");
         private static GenericDelegate<CultureInfo> m_CultureChanged;
+        private static readonly object m_CultureLock = new object();
 
         #endregion
 
@@ -39,7 +40,7 @@ namespace PriraTor.EVRARIACommon.Localization
             }
             set
             {
-                lock (m_Culture)
+                lock (m_CultureLock)
                 {
                     m_Culture = value;
 
