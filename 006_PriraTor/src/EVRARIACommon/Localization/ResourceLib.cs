@@ -79,7 +79,7 @@ namespace PriraTor.EVRARIACommon.Localization
                 return;
 
             form.Disposed += OnFormDisposed;
-            form.FormClosing += Form_FormClosing;
+            form.FormClosed += OnFormDisposed;
             lock( m_LocalizableForms )
             {
                 if( false == m_LocalizableForms.Contains( form ) )
@@ -153,6 +153,11 @@ namespace PriraTor.EVRARIACommon.Localization
             {
                 if (p.Name == resourceName.ToString())
                 {
+                    PropertyInfo rmProperty = resourceClassType.GetProperty("ResourceManager", BindingFlags.NonPublic | BindingFlags.Static
+                                                                       | BindingFlags.Public);
+                    ResourceManager rm = rmProperty == null ? null : rmProperty.GetValue(null, null) as ResourceManager;
+                    object value = rm == null ? null : rm.GetObject(resourceName, info);
+                    if (value != null) return value.ToString();
                     return p.GetValue(null, null).ToString();
                 }
             }
@@ -174,18 +179,24 @@ namespace PriraTor.EVRARIACommon.Localization
                 {
                     UpdateResource(type, culture);
                 }
+            }
 
-                foreach (ContainerControl form in m_LocalizableForms)
+            List<ContainerControl> forms;
+            lock (m_LocalizableForms)
+            {
+                forms = new List<ContainerControl>(m_LocalizableForms);
+            }
+
+            foreach (ContainerControl form in forms)
+            {
+                if (!form.IsDisposed)
                 {
-                    if (!form.IsDisposed)
-                    {
-                        if (form.IsHandleCreated)
-                            form.Invoke(
-                                new UpdateContainer(UpdateContainerControl),
-                                new object[] {form, culture});
-                        else
-                            UpdateContainerControl(form, culture);
-                    }
+                    if (form.IsHandleCreated)
+                        form.Invoke(
+                            new UpdateContainer(UpdateContainerControl),
+                            new object[] {form, culture});
+                    else
+                        UpdateContainerControl(form, culture);
                 }
             }
 
