@@ -52,7 +52,7 @@ namespace PriraTor.EVRARIACommon.Logs
 				private static string CreateHeader()
 				{
 					var sb = new StringBuilder();
-					for (var i = 0; i < Fields.Length - 1; i++)
+					for (var i = 0; i < Fields.Length; i++)
 					{
 						sb.Append(string.Format(GetFormatString(i), Fields[i]));
 					}
