@@ -232,6 +232,8 @@ namespace PriraTor
       CancellationToken cancellationToken)
     {
       this.pendingCaptures.Clear();
+      foreach (FullCanvasScan.ProxySensorCamera proxyCamera in this.proxyCameras)
+        proxyCamera.Dispose();
       this.proxyCameras.Clear();
       this.completedCaptureCount = 0;
       this.totalCaptureCount = acquisitionPlan.AcquisitionPoints.Count;
@@ -427,16 +429,17 @@ namespace PriraTor
 
     private void OnCaptureCompleted(FullCanvasScan.CaptureInfo captureInfo, BitmapInfo bitmapInfo)
     {
+      int completed;
       lock (this.captureSync)
       {
         captureInfo.Bitmap = bitmapInfo;
         captureInfo.Failed = bitmapInfo == null || !bitmapInfo.IsValid || (object) bitmapInfo == (object) SensorComponent.InvalidBitmapInfo;
-        ++this.completedCaptureCount;
+        completed = ++this.completedCaptureCount;
       }
       EventHandler<FullCanvasScanProgressChangedEventArgs> progressChanged = this.ProgressChanged;
       if (progressChanged == null)
         return;
-      progressChanged((object) this, new FullCanvasScanProgressChangedEventArgs(this.completedCaptureCount, this.totalCaptureCount));
+      progressChanged((object) this, new FullCanvasScanProgressChangedEventArgs(completed, this.totalCaptureCount));
     }
 
     private static List<GridIndex> GetRingSerpentineIndices(int countX, int countY)
