@@ -72,7 +72,7 @@ namespace PriraTor
 
             // Reset the semaphore count to 0
             while (_semaphore.CurrentCount > 0)
-                _semaphore.Wait();
+                _semaphore.Wait(0);
         }
     }
 }
