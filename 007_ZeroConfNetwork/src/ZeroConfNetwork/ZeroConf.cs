@@ -28,6 +28,8 @@ namespace ZeroConfNetwork
         private List<ZeroConfInterfacePair> evrariaOsResults;
 
         private static bool firstBonjourReadInfo = true;
+
+        private static readonly Dictionary<int, HttpClient> httpClientMap = new Dictionary<int, HttpClient>();
         
         public string ControllerId { get; set; } = "P002";
 
@@ -98,8 +100,9 @@ namespace ZeroConfNetwork
                                }
                            });
 
-            Dictionary<int, HttpClient> localHttpClientMap = new Dictionary<int, HttpClient>();
+            Dictionary<int, HttpClient> localHttpClientMap = httpClientMap;
 
+            lock (httpClientMap)
             foreach (var devInfo in ZeroConfDevices)
             {
                 if (!localHttpClientMap.TryGetValue(devInfo.OutgoingInterfaceIndex, out HttpClient httpClient))
