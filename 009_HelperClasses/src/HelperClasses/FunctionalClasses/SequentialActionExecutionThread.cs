@@ -46,7 +46,7 @@ namespace HelperClasses.FunctionalClasses
 
             if (blockUntilStop)
             {
-                executionThread.Join();
+                executionThread?.Join();
             }
         }
 
@@ -57,7 +57,7 @@ namespace HelperClasses.FunctionalClasses
                 return false;
             }
 
-            executionThread.Join();
+            executionThread?.Join();
 
             while (!delegateQueue.IsEmpty)
             {
@@ -91,7 +91,14 @@ namespace HelperClasses.FunctionalClasses
 
                 if (delegateQueue.TryDequeue(out action))
                 {
-                    action();
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception)
+                    {
+                        // Keep executing remaining queued actions
+                    }
                 }
 
                 //
