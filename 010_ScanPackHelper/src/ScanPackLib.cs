@@ -918,6 +918,11 @@ namespace ScanPackHelper
         public static string ScanPackDllFilePath()
         {
             IntPtr handle = GetModuleHandleW("ScanPack.dll");
+            if (handle == IntPtr.Zero)
+            {
+                Marshal.Prelink(typeof(ScanPackLib).GetMethod("spk_open"));
+                handle = GetModuleHandleW("ScanPack.dll");
+            }
             uint maxPath = 260;
             char[] fileName = new char[maxPath];
             uint length = GetModuleFileNameW(handle, fileName, maxPath);
@@ -965,7 +970,7 @@ namespace ScanPackHelper
 
             public override string ToString()
             {
-                return "\\nKeyHoleTime = " + KeyHoleTime.ToString() +
+                return "\nKeyHoleTime = " + KeyHoleTime.ToString() +
                 " \nKeyHoleDelay = " + KeyHoleDelay.ToString() +
                 " \nKeyHoleLaserPower = " + KeyHoleLaserPower.ToString() +
                 " \nKeyHolePulseWidth = " + KeyHolePulseWidth.ToString() +
@@ -1020,7 +1025,7 @@ namespace ScanPackHelper
 
             public override string ToString()
             {
-                return "\\nWeldTime = " + WeldTime.ToString() +
+                return "\nWeldTime = " + WeldTime.ToString() +
                 " \nWeldLaserPower = " + WeldLaserPower.ToString() +
                 " \nWeldLaserPowerRing = " + WeldLaserPowerAlt.ToString() +
                 " \nWeldPulseFreq = " + WeldPulseFreq.ToString() +
@@ -1061,7 +1066,7 @@ namespace ScanPackHelper
 
             public override string ToString()
             {
-                return "\\nVelocityInitial = " + VelocityInitial.ToString() +
+                return "\nVelocityInitial = " + VelocityInitial.ToString() +
                 " \nVelocityMaximum = " + VelocityMaximum.ToString() +
                 " \nAcceleration = " + Acceleration.ToString() +
                 " \nLinkRate = " + LinkRate.ToString() +
@@ -1092,7 +1097,7 @@ namespace ScanPackHelper
 
             public override string ToString()
             {
-                return "\\nVelocity = " + Velocity.ToString() +
+                return "\nVelocity = " + Velocity.ToString() +
                 " \nLinkRate = " + LinkRate.ToString() +
                 " \nLinkSettleTc = " + LinkSettleTc.ToString() +
                 " \nLaserOnAdj = " + LaserOnAdj.ToString() +
