@@ -48,8 +48,10 @@ namespace ScanControllerEmulator
             // left for its automatic start at boot or a manual start.
             try
             {
-                System.ServiceProcess.ServiceController serviceController = new System.ServiceProcess.ServiceController(ServiceNameText);
-                serviceController.Start();
+                using (System.ServiceProcess.ServiceController serviceController = new System.ServiceProcess.ServiceController(ServiceNameText))
+                {
+                    serviceController.Start();
+                }
             }
             catch (Exception)
             {
