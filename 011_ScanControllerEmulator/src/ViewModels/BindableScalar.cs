@@ -8,6 +8,6 @@ namespace ScanControllerEmulator.ViewModels
     public class BindableScalar<T> : ViewModelBaseDispatcher
     {
         private T scalar;
-        public T Scalar { get => scalar; set { if (!scalar.Equals(value)) { scalar = value; OnPropertyChanged(); } } }
+        public T Scalar { get => scalar; set { if (!object.Equals(scalar, value)) { scalar = value; OnPropertyChanged(); } } }
     }
 }
