@@ -4,6 +4,7 @@
  * added but A is not.
  */
 using System.IO;
+using System.Linq;
 using System.Windows;
 
 namespace ScanControllerEmulator.ViewModels
@@ -26,8 +27,8 @@ namespace ScanControllerEmulator.ViewModels
             // as long as there are no further child directories.
             foreach (var directory in rootDirectory.EnumerateDirectories())
             {
-                // MoveNext tests for at least one child folder without listing them all.
-                if (directory.EnumerateDirectories().GetEnumerator().MoveNext())
+                // Any tests for at least one child folder without listing them all.
+                if (directory.EnumerateDirectories().Any())
                 {
                     // recurse, as long as we are finding directories
                     Walk(directory);
