@@ -9,7 +9,7 @@ namespace ScanControllerEmulator.ViewModels
 		{
 			DirectoryInfo newDirectory = new DirectoryInfo(fullPath);
 			Name = new HTMLDatumLink(newDirectory.Name, true);
-			LastModified = new HTMLDatumTime(newDirectory.LastAccessTimeUtc);
+			LastModified = new HTMLDatumTime(newDirectory.LastWriteTimeUtc);
 			Size = new HTMLDatumSize();
 			Type = new HTMLDatumType("Directory");
 		}
