@@ -25,7 +25,7 @@ namespace ScanControllerEmulator.ViewModels
 		{
 			FileInfo newFile = new FileInfo(fullPath);
 			Name = new HTMLDatumLink(newFile.Name, false);
-			LastModified = new HTMLDatumTime(newFile.LastAccessTimeUtc);
+			LastModified = new HTMLDatumTime(newFile.LastWriteTimeUtc);
 			Size = new HTMLDatumSize(newFile.Length);
 			SupportedFileTypes key = SupportedFileTypes.textPlain;
 			if (Name.Name.IsHTML())
