@@ -17,13 +17,14 @@ namespace ScanControllerEmulator.ViewModels
 		{
 			this.description = description;
 			this.sizeInBits = sizeInBits;
-			register = 0x00;
+			register = initialRegisterValue;
 			bindableBits = new BindableBit[sizeInBits].Init();
 			for(int n = 0; n < sizeInBits; ++n)
 			{
 				bindableBits[n].BitNumber = n;
 				bindableBits[n].PropertyChanged += ViewModelBindableRegister32_PropertyChanged;
 			}
+			JamBits(initialRegisterValue);
 		}
 
 		private void ViewModelBindableRegister32_PropertyChanged(object sender, PropertyChangedEventArgs e)
