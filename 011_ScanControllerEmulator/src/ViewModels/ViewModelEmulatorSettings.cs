@@ -340,22 +340,22 @@ namespace ScanControllerEmulator.ViewModels
             IsLoading = true;
             try
             {             
-                ListeningPortWebServer = 80;
-                WriteLogEntries = false;
-                FontSize = 12;
-                ListeningPortCommands = 1064;
-                ListeningPortMessages = 1065;
-                ListeningPortSignalMonitor = 3333;
-                QuiescentInsertionIntervalMilliseconds = 1000;
+                ListeningPortWebServer = Properties.Settings.Default.ListeningPortWebServer;
+                WriteLogEntries = Properties.Settings.Default.WriteLogEntries;
+                FontSize = Properties.Settings.Default.FontSize;
+                ListeningPortCommands = Properties.Settings.Default.ListeningPortCommands;
+                ListeningPortMessages = Properties.Settings.Default.ListeningPortMessages;
+                ListeningPortSignalMonitor = Properties.Settings.Default.ListeningPortSignalMonitor;
+                QuiescentInsertionIntervalMilliseconds = Properties.Settings.Default.QuiescentInsertionIntervalMilliseconds;
                 WindowHeight = Properties.Settings.Default.WindowHeight;
                 WindowWidth = Properties.Settings.Default.WindowWidth;
                 WindowTop = Properties.Settings.Default.WindowTop;
                 WindowLeft = Properties.Settings.Default.WindowLeft;
-                DataRootFolder = defaultRootFolder;
-                ScanpackInstallationFolder = defaultScanpackInstallationFolder;
-                BridgeStatusIntervalMilliseconds = 50;
-                OutputCommandStatements = false;
-                OutputSendingBytesStatements = false;
+                DataRootFolder = SetToDefaultIfEmpty(Properties.Settings.Default.DataRootFolder, defaultRootFolder);
+                ScanpackInstallationFolder = SetToDefaultIfEmpty(Properties.Settings.Default.ScanpackInstallationFolder, defaultScanpackInstallationFolder);
+                BridgeStatusIntervalMilliseconds = Properties.Settings.Default.BridgeStatusIntervalMilliseconds;
+                OutputCommandStatements = Properties.Settings.Default.OutputCommandStatements;
+                OutputSendingBytesStatements = Properties.Settings.Default.OutputSendingBytesStatements;
             }
             finally
             {
