@@ -141,8 +141,9 @@ namespace ScanControllerEmulator.ViewModels
 
 				emulatorService.WriteEntry(new EventLogItem(System.Diagnostics.EventLogEntryType.Information, "The SFTP Server Started"));
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				emulatorService?.WriteEntry(new EventLogItem(System.Diagnostics.EventLogEntryType.Error, "Exception caught starting the SFTP Server: " + ex.Message));
 			}
 		}
 
@@ -523,8 +524,10 @@ namespace ScanControllerEmulator.ViewModels
 
 				StartTheServers();
 			}
-			catch (Exception)
-			{ }
+			catch (Exception ex)
+			{
+				emulatorService?.WriteEntry(new EventLogItem(EventLogEntryType.Error, "Exception caught constructing the main view model: " + ex.Message));
+			}
 		}
 
 		public void StopTheEmulatorService()
@@ -1005,6 +1008,18 @@ namespace ScanControllerEmulator.ViewModels
 
 			try
 			{ viewModelEmulatorSettings?.Save(); }
+			catch (Exception)
+			{ }
+
+			try
+			{
+				if (bridgeStatusTimer != null)
+				{
+					bridgeStatusTimer.Elapsed -= BridgeStatusTimer_Elapsed;
+					bridgeStatusTimer.Stop();
+					bridgeStatusTimer.Dispose();
+				}
+			}
 			catch (Exception)
 			{ }
 
