@@ -90,7 +90,8 @@ namespace ScanControllerEmulator.ViewModels
               root.OutputAreaMain.Write(new DisplayMessage(ForeignPort, parent.MessageOriginator, str, DisplayMessage.MessageSource.Disconnection));
             }
 
-            SocketReceiving.Shutdown(SocketShutdown.Both);
+            try { SocketReceiving.Shutdown(SocketShutdown.Both); }
+            catch (SocketException) { }
             SocketReceiving.Close();
             SocketReceiving.Dispose();
             SocketReceiving = null;
