@@ -172,6 +172,14 @@ namespace ScanControllerEmulator.ViewModels
           }
           catch (Exception) { }
 
+          this.outputQueue?.Shutdown();
+
+          try
+          {
+            SocketReceiving?.Close();
+          }
+          catch (Exception) { }
+
           IsShutDown = true;
         }
       });
