@@ -617,8 +617,16 @@ namespace ScanControllerEmulator.ViewModels
             {
                 SendHeader(ResponseCodeNotFound);
                 SendContentDescription(false, 1);
+                return;
             }
-            string path = Path.Combine(actualPath, resourcePath);
+            string path = Path.GetFullPath(Path.Combine(actualPath, resourcePath));
+            string rootFull = Path.GetFullPath(actualPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            if (!(path + Path.DirectorySeparatorChar).StartsWith(rootFull, StringComparison.OrdinalIgnoreCase))
+            {
+                SendHeader(ResponseCodeNotFound);
+                SendContentDescription(false, 1);
+                return;
+            }
             string www;
             bool isDirectory = Directory.Exists(path);
             if (File.Exists(path))
@@ -637,7 +645,7 @@ namespace ScanControllerEmulator.ViewModels
                 SendContentDescription(false, 1);
                 return;
             }
-            www = resourcePathLinux.AppendCharacterIfNotLast('/').PercentDecoded();
+            www = WebUtility.HtmlEncode(resourcePathLinux.AppendCharacterIfNotLast('/').PercentDecoded());
             SendHeader();
             SendContentDescription(true, 1);
             this.directoryListingPreamble[titleIndex] = $"<title>Index of {www}</title>";
