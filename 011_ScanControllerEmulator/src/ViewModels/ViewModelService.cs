@@ -87,7 +87,7 @@ namespace ScanControllerEmulator.ViewModels
         /// <param name="pair">Pair to insert</param>
         protected void InsertPair(KeyValuePair<string, string> pair)
         {
-            this.standardPairs.Add(pair.Key, pair.Value);
+            this.standardPairs[pair.Key] = pair.Value;
         }
         /// <summary>
         /// Standard Pairs
