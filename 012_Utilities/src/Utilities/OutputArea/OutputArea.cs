@@ -82,6 +82,7 @@ namespace Utilities.OutputArea
 
         public void AdjustFontSize()
         {
+            fontSize = terminalSettings.FontSize;
             lock(paragraph)
                 
                 foreach (var inline in paragraph.Inlines)
