@@ -20,7 +20,7 @@ namespace BugReportingUtilityModules.Converters
 
 			if (!string.IsNullOrEmpty(convertString))
 			{
-				if (double.TryParse(convertString, out var tryParseConstant))
+				if (double.TryParse(convertString, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var tryParseConstant))
 				{
 					constant = tryParseConstant;
 				}
