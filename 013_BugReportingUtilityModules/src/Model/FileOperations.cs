@@ -1008,7 +1008,7 @@ namespace BugReportingUtilityModules.Model
                     FileName = this.BRULogPath,
                     Layout = new CsvLayout()
                     {
-                        CustomColumnDelimiter = "Comma",
+                        Delimiter = CsvColumnDelimiterMode.Comma,
                         WithHeader = false,                               // People can search headers in VSCode via Regex...
                         Columns =
                         {
