@@ -35,10 +35,11 @@ namespace BugReportingUtilityModules.ViewModel
 
             this.Invoke(() =>
             {
+                SaveFileDialog saveFileDialog = null;
                 try
                 {
                     report.FileNameToWhichTheReportMayHaveBeenMoved = report.ReportFileName;
-                    SaveFileDialog saveFileDialog = new SaveFileDialog();
+                    saveFileDialog = new SaveFileDialog();
 
                     saveFileDialog.Filter = isUnhandledExceptionReport ? filterCrashReport : filterBugReport;
                     saveFileDialog.FileName = Path.GetFileName(report.ReportFileName);
@@ -65,6 +66,13 @@ namespace BugReportingUtilityModules.ViewModel
                 catch (Exception ex)
                 {
                     saveExceptionInsideInvoke = ex;
+                }
+                finally
+                {
+                    if (saveFileDialog != null)
+                    {
+                        saveFileDialog.Dispose();
+                    }
                 }
 
                 return;
