@@ -99,6 +99,7 @@ namespace BugReportingUtilityModules.Views
         {
             if (this.weAreAlreadyClosing == true)
             {
+                e.Cancel = true;
                 return;
             }
 
