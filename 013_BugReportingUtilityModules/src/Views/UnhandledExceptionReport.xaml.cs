@@ -85,6 +85,7 @@ namespace BugReportingUtilityModules.Views
         {
             if (this.weAreAlreadyClosing == true)
             {
+                e.Cancel = true;
                 return;
             }
 
