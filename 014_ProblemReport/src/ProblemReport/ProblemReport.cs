@@ -99,6 +99,7 @@ namespace ProblemReport
             }
             if (!acquired)
             {
+                BruSemaphore?.Dispose();
                 BruSemaphore = null;
                 throw new Exception("The reporting form could not be displayed.  Another program is already using this form.");
             }
@@ -177,20 +178,39 @@ namespace ProblemReport
                     logger.Error($"Crash Report Exception: {this.clientException}");
                 }
                 // Unhandled Exception specific report dialog.
-                exceptionReport = new UnhandledExceptionReport();
-                ReportViewModel vm = exceptionReport.DataContext as ReportViewModel;
+                ReportViewModel vm = null;
                 if (!IsCreatedInSeparateProcess)
                 {
-                    Thread thread = new Thread(() =>
+                    using (ManualResetEventSlim created = new ManualResetEventSlim(false))
                     {
-                        DisplayReportWindow(existingSyncDomainHandle, exceptionReport, report, BruSemaphore, Vm_BruSemaphoreClosed, waitForCompletion: true);
-                    });
-                    thread.SetApartmentState(ApartmentState.STA);
-                    thread.IsBackground = false;
-                    thread.Start();
+                        Thread thread = new Thread(() =>
+                        {
+                            UnhandledExceptionReport window = null;
+                            try
+                            {
+                                window = new UnhandledExceptionReport();
+                                vm = window.DataContext as ReportViewModel;
+                            }
+                            catch (Exception ex)
+                            {
+                                logger.Error(ex);
+                            }
+                            finally
+                            {
+                                created.Set();
+                            }
+                            DisplayReportWindow(existingSyncDomainHandle, window, report, BruSemaphore, Vm_BruSemaphoreClosed, waitForCompletion: true);
+                        });
+                        thread.SetApartmentState(ApartmentState.STA);
+                        thread.IsBackground = false;
+                        thread.Start();
+                        created.Wait();
+                    }
                 }
                 else
                 {
+                    exceptionReport = new UnhandledExceptionReport();
+                    vm = exceptionReport.DataContext as ReportViewModel;
                     DisplayReportWindow(existingSyncDomainHandle, exceptionReport, report, BruSemaphore, Vm_BruSemaphoreClosed);
                 }
                 return vm;
