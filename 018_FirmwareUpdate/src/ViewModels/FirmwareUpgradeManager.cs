@@ -91,7 +91,7 @@ namespace FirmwareUpdate.ViewModels
             DialogResult returnValue = DialogResult.Cancel;
 
             DialogPassword dialogPassword = new DialogPassword(owner: this.loggingForm, viewModelPassword: new ViewModelPassword(this));
-            using (new DisposeActionCaller(() => { dialogPassword.Close(); }))
+            using (new DisposeActionCaller(() => { dialogPassword.Close(); dialogPassword.Dispose(); }))
             {
                 returnValue = dialogPassword.ShowDialog();
 
@@ -163,7 +163,7 @@ namespace FirmwareUpdate.ViewModels
                     haveWeTimedOutBefore.Clear();
                 }
 
-                using (new DisposeActionCaller(() => { upgradeScannerFirmwareDialog.Close(); }))
+                using (new DisposeActionCaller(() => { upgradeScannerFirmwareDialog.Close(); upgradeScannerFirmwareDialog.Dispose(); }))
                 {
                     returnValue = upgradeScannerFirmwareDialog.ShowDialog();
                 }
