@@ -56,6 +56,10 @@ namespace FirmwareUpdate.ViewModels
 
                 retVal.Add(SelectedMapRecord.Key, SelectedMapRecord.Value.Clone());
             }
+            catch (ExceptionHingeVersionNotPresent)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 Trace.WriteLine("Exception caught: " + ex.Message);
