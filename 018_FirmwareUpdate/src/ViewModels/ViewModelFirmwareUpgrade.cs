@@ -409,8 +409,10 @@ namespace FirmwareUpdate.ViewModels
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                this.WriteToLogs(this.bootFaults, ex.Message, ThreeDScanning.EventsMsgType.Fatal);
+                this.FatalBootExceptionOccurred = true;
             }
         }
 
@@ -1350,9 +1352,7 @@ namespace FirmwareUpdate.ViewModels
             {
                 if (this.filterByNameText != value)
                 {
-                    int oldLength = string.IsNullOrEmpty(this.filterByNameText) ? 0 : this.filterByNameText.Length;
                     this.filterByNameText = value;
-                    int newLength = string.IsNullOrEmpty(this.filterByNameText) ? 0 : this.filterByNameText.Length;
 
                     this.OnPropertyChanged(nameof(FilterByNameText));
                     try
@@ -1365,7 +1365,6 @@ namespace FirmwareUpdate.ViewModels
                         var itemsToMove = new List<ViewModelFirmwareRecord>();
                         bool moveItems = false;
 
-                        if (oldLength < newLength)
                         {
                             foreach (var row in this.controllers)
                             {
@@ -1384,7 +1383,9 @@ namespace FirmwareUpdate.ViewModels
                                 }
                             }
                         }
-                        else
+
+                        itemsToMove.Clear();
+                        moveItems = false;
                         {
                             foreach (var row in this.controllersFiltered)
                             {
@@ -1971,6 +1972,8 @@ namespace FirmwareUpdate.ViewModels
                 () =>
                 {
                     this.StopPollingThread();
+                    this.timer.Stop();
+                    this.timer.Dispose();
                     this.parent?.GetIScanController()?.StartStopEvrariaLaserDiscoveryMonitor(true);
                     foreach (var httpClient in this.clientDictionary.Values) 
                     {
@@ -2249,12 +2252,13 @@ namespace FirmwareUpdate.ViewModels
             {
                 var resourcePath = this.GetEmbeddedResourcePath() + key;
                 System.Drawing.Image image;
+                Stream resourceStream = null;
 
                 if (_format.Equals(ImageFormat.Icon))
                 {
                     var _ = this.GetEmbeddedResourcePath();
-                    var icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath));
-
+                    using (var iconStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath))
+                    using (var icon = new Icon(iconStream))
                     using (var mStream = new MemoryStream())
                     {
                         icon.Save(mStream);
@@ -2263,10 +2267,13 @@ namespace FirmwareUpdate.ViewModels
                 }
                 else
                 {
-                    image = System.Drawing.Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath));
+                    resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath);
+                    image = System.Drawing.Image.FromStream(resourceStream);
 
                 }
 
+                using (resourceStream)
+                using (image)
                 using (var ms = new MemoryStream())
                 {
                     image.Save(ms, _format);
