@@ -66,18 +66,19 @@ namespace FirmwareUpdate.ViewModels
         {
             ViewModelFilesToProcess retVal = null;
 
-            var openFileDialog = new OpenFileDialog();
-
-            openFileDialog.Multiselect = true;
-            openFileDialog.InitialDirectory = InitialDirectoryControllerUpgrades;
-            openFileDialog.Filter = "RPM files (*.rpm)|*.rpm|EVRARIA Files (*.evraria)|*.evraria|Upgrade Files (*.rpm;*.evraria)|*.rpm;*.evraria";
-            openFileDialog.FilterIndex = 1;
-            openFileDialog.RestoreDirectory = true;
-
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            using (var openFileDialog = new OpenFileDialog())
             {
-                string path = Path.GetDirectoryName(openFileDialog.FileName) + "\\";
-                retVal = new ViewModelFilesToProcess(this.LoggingWindow, path, openFileDialog.SafeFileNames, true);
+                openFileDialog.Multiselect = true;
+                openFileDialog.InitialDirectory = InitialDirectoryControllerUpgrades;
+                openFileDialog.Filter = "RPM files (*.rpm)|*.rpm|EVRARIA Files (*.evraria)|*.evraria|Upgrade Files (*.rpm;*.evraria)|*.rpm;*.evraria";
+                openFileDialog.FilterIndex = 1;
+                openFileDialog.RestoreDirectory = true;
+
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
+                {
+                    string path = Path.GetDirectoryName(openFileDialog.FileName) + "\\";
+                    retVal = new ViewModelFilesToProcess(this.LoggingWindow, path, openFileDialog.SafeFileNames, true);
+                }
             }
 
             return retVal;
