@@ -178,7 +178,8 @@ namespace FirmwareUpdate.ViewModels
             catch (Exception e)
 
             {
-                logEntry = new ViewModelLogEntry(parent, string.Format(Resources.ResourceSharedControls.LogsSavedToFileException, saveToFileName, e), ThreeDScanning.EventsMsgType.Info);
+                logEntry = new ViewModelLogEntryError(parent, Resources.ResourceSharedControls.LogsSavedToFileException, new object[] { saveToFileName, e });
+                saveToFileName = string.Empty;
             }
                 LogMsg(logEntry);
                 return saveToFileName;
