@@ -34,18 +34,19 @@ namespace FirmwareUpdate.Views
                     base.Paint(g, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentForeground);
 
                     // Create a brush using the cell's foreground color
-                    Brush brush = new SolidBrush(cellStyle.ForeColor);
-
-                    g.DrawString(disableButtonCell.IsEnabled ? disableButtonCell.ButtonText : disableButtonCell.ButtonTextDisabled,
-                                 cellStyle.Font,
-                                 brush,
-                                 cellBounds.X + 2,
-                                 cellBounds.Y + 2);
+                    using (Brush brush = new SolidBrush(cellStyle.ForeColor))
+                    {
+                        g.DrawString(disableButtonCell.IsEnabled ? disableButtonCell.ButtonText : disableButtonCell.ButtonTextDisabled,
+                                     cellStyle.Font,
+                                     brush,
+                                     cellBounds.X + 2,
+                                     cellBounds.Y + 2);
+                    }
                 }
                 else
                 {
                     // just paint it with no changes
-                    base.Paint(g, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentForeground);
+                    base.Paint(g, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
                 }
             }
             catch (Exception)
