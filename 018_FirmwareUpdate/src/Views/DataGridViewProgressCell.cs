@@ -89,9 +89,9 @@ namespace FirmwareUpdate.Views
                         endFloat = f;
                     }
 
-                    // clamp both values between 0 and 100.
-                    endFloat = limitCheck(0, endFloat, 100);
-                    beginFloat = limitCheck(0, beginFloat, 100);
+                    // clamp both values between 0 and 1.
+                    endFloat = limitCheck(0, endFloat, 1);
+                    beginFloat = limitCheck(0, beginFloat, 1);
 
 
                     bool isText = !String.IsNullOrEmpty(progress.FailedText);
@@ -109,7 +109,8 @@ namespace FirmwareUpdate.Views
 
                         // Draw the Cell brush around the progress color color wile we wipe it in - this works because we use paintparts instead of cellStyle data
                         // to draw ie its still the same cell.
-                        g.FillRectangle(new SolidBrush(progress.Color), Convert.ToInt32(beginFloat * originalWidth + originalX), cellBounds.Y, Convert.ToInt32(0.5 + drawWidth), cellBounds.Height - 1);
+                        using (Brush progressBrush = new SolidBrush(progress.Color))
+                            g.FillRectangle(progressBrush, Convert.ToInt32(beginFloat * originalWidth + originalX), cellBounds.Y, Convert.ToInt32(0.5 + drawWidth), cellBounds.Height - 1);
 
                         if (progress.IsDrawText && !progress.IsMarqueeMode)
                         {
@@ -122,6 +123,9 @@ namespace FirmwareUpdate.Views
 
                         g.DrawString(text, cellStyle.Font, tBrush, cellBounds.X + 6, cellBounds.Y + 2);
                     }
+
+                    defaultColorBrush.Dispose();
+                    selectedColor.Dispose();
                 }
             }
             catch (Exception)
