@@ -14,6 +14,7 @@ namespace FirmwareUpdate.Views
     {
         #region Fields
         private bool isDisposed;
+        private Font italicFont;
         private const string columnName = "nameDataGridViewTextBoxColumn";
         private const string columnCurrentVersion = "currentVersionDataGridViewTextBoxColumn";
 
@@ -115,7 +116,7 @@ namespace FirmwareUpdate.Views
                         var record = dataGridViewControllers.Rows[e.RowIndex].DataBoundItem as ViewModelFirmwareRecord;
                         if (record?.IsScannerEmulator ?? false)
                         {
-                            e.CellStyle.Font = new Font(e.CellStyle.Font, FontStyle.Italic);
+                            e.CellStyle.Font = italicFont ?? (italicFont = new Font(e.CellStyle.Font, FontStyle.Italic));
                             e.CellStyle.ForeColor = Color.Green;
                         }
                     }
@@ -446,6 +447,7 @@ namespace FirmwareUpdate.Views
                                                      if (DataContext != null)
                                                      {
                                                          DataContext.ControllerRecordAdded -= DataContext_ControllerRecordAdded;
+                                                         DataContext.DataRecordIsScannerEmulatorValueChanged -= DataContext_DataRecordIsScannerEmulatorValueChanged;
                                                          DataContext.PropertyChanged -= DataContext_PropertyChanged;
                                                          foreach (var record in DataContext.Controllers)
                                                          {
@@ -463,6 +465,8 @@ namespace FirmwareUpdate.Views
                                                      dataGridViewControllers.SelectionChanged -= DataGridView_SelectionChanged;
                                                      evrariaScanButtonExitUpgradeMode.Click -= EvrariaScanButtonExitUpgradeMode_Click;
                                                      evrariaScanButtonUpgradeAll.Click -= EvrariaScanButtonUpgradeAll_Click;
+                                                     italicFont?.Dispose();
+                                                     italicFont = null;
                                                  },
                                                  () =>
                                                  {
