@@ -78,6 +78,7 @@ namespace FirmwareUpdate.Views
             // textBox1
             // 
             this.textBox1.Anchor = System.Windows.Forms.AnchorStyles.Left;
+            this.textBox1.UseSystemPasswordChar = true;
             this.tableLayoutPanelPassword.SetColumnSpan(this.textBox1, 2);
             this.textBox1.Location = new System.Drawing.Point(175, 19);
             this.textBox1.Name = "textBox1";
