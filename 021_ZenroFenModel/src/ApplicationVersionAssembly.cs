@@ -7,7 +7,7 @@ namespace ZenroFen.Model
 {
     public class ApplicationVersionAssembly : ApplicationVersion, IComparable<ApplicationVersionAssembly>
     {
-        public ApplicationVersionAssembly(FileInfo fi) : this(fi, Assembly.ReflectionOnlyLoadFrom(fi.FullName).GetName())
+        public ApplicationVersionAssembly(FileInfo fi) : this(fi, System.Reflection.AssemblyName.GetAssemblyName(fi.FullName))
         {
         }
         public ApplicationVersionAssembly(FileInfo fi, AssemblyName assemblyName) : 
