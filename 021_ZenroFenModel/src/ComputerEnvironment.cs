@@ -90,15 +90,16 @@ namespace ZenroFen.Model
         }
         public void CreateGPUInfo(string directory)
         {
+            ManagementObjectSearcher objgpu = null;
             try
             {
-                ManagementObjectSearcher objgpu = null;
                 objgpu = new ManagementObjectSearcher("select * from Win32_VideoController");
 
                 string fileGpu = directory + @"\" + gpuInfoFileName;
                 using (StreamWriter writeGpu = new StreamWriter(new FileStream(fileGpu, FileMode.Create)))
+                using (ManagementObjectCollection gpuObjects = objgpu.Get())
                 {
-                    foreach (ManagementObject obj1 in objgpu.Get())
+                    foreach (ManagementObject obj1 in gpuObjects)
                     {
                         foreach (PropertyData PC in obj1.Properties)
                         {
@@ -118,18 +119,23 @@ namespace ZenroFen.Model
             {
                 logger.Error(e);
             }
+            finally
+            {
+                objgpu?.Dispose();
+            }
         }
         public void CreateSystemInfo(string directory)
         {
+            ManagementObjectSearcher objcs = null;
             try
             {
-                ManagementObjectSearcher objcs = null;
                 objcs = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
 
                 string fileSystem = directory + @"\" + systemInfoFileName;
                 using (StreamWriter writesys = new StreamWriter(new FileStream(fileSystem, FileMode.Create)))
+                using (ManagementObjectCollection systemObjects = objcs.Get())
                 {
-                    foreach (ManagementObject obj1 in objcs.Get())
+                    foreach (ManagementObject obj1 in systemObjects)
                     {
                         foreach (PropertyData PC in obj1.Properties)
                         {
@@ -148,17 +154,22 @@ namespace ZenroFen.Model
             {
                 logger.Error(e);
             }
+            finally
+            {
+                objcs?.Dispose();
+            }
         }
         public void CreateTaskList(string directory)
         {
+            ManagementObjectSearcher objProcess = null;
             try
             {
-                ManagementObjectSearcher objProcess = null;
                 objProcess = new ManagementObjectSearcher("select * from Win32_Process");
 
                 int[] columns = new int[8] { "Image Name".Length, "PID".Length, "Session Name".Length, "Session#".Length, "Mem Usage".Length,
                     peakWorkingSetSizeTitle.Length, handleCountTitle.Length, threadCountTitle.Length };
-                foreach (ManagementObject obj1 in objProcess.Get())
+                using (ManagementObjectCollection processColumns = objProcess.Get())
+                foreach (ManagementObject obj1 in processColumns)
                 {
                     columns.AdjustColumnWidth(0, ((string)obj1["Name"]).Length);
                     columns.AdjustColumnWidth(1, obj1["ProcessId"].ToString().Length);
@@ -187,6 +198,7 @@ namespace ZenroFen.Model
 
                 string fileProcess = directory + @"\" + taskInfoFileName;
                 using (StreamWriter writesys = new StreamWriter(new FileStream(fileProcess, FileMode.Create)))
+                using (ManagementObjectCollection processRows = objProcess.Get())
                 {
                     writesys.Write("Image Name".PadRight(columns[0], ' ') + " ");
                     writesys.Write("PID".PadLeft(columns[1], ' ') + " ");
@@ -206,7 +218,7 @@ namespace ZenroFen.Model
                     writesys.Write(string.Empty.PadRight(columns[6], '=') + " ");
                     writesys.Write(string.Empty.PadRight(columns[7], '='));
                     writesys.WriteLine();
-                    foreach (ManagementObject obj1 in objProcess.Get())
+                    foreach (ManagementObject obj1 in processRows)
                     {
                         writesys.Write(((string)obj1["Name"]).PadRight(columns[0], ' ') + " ");
                         writesys.Write(obj1["ProcessId"].ToString().PadLeft(columns[1], ' ') + " ");
@@ -238,6 +250,10 @@ namespace ZenroFen.Model
             catch (Exception e)
             {
                 logger.Error(e);
+            }
+            finally
+            {
+                objProcess?.Dispose();
             }
         }
         private void SetColumnWidth(int[] columns, int columnIndex, string contentsColumn)
