@@ -431,17 +431,9 @@ namespace ZenroFen.Model
                             }
 
                             ms.Position = 0;
-                            using (StreamWriter file = new StreamWriter(new FileStream(newFilePath, FileMode.Create)))
+                            using (FileStream file = new FileStream(newFilePath, FileMode.Create))
                             {
-                                using (StreamReader sr = new StreamReader(ms))
-                                {
-                                    // Use sr.ReadLine to convert memory stream to string as long as there are lines remaining.
-                                    // Post-pend a newline to each one, then write one line at a time to the StreamWriter.
-                                    while (!sr.EndOfStream)
-                                    {
-                                        file.WriteLine(sr.ReadLine());
-                                    }
-                                }
+                                ms.WriteTo(file);
                             }
                         }
                         catch (Exception e)
