@@ -170,7 +170,7 @@ namespace ZenroFen.Model
                                     // OriginalCase is the originally found name and will not be transformed.
                                     // Any insertions in the map unfortunately mess up the alphabetical
                                     // sorted order of the sorted maps used later.
-                                    string OriginalCase = name.Replace('|', Definitions.BackslashAsCharacter);
+                                    string OriginalCase = Path.GetDirectoryName(name.Replace('|', Definitions.BackslashAsCharacter)) + Definitions.BackslashAsCharacter;
                                     string LowerCase = OriginalCase.ToLower();
                                     if (directories.ContainsKey(LowerCase))
                                     {
@@ -188,6 +188,10 @@ namespace ZenroFen.Model
             catch (Exception ex)
             {
                 // No reaction...
+            }
+            finally
+            {
+                subKeyRoot?.Close();
             }
         }
 
