@@ -377,16 +377,19 @@ namespace ZenroFen.Model
             {
                 var startTime = DateTime.Now;
 
-                var pingProcess = new Process();
-                var args = $"-r 9 -S {controllerEnvironment.LaserInfo.OutgoingInterfaceIPv4Address} " + controllerEnvironment.LaserInfo.IpAddressString;
-                var pingProcessStartInfo = new ProcessStartInfo("ping", args)
+                string pingRouteInfo;
+                using (var pingProcess = new Process())
                 {
-                    CreateNoWindow = true, UseShellExecute = false, RedirectStandardOutput = true
-                };
-                pingProcess.StartInfo = pingProcessStartInfo;
-                pingProcess.Start();
-                var pingRouteInfo = pingProcess.StandardOutput.ReadToEnd();
-                pingProcess.WaitForExit();
+                    var args = $"-r 9 -S {controllerEnvironment.LaserInfo.OutgoingInterfaceIPv4Address} " + controllerEnvironment.LaserInfo.IpAddressString;
+                    var pingProcessStartInfo = new ProcessStartInfo("ping", args)
+                    {
+                        CreateNoWindow = true, UseShellExecute = false, RedirectStandardOutput = true
+                    };
+                    pingProcess.StartInfo = pingProcessStartInfo;
+                    pingProcess.Start();
+                    pingRouteInfo = pingProcess.StandardOutput.ReadToEnd();
+                    pingProcess.WaitForExit();
+                }
 
                 var endTime = DateTime.Now;
                 var duration = endTime - startTime;
