@@ -18,17 +18,20 @@ namespace ZenroFen.Model
 		{
 			try
 			{
-				var netsh = new Process
+				string netshUrlSearchResult;
+				using (var netsh = new Process
 				{
 					StartInfo =
 					{
 						FileName = "netsh.exe", Arguments = "http show urlacl", UseShellExecute = false,
 						RedirectStandardOutput = true, CreateNoWindow = true
 					}
-				};
-				netsh.Start();
-				var netshUrlSearchResult = netsh.StandardOutput.ReadToEnd();
-				netsh.WaitForExit();
+				})
+				{
+					netsh.Start();
+					netshUrlSearchResult = netsh.StandardOutput.ReadToEnd();
+					netsh.WaitForExit();
+				}
 				Directory.CreateDirectory(directory + "\\EVRARIA Monitor\\");
 				var filename = directory + "\\EVRARIA Monitor\\URLNamespaceReservations.txt";
 				using (var namespaceWriter = new StreamWriter(new FileStream(filename, FileMode.Create)))
