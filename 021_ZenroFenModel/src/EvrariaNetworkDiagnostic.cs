@@ -68,7 +68,14 @@ namespace ZenroFen.Model
 				NetworkDiagnosticString += Environment.NewLine + "--------------------------------------------------" + Environment.NewLine;
 				NetworkDiagnosticString += "Host:    " + properties.HostName + Environment.NewLine;
 				NetworkDiagnosticString += "Domain:  " + properties.DomainName + Environment.NewLine;
-				NetworkDiagnosticString += "Bonjour: " + service.Status.ToString() + Environment.NewLine;
+				try
+				{
+					NetworkDiagnosticString += "Bonjour: " + service.Status.ToString() + Environment.NewLine;
+				}
+				finally
+				{
+					service.Dispose();
+				}
 
 				NetworkDiagnosticString += "--------------------------------------------------" + Environment.NewLine;
 
@@ -372,7 +379,7 @@ namespace ZenroFen.Model
 						if(rc != SPK_RC.SPK_OPERATION_OK)
 						{
 							NetworkDiagnosticString += name + ": Error getting sync domain info" + Environment.NewLine;
-							return;
+							continue;
 						}
 
 						var scanner = new ScannerDetailsScanpack(sdlist.sdn[i].name, info.m_LaserIpaddress, 
