@@ -33,7 +33,7 @@ namespace ZenroFen.Model
 
                     MruJobFiles.Clear();
 
-                    using (Stream stream = File.Open(mapPath, FileMode.Open))
+                    using (Stream stream = File.Open(mapPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
                     {
                         BinaryFormatter bin = new BinaryFormatter();
                         bin.Binder = new MruPathsBinder();
