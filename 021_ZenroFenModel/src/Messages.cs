@@ -8,8 +8,8 @@ namespace ZenroFen.Model
         private const byte TT_READ_TRANSACTION = 0x80;        // This is read transaction bit
         private const byte TT_RESPONSE_REQUEST = 0x40;       // This is command response bit
 
-        int minPeriod = 65000;  // ms
-        int maxPeriod = 15000;  // ms
+        int minPeriod = 15000;  // ms
+        int maxPeriod = 65000;  // ms
         #endregion
 
         public byte[] BridgeStatusRequest()
