@@ -110,6 +110,7 @@ namespace ZenroFen.Model
                     new Renci.SshNet.AuthenticationMethod[] { new Renci.SshNet.PrivateKeyAuthenticationMethod(LaserInfo.UserName, privKeyFile) });
 
                 connectionInfo.Timeout = new TimeSpan(0, 0, 1);
+                sftpc?.Dispose();
                 sftpc = new SftpClient(connectionInfo);
                 sftpc.HostKeyReceived += LocalHostKeyReceived;
 
@@ -259,6 +260,7 @@ namespace ZenroFen.Model
                 else if (!downloaded)
                 {
                     logger.Info(PrependHostInfo($"{strMethodDescription} Did not receive the whole file: {filename}."));
+                    streamLocal = null;
                 }
                 else
                 {
