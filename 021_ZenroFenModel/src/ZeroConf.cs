@@ -25,6 +25,7 @@ namespace ZenroFen.Model
         private ILoggingWindow loggingWindow;
         private List<ZeroConfInterfacePair> evrariaLaserResults;
         private List<ZeroConfInterfacePair> evrariaOsResults;
+        private static readonly Dictionary<string, HttpClient> interfaceClients = new Dictionary<string, HttpClient>();
 
         public ZeroConf(ILoggingWindow loggingWindow)
         {
@@ -105,18 +106,20 @@ namespace ZenroFen.Model
              );
 
 
-            Dictionary<int, HttpClient> indexToClient = new Dictionary<int, HttpClient>();
+            Dictionary<string, HttpClient> indexToClient = interfaceClients;
+            lock (interfaceClients)
             foreach (ZeroConfDeviceInfo devInfo in ZeroConfDevices)
             {
                 HttpClient candidateClient;
-                if (indexToClient.TryGetValue(devInfo.OutgoingInterfaceIndex, out candidateClient) == false)
+                string clientKey = devInfo.OutgoingInterfaceIndex + "|" + devInfo.OutgoingInterfaceIPv4Address;
+                if (indexToClient.TryGetValue(clientKey, out candidateClient) == false)
                 {
                     BindIPEndPoint callbackIPv4 = (s, remoteEndpoint, retryCount) =>
                     {
                         return new IPEndPoint(devInfo.OutgoingInterfaceIPv4Address, 0);
                     };
                     devInfo.HttpClient = new HttpClient(SetServicePointOptions(new HttpClientHandler(), callbackIPv4));
-                    indexToClient.Add(devInfo.OutgoingInterfaceIndex, devInfo.HttpClient);
+                    indexToClient.Add(clientKey, devInfo.HttpClient);
                 }
                 else
                 {
