@@ -25,7 +25,7 @@ namespace ImageAnalyzer.Converters
             bool isDouble = (value is double);
             bool isNullableDouble = (value is double?);
 
-            if (!isDouble && !isNullableDouble)
+            if (value != null && !isDouble && !isNullableDouble)
             {
                 throw new InvalidOperationException("The source datum must be a double or Nullable<double>");
             }
