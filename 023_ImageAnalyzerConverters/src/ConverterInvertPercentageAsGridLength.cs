@@ -29,9 +29,9 @@ namespace ImageAnalyzer.Converters
         {
             object ret = value;
 
-            if (targetType != typeof(bool) && targetType != typeof(bool?))
+            if (value is GridLength)
             {
-                throw new System.InvalidOperationException("The target must be a boolean");
+                return Convert(value, targetType, parameter, culture);
             }
 
             if (value is bool || value is bool?)
