@@ -79,11 +79,11 @@ namespace ThreeDScanning
                 if (instanceArray != null)
                 {
                     // With several objects selected, Instance is an array. The property is read by
-                    // reflection from the last element, and value becomes a new instance of that
-                    // value's type.
+                    // reflection from the last element, and value falls back to an empty string
+                    // when that read gives null.
                     value = instanceArray[instanceArray.Length - 1].GetType().GetProperty(context.PropertyDescriptor.Name).GetValue(instanceArray[instanceArray.Length - 1], null);
 
-                    value = Activator.CreateInstance(value.GetType());
+                    value = value ?? string.Empty;
                 }
             }
 
@@ -91,19 +91,20 @@ namespace ThreeDScanning
 
             if (service != null)
             {
-                ScannerCommandsControl control = new ScannerCommandsControl();
+                using (ScannerCommandsControl control = new ScannerCommandsControl())
+                {
+                    control.ScannerNameSelected = value?.ToString();
 
-                control.ScannerNameSelected = value.ToString();
+                    // HostName is filled in only when a single ScanControllerInfo is being edited;
+                    // otherwise it is empty, and the scanner name is used.
+                    control.HostNameSelected = context.Instance is ScanControllerInfo instance ? instance.HostName : string.Empty;
 
-                // HostName is filled in only when a single ScanControllerInfo is being edited;
-                // otherwise it is empty, and the scanner name is used.
-                control.HostNameSelected = context.Instance is ScanControllerInfo instance ? instance.HostName : string.Empty;
+                    service.DropDownControl(control);
 
-                service.DropDownControl(control);
-
-                // No button changes ScannerNameSelected, so the property's text comes back as it
-                // went in.
-                return control.ScannerNameSelected;
+                    // No button changes ScannerNameSelected, so the property's text comes back as it
+                    // went in.
+                    return control.ScannerNameSelected;
+                }
             }
 
             return value;
