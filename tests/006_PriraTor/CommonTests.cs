@@ -4,7 +4,10 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using PriraTor;
+using PriraTor.AlignmentObjects.Factories;
 using PriraTor.EVRARIACommon.Events;
+using PriraTor.EVRARIACommon.Factories;
+using PriraTor.EVRARIACommon.Helpers;
 using PriraTor.EVRARIACommon.Localization;
 using PriraTor.EVRARIACommon.Logs;
 using Xunit;
@@ -27,6 +30,20 @@ namespace Tests.PriraTorTests
             Assert.Contains("CommonTests::Run()", text);
             Assert.Contains("job started", text);
             Assert.Contains("ERROR", text);
+        }
+
+        [Fact]
+        public void LogHeaderNamesEveryColumnAndTimesConvertToTheirDate()
+        {
+            Assert.EndsWith(", Message", Logger.GetHeader());
+            Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5, DateTimeKind.Utc), TimeKeeper.MicrosecondsToDateTime(1704164645L * 1000000));
+        }
+
+        [Fact]
+        public void FactoriesKnowTheirItemsAndTakeANullArgument()
+        {
+            Assert.True(ComponentFactory.GetInstance().CanConstruct("SensorFile"));
+            Assert.Equal("", Factory.Construct(typeof(System.Text.StringBuilder), (object)null).ToString());
         }
 
         [Fact]
