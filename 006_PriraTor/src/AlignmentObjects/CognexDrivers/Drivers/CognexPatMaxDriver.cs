@@ -218,6 +218,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 
         public bool TryDeserializeTool(byte[] bytes, out string errorMessage)
         {
+            DisposeAndNull(ref _pmTool);
             return CognexSerializationHelper.TryDeserialize(bytes, out _pmTool, out errorMessage);
         }
 
