@@ -193,6 +193,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 
         public bool TryDeserializeTool(byte[] bytes, out string errorMessage)
         {
+            DisposeAndNull(ref _findEllipseTool);
             return CognexSerializationHelper.TryDeserialize(bytes, out _findEllipseTool, out errorMessage);
         }
 
