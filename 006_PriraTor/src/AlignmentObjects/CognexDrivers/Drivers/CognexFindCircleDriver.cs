@@ -188,6 +188,7 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 
         public bool TryDeserializeTool(byte[] bytes, out string errorMessage)
         {
+            DisposeAndNull(ref _findCircleTool);
             return CognexSerializationHelper.TryDeserialize(bytes, out _findCircleTool, out errorMessage);
         }
 
