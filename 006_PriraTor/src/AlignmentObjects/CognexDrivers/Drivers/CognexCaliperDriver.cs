@@ -217,8 +217,12 @@ namespace PriraTor.AlignmentObjects.CognexDrivers.Drivers
 				return CognexSerializationHelper.Serialize(_caliperTool);
 			}
 
-			public bool TryDeserializeTool(byte[] bytes, out string? errorMessage) => CognexSerializationHelper.TryDeserialize(bytes, out _caliperTool!,
-				out errorMessage);
+			public bool TryDeserializeTool(byte[] bytes, out string? errorMessage)
+			{
+				this.DisposeAndNull(ref _caliperTool);
+				return CognexSerializationHelper.TryDeserialize(bytes, out _caliperTool!,
+					out errorMessage);
+			}
 
 			public void ClearTool() => _caliperTool = null;
 		}
