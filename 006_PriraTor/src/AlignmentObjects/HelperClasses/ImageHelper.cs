@@ -217,7 +217,6 @@ namespace PriraTor.AlignmentObjects.HelperClasses
                     {
                         int numHeight = bmp.Height;
                         int numWidth = bmp.Width;
-                        int DebugTest = bmp.PixelFormat == PixelFormat.Format32bppArgb ? 1 : 0;
                         for (int row = 0; row < numHeight; row++)
                         {
                             int numRowZoffset = row * bmpData.Width;
@@ -227,7 +226,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
                                 int numSnapshotOffset = col + numRowZoffset;
                                 Int32 numBmpDataPixelOffset = numBmpDataRowOffset + bytesPerPixel * col;
 
-                                byte value = bmpPixels[numBmpDataPixelOffset + DebugTest];
+                                byte value = bytesPerPixel == 1 ? bmpPixels[numBmpDataPixelOffset] : (byte)(((bmpPixels[numBmpDataPixelOffset + 2] * 299) + (bmpPixels[numBmpDataPixelOffset + 1] * 587) + (bmpPixels[numBmpDataPixelOffset] * 114) + 500) / 1000);
                                 pixels[numSnapshotOffset] = value;
                             }
                         }
