@@ -244,6 +244,36 @@ namespace Tests.PriraTorTests
         }
 
         [Fact]
+        public void AColourImageFileIsReadAsItsGreyLuminance()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "alignment-test-red.png");
+            using (var bmp = new Bitmap(100, 100))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                    g.Clear(Color.FromArgb(255, 0, 0));
+                bmp.Save(file);
+            }
+            using (var ao = NewObject())
+            {
+                var sensor = Add<SensorFile>(ao, AlignmentComponentTools.SensorFile);
+                sensor.FileName = file;
+                Run(ao);
+                Assert.All(Image(sensor).BitmapByteArray, b => Assert.Equal(76, b)); // 0.299 * 255
+            }
+        }
+
+        [Fact]
+        public void ARunOfACameraSensorWithoutACameraFails()
+        {
+            using (var ao = NewObject())
+            {
+                ao.ImageDatabaseConfig.Source = AcquisitionSource.LiveCamera;
+                Add<DetectorEdge>(ao, AlignmentComponentTools.DetectorEdge, Add<SensorCamera>(ao, AlignmentComponentTools.SensorCamera));
+                Assert.Throws<InvalidOperationException>(() => Run(ao));
+            }
+        }
+
+        [Fact]
         public void CognexDetectorsStayBehindTheRefusedLicence()
         {
             Assert.False(CognexLicenseHelper.FullyLicensed(out string error));
