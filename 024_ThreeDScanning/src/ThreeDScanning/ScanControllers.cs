@@ -1385,7 +1385,7 @@ namespace ThreeDScanning
 
                 var csvLayout = new NLog.Layouts.CsvLayout();
 
-                csvLayout.CustomColumnDelimiter = "Comma";
+                csvLayout.Delimiter = NLog.Layouts.CsvColumnDelimiterMode.Comma;
                 csvLayout.WithHeader = false;
                 csvLayout.Columns.Add(new NLog.Layouts.CsvColumn() { Name = "Logger", Layout = "NLog" });
                 csvLayout.Columns.Add(new NLog.Layouts.CsvColumn() { Name = "time", Layout = "${longdate}" });
