@@ -80,5 +80,21 @@ namespace Tests.ScanControllerEmulatorTests
             Assert.EndsWith("\r\necho hi\n", Get("/logs%20dir/run.sh"));
             Assert.StartsWith("HTTP/1.1 404 Not Found\r\n", Get("/missing.txt"));
         }
+
+        [Fact]
+        public void ListingShowsWhenEachEntryWasLastWritten()
+        {
+            string file = Path.Combine(pages, "logs dir", "old.txt"), folder = Path.Combine(pages, "logs dir", "sub");
+            File.WriteAllText(file, "x");
+            Directory.CreateDirectory(folder);
+            var written = new DateTime(2020, 3, 4, 5, 6, 7, DateTimeKind.Utc);
+            File.SetLastWriteTimeUtc(file, written);
+            File.SetLastAccessTimeUtc(file, written.AddYears(-19));
+            Directory.SetLastWriteTimeUtc(folder, written);
+            Directory.SetLastAccessTimeUtc(folder, written.AddYears(-19));
+
+            var listing = Get("/logs%20dir");
+            Assert.Equal(2, Regex.Matches(listing, written.ToString("yyyy-MMM-dd HH:mm:ss")).Count);
+        }
     }
 }
