@@ -96,5 +96,24 @@ namespace Tests.ScanControllerEmulatorTests
             var listing = Get("/logs%20dir");
             Assert.Equal(2, Regex.Matches(listing, written.ToString("yyyy-MMM-dd HH:mm:ss")).Count);
         }
+
+        [Fact]
+        public void StoredSettingsAreLoaded()
+        {
+            var stored = (System.Configuration.ApplicationSettingsBase)typeof(ViewModelEmulatorSettings).Assembly
+                .GetType("ScanControllerEmulator.Properties.Settings").GetProperty("Default").GetValue(null);
+            stored["ListeningPortCommands"] = 2064;
+            stored["BridgeStatusIntervalMilliseconds"] = 100;
+            try
+            {
+                var settings = new ViewModelEmulatorSettings(emulator.Root);
+                Assert.Equal(2064, settings.ListeningPortCommands);
+                Assert.Equal(100, settings.BridgeStatusIntervalMilliseconds);
+            }
+            finally
+            {
+                stored.Reload();
+            }
+        }
     }
 }
