@@ -213,6 +213,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses.Point
         /// <summary>
         /// Occurs when a property value changes.
         /// </summary>
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
         #endregion
     }
