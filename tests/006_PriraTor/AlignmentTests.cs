@@ -274,6 +274,18 @@ namespace Tests.PriraTorTests
         }
 
         [Fact]
+        public void ACircularDependencyCheckPassesOverADisabledUser()
+        {
+            using (var ao = NewObject())
+            {
+                var sensor = Add<SensorFile>(ao, AlignmentComponentTools.SensorFile);
+                var edge = Add<DetectorEdge>(ao, AlignmentComponentTools.DetectorEdge, sensor);
+                edge.SetEnabled(false);
+                Assert.False(sensor.CheckCircularDependency());
+            }
+        }
+
+        [Fact]
         public void CognexDetectorsStayBehindTheRefusedLicence()
         {
             Assert.False(CognexLicenseHelper.FullyLicensed(out string error));
