@@ -286,6 +286,18 @@ namespace Tests.PriraTorTests
         }
 
         [Fact]
+        public void ADatabaseLoadedWhileItsWriterRunsStopsThatWriter()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "alignment-" + Guid.NewGuid().ToString("N") + ".db");
+            using (var db = new AODatabase(path, true))
+            {
+                while (!File.Exists(path))
+                    System.Threading.Thread.Sleep(10);
+                db.Load();
+            }
+        }
+
+        [Fact]
         public void CognexDetectorsStayBehindTheRefusedLicence()
         {
             Assert.False(CognexLicenseHelper.FullyLicensed(out string error));
