@@ -177,7 +177,7 @@ namespace FirmwareUpdateUtilities
             iHash += IsLinuxSystemInfrastructure ? 0b_0001 : 0;
             iHash += IsScannerEmulator ? 0b_1000 : 0;
 
-            return base.GetHashCode() ^ iHash;
+            return (VersionNumberCanonical?.GetHashCode() ?? 0) ^ iHash;
         }
 
         public override bool Equals(object obj)
