@@ -21,6 +21,25 @@ namespace Tests.FirmwareUpdateUtilitiesTests
             Assert.Equal(1, older.CompareTo(null));
         }
 
+        // A missing version ranks lowest, as CompareTo ranks it, and equal versions hash alike.
+        [Fact]
+        public void NullRanksLowestAndEqualVersionsAreFoundInASet()
+        {
+            var version = new CanonicalVersionNumber(false, "4.2.9");
+            CanonicalVersionNumber none = null;
+            Assert.True(version > none);
+            Assert.False(version < none);
+            Assert.True(none < version);
+            Assert.False(none > version);
+            Assert.Contains(new CanonicalVersionNumber(false, "4.2.9"), new HashSet<CanonicalVersionNumber> { version });
+
+            var info = new ControllerVersionInfo("B1", "control and respond", "P", "2.0.1", false);
+            ControllerVersionInfo noInfo = null;
+            Assert.True(info > noInfo);
+            Assert.False(info < noInfo);
+            Assert.Contains(new ControllerVersionInfo("B1", "control and respond", "P", "2.0.1", false), new HashSet<ControllerVersionInfo> { info });
+        }
+
         [Fact]
         public void ReadsTheVersionOutOfAnRpmFileName()
         {
