@@ -21,6 +21,31 @@ namespace Tests.UtilitiesTests
         }
     }
 
+    public class ExtensionsTests
+    {
+        [Fact]
+        public void NegativeValuesRoundAwayFromZero()
+        {
+            Assert.Equal(-3, "-2.6".TranslateToInt());
+            Assert.Equal(-3, (-2.6).TranslateToInt());
+            Assert.Equal(-3, (-2.6f).TranslateToInt());
+            Assert.Equal(3, "2.6".TranslateToInt());
+        }
+
+        [Fact]
+        public void AFileOpenForReadingElsewhereComparesEqualToItsCopy()
+        {
+            var file1 = System.IO.Path.GetTempFileName();
+            var file2 = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file1, "same");
+            System.IO.File.WriteAllText(file2, "same");
+            using (new System.IO.FileStream(file1, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+            {
+                Assert.True(file1.CompareFiles(file2));
+            }
+        }
+    }
+
     public class ThreadQueueTests
     {
         [Fact]
