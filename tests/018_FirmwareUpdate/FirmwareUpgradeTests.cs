@@ -83,6 +83,28 @@ namespace Tests.FirmwareUpdateTests
             }
         }
 
+        // A new filter text lists exactly the controllers whose names hold it, also when it is as
+        // long as the text before (the host has set the language, as the filter compares by it).
+        [Fact]
+        public void TheNameFilterListsTheMatchingControllersOnly()
+        {
+            using (var host = new Host())
+            {
+                FirmwareUpdateUtilities.ViewModels.ViewModelBase.SetControl(host);
+                FirmwareUpgradeManager.Instance.SetLoggingForm(host);
+                FirmwareUpgradeManager.Instance.LocalizeText(System.Globalization.CultureInfo.InvariantCulture);
+                using (var vm = new ViewModelFirmwareUpgradeUpgrade(FirmwareUpgradeManager.Instance, false))
+                {
+                    vm.Controllers.Add(vm.InstantiateRecord(vm, "scanA"));
+                    vm.Controllers.Add(vm.InstantiateRecord(vm, "scanB"));
+                    vm.FilterByNameText = "scanA";
+                    Assert.Equal(new[] { "scanA" }, vm.Controllers.Select(x => x.Name));
+                    vm.FilterByNameText = "scanB";
+                    Assert.Equal(new[] { "scanB" }, vm.Controllers.Select(x => x.Name));
+                }
+            }
+        }
+
         // The check of a locked controller (CheckForUpgrade, 5 s later) reads its versions and the
         // RPMs its web page lists, and tells the host the highest version its board type can take.
         [Fact]
