@@ -36,6 +36,8 @@ namespace Tests.ZenroFenModel
                     File.WriteAllText(Path.Combine(root, "tmp/evraria-part-record.xml"), "<parts><part Part=\"FPGA\" Version=\"1.2\" Description=\"Scanner logic\"/><part Part=\"Kernel\" Version=\"4.19\" Description=\"Linux\"/></parts>");
                     File.WriteAllText(Path.Combine(root, "tmp/rpm-output.txt"), "evraria-app-1.0-1.rpm\nevraria-fpga-2.1-3.rpm\nDone.\n");
                     File.WriteAllText(Path.Combine(root, "home/laser/ScanHead.xml"), "<ScanHead Name=\"ctrlT\"/>");
+                    var lastlog = new byte[] { 0x01, 0x00, 0x0A, 0xFF, 0x0D, 0x0A, 0x80, 0x00 };
+                    File.WriteAllBytes(Path.Combine(root, "var/log/lastlog"), lastlog);
                     Examples.ControllerMessagePort.Start(IPAddress.Parse(Address), 5100, "/tmp/evraria-part-record.xml", "/tmp/rpm-output.txt");
                     var info = new ZeroConfDeviceInfo("ctrlT", Address, null) { MessageIpAddress = Address, MessageIpPort = "5100", UserName = "laser", RsaKey = File.ReadAllText(root + ".sshd/laser_key") };
                     var controller = new ControllerEnvironment(info);
@@ -51,6 +53,10 @@ namespace Tests.ZenroFenModel
                     controller.GetAllFiles(report);
                     controller.CopyAllFiles(controller.GenerateRootDirectory(report));
                     Assert.Equal("<ScanHead Name=\"ctrlT\"/>", File.ReadAllText(controller.GenerateRootDirectory(report) + @"\home\laser\ScanHead.xml"));
+
+                    // a binary log of the medium priority files comes byte for byte
+                    controller.CopyAllMediumFiles(controller.GenerateRootDirectory(report));
+                    Assert.Equal(lastlog, File.ReadAllBytes(controller.GenerateRootDirectory(report) + @"\var\log\lastlog"));
                 }
                 finally
                 {
