@@ -134,7 +134,7 @@ namespace PriraTor.EVRARIACommon.Localization
 
             foreach (var p in properties)
             {
-                if (p.Name == resourceName.ToString())
+                if (p.Name == resourceName)
                 {
                     return p.GetValue(null, null).ToString();
                 }
@@ -151,7 +151,7 @@ namespace PriraTor.EVRARIACommon.Localization
 
             foreach (var p in properties)
             {
-                if (p.Name == resourceName.ToString())
+                if (p.Name == resourceName)
                 {
                     PropertyInfo rmProperty = resourceClassType.GetProperty("ResourceManager", BindingFlags.NonPublic | BindingFlags.Static
                                                                        | BindingFlags.Public);
