@@ -143,7 +143,7 @@ namespace PriraTor.AlignmentObjects.UIControls.Inputs
 
                 int fieldOrdinalPosition = TeaseOutTheIndexFromTheFieldName(fieldName);
 
-                var component = (AlignmentComponent)(context.Instance as Components.VariantPropertiesWrapper).WrappedObject;
+                var component = (AlignmentComponent)variantPropertiesWrapper.WrappedObject;
 
                 // The input component currently connected at this position, if one exists
                 AlignmentComponent excludedComponent = (fieldOrdinalPosition >= 0) && fieldOrdinalPosition < component.InputComponents.Count ?
