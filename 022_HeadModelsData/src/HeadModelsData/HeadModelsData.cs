@@ -302,9 +302,9 @@ namespace HeadModelsData
             return stream;
         }
         
-        private static System.IO.Stream GetStream(byte[] stream)
+        private static System.IO.Stream GetStream(byte[] data)
         {
-            return new MemoryStream(stream, false);
+            return new MemoryStream(data, false);
         }
     }
 }
