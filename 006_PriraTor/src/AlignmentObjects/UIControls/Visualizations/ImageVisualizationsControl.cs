@@ -691,9 +691,9 @@ namespace PriraTor.AlignmentObjects.UIControls.Visualizations
 
         protected override void WndProc(ref Message m)
         {
-            const int wheelHorizAct = 0x20A; // WM_MOUSEWHEEL
+            const int WM_MOUSEWHEEL = 0x20A;
 
-            if (m.Msg == wheelHorizAct && displayedImage != null)
+            if (m.Msg == WM_MOUSEWHEEL && displayedImage != null)
             {
                 Int64 val = m.WParam.ToInt64();
                 short delta = (short)((val >> 0x10) & 0xFFFF);
