@@ -9,7 +9,7 @@
  *   locked while the stream runs;
  * - with TriggerMode On and TriggerSource Software, TriggerSoftware yields one Mono8/Mono16 frame
  *   of Width x Height; with TriggerMode Off the camera runs free (a frame per ExposureTime).
- * Functions return 0 or an error code (see Module1.Check); LastErrorMessage tells more.
+ * Functions return 0 or an error code (see NativeMethods.Check); LastErrorMessage tells more.
  */
 #include <pthread.h>
 #include <stdint.h>

@@ -20,8 +20,8 @@ internal partial class StringNode : ValueNode, IString
 
   public unsafe String Value
   {
-    get { return new String (Module1.GetStringValue (m_pBase)); }
-    set { Module1.Check (Module1.SetStringValue (m_pBase, value)); }
+    get { return new String (NativeMethods.GetStringValue (m_pBase)); }
+    set { NativeMethods.Check (NativeMethods.SetStringValue (m_pBase, value)); }
   }
 
   private void DisposeManaged ()
@@ -80,10 +80,10 @@ internal partial class Integer : ValueNode, IInteger
     get
     {
       long value;
-      Module1.Check (Module1.GetIntegerValue (m_pBase, &value));
+      NativeMethods.Check (NativeMethods.GetIntegerValue (m_pBase, &value));
       return value;
     }
-    set { Module1.Check (Module1.SetIntegerValue (m_pBase, value)); }
+    set { NativeMethods.Check (NativeMethods.SetIntegerValue (m_pBase, value)); }
   }
 
   public unsafe Int64 Min
@@ -91,7 +91,7 @@ internal partial class Integer : ValueNode, IInteger
     get
     {
       long min, max, inc;
-      Module1.Check (Module1.GetIntegerInfo (m_pBase, &min, &max, &inc));
+      NativeMethods.Check (NativeMethods.GetIntegerInfo (m_pBase, &min, &max, &inc));
       return min;
     }
   }
@@ -101,7 +101,7 @@ internal partial class Integer : ValueNode, IInteger
     get
     {
       long min, max, inc;
-      Module1.Check (Module1.GetIntegerInfo (m_pBase, &min, &max, &inc));
+      NativeMethods.Check (NativeMethods.GetIntegerInfo (m_pBase, &min, &max, &inc));
       return max;
     }
   }
@@ -111,7 +111,7 @@ internal partial class Integer : ValueNode, IInteger
     get
     {
       long min, max, inc;
-      Module1.Check (Module1.GetIntegerInfo (m_pBase, &min, &max, &inc));
+      NativeMethods.Check (NativeMethods.GetIntegerInfo (m_pBase, &min, &max, &inc));
       return inc;
     }
   }
@@ -172,10 +172,10 @@ internal partial class Float : ValueNode, IFloat
     get
     {
       double value;
-      Module1.Check (Module1.GetFloatValue (m_pBase, &value));
+      NativeMethods.Check (NativeMethods.GetFloatValue (m_pBase, &value));
       return value;
     }
-    set { Module1.Check (Module1.SetFloatValue (m_pBase, value)); }
+    set { NativeMethods.Check (NativeMethods.SetFloatValue (m_pBase, value)); }
   }
 
   public unsafe Double Min
@@ -183,7 +183,7 @@ internal partial class Float : ValueNode, IFloat
     get
     {
       double min, max;
-      Module1.Check (Module1.GetFloatInfo (m_pBase, &min, &max));
+      NativeMethods.Check (NativeMethods.GetFloatInfo (m_pBase, &min, &max));
       return min;
     }
   }
@@ -193,7 +193,7 @@ internal partial class Float : ValueNode, IFloat
     get
     {
       double min, max;
-      Module1.Check (Module1.GetFloatInfo (m_pBase, &min, &max));
+      NativeMethods.Check (NativeMethods.GetFloatInfo (m_pBase, &min, &max));
       return max;
     }
   }
@@ -251,12 +251,12 @@ internal partial class Command : ValueNode, ICommand
 
   public unsafe void Execute ()
   {
-    Module1.Check (Module1.ExecuteCommand (m_pBase));
+    NativeMethods.Check (NativeMethods.ExecuteCommand (m_pBase));
   }
 
   public unsafe bool IsDone
   {
-    get { return Module1.IsCommandDone (m_pBase) != 0; }
+    get { return NativeMethods.IsCommandDone (m_pBase) != 0; }
   }
 
   private void DisposeManaged ()
@@ -368,7 +368,7 @@ internal partial class EnumEntry : ValueNode, IEnumEntry
 
   public unsafe String Symbolic
   {
-    get { return new String (Module1.GetEnumEntrySymbolic (m_pBase)); }
+    get { return new String (NativeMethods.GetEnumEntrySymbolic (m_pBase)); }
   }
 
   private void DisposeManaged ()
@@ -424,12 +424,12 @@ internal partial class Enumeration : ValueNode, IEnumeration
 
   public unsafe IEnumEntry Entry
   {
-    get { return new EnumEntry (Module1.GetEnumEntry (m_pBase)); }
+    get { return new EnumEntry (NativeMethods.GetEnumEntry (m_pBase)); }
   }
 
   public unsafe void FromString (String value)
   {
-    Module1.Check (Module1.SetEnumValue (m_pBase, value));
+    NativeMethods.Check (NativeMethods.SetEnumValue (m_pBase, value));
   }
 
   private void DisposeManaged ()
@@ -537,13 +537,13 @@ internal struct NativeBlock32
   [SpecialName]
   public static unsafe void CopyBlock32 (NativeBlock32 *target, NativeBlock32 *source)
   {
-    Module1.AssignDe (target, source);
+    NativeMethods.AssignDe (target, source);
   }
 
   [SpecialName]
   public static unsafe void ReleaseBlock32 (NativeBlock32 *target)
   {
-    Module1.FreeDe (target);
+    NativeMethods.FreeDe (target);
   }
 }
 }
@@ -568,44 +568,44 @@ internal partial class Device : IDevice, IDisposable
 
   public unsafe INodeMap NodeMap
   {
-    get { return new NodeMapRefClass (Module1.GetNodeMap (m_pDevice, 0)); }
+    get { return new NodeMapRefClass (NativeMethods.GetNodeMap (m_pDevice, 0)); }
   }
 
   public unsafe INodeMap TLStreamNodeMap
   {
-    get { return new NodeMapRefClass (Module1.GetNodeMap (m_pDevice, 1)); }
+    get { return new NodeMapRefClass (NativeMethods.GetNodeMap (m_pDevice, 1)); }
   }
 
   public unsafe INodeMap TLDeviceNodeMap
   {
-    get { return new NodeMapRefClass (Module1.GetNodeMap (m_pDevice, 2)); }
+    get { return new NodeMapRefClass (NativeMethods.GetNodeMap (m_pDevice, 2)); }
   }
 
   public unsafe bool IsConnected
   {
-    get { return Module1.IsConnected (m_pDevice) != 0; }
+    get { return NativeMethods.IsConnected (m_pDevice) != 0; }
   }
 
   public unsafe void StartStream (UInt64 numBuffers)
   {
-    Module1.Check (Module1.StartStream (m_pDevice, numBuffers));
+    NativeMethods.Check (NativeMethods.StartStream (m_pDevice, numBuffers));
   }
 
   public unsafe void StopStream ()
   {
-    Module1.Check (Module1.StopStream (m_pDevice));
+    NativeMethods.Check (NativeMethods.StopStream (m_pDevice));
   }
 
   public unsafe IBuffer GetBuffer (UInt64 timeout)
   {
     global::Arena.IBuffer *pBuffer;
-    Module1.Check (Module1.GetBuffer (m_pDevice, timeout, &pBuffer));
+    NativeMethods.Check (NativeMethods.GetBuffer (m_pDevice, timeout, &pBuffer));
     return new Buffer (pBuffer);
   }
 
   public unsafe void RequeueBuffer (IBuffer buffer)
   {
-    Module1.Check (Module1.RequeueBuffer (m_pDevice, ((Buffer)buffer).GetCore ()));
+    NativeMethods.Check (NativeMethods.RequeueBuffer (m_pDevice, ((Buffer)buffer).GetCore ()));
   }
 
   // The device belongs to its system (DestroyDevice); nothing to release here.
@@ -684,13 +684,13 @@ internal partial class NodeMapRefClass : INodeMap, IDisposable
 
   public unsafe INode GetNode (String name)
   {
-    GenApi_3_3_BELRIREL.IBase *pNode = Module1.GetNode (m_pNodeMap, name);
+    GenApi_3_3_BELRIREL.IBase *pNode = NativeMethods.GetNode (m_pNodeMap, name);
     if (pNode == null)
     {
       return null;
     }
 
-    switch (Module1.NodeInterfaceType (pNode))
+    switch (NativeMethods.NodeInterfaceType (pNode))
     {
       case GenApi_3_3_BELRIREL._EInterfaceType.intfIInteger:
         return new Integer (pNode);
@@ -719,7 +719,7 @@ internal partial class NodeMapRefClass : INodeMap, IDisposable
 
   public unsafe void InvalidateNodes ()
   {
-    Module1.Check (Module1.InvalidateNodes (m_pNodeMap));
+    NativeMethods.Check (NativeMethods.InvalidateNodes (m_pNodeMap));
   }
 
   private void DisposeManaged ()
@@ -751,17 +751,17 @@ internal partial class DeviceInfo : IDeviceInfo, IDisposable
 
   public unsafe String IpAddressStr
   {
-    get { return new String (Module1.DeviceInfoIpAddress (m_pDeviceInfo)); }
+    get { return new String (NativeMethods.DeviceInfoIpAddress (m_pDeviceInfo)); }
   }
 
   public unsafe String ModelName
   {
-    get { return new String (Module1.DeviceInfoModelName (m_pDeviceInfo)); }
+    get { return new String (NativeMethods.DeviceInfoModelName (m_pDeviceInfo)); }
   }
 
   public unsafe Int64 MacAddress
   {
-    get { return Module1.DeviceInfoMacAddress (m_pDeviceInfo); }
+    get { return NativeMethods.DeviceInfoMacAddress (m_pDeviceInfo); }
   }
 
   // The device information belongs to the system's device list.
@@ -810,13 +810,13 @@ internal struct DeviceInfo
   [SpecialName]
   public static unsafe void CopyDeviceInfo (DeviceInfo *target, DeviceInfo *source)
   {
-    Module1.CopyDeviceInfo (target, source);
+    NativeMethods.CopyDeviceInfo (target, source);
   }
 
   [SpecialName]
   public static unsafe void ReleaseDeviceInfo (DeviceInfo *target)
   {
-    Module1.FreeDeviceInfo (target);
+    NativeMethods.FreeDeviceInfo (target);
   }
 }
 }
@@ -1010,13 +1010,13 @@ internal struct InterfaceInfo
   [SpecialName]
   public static unsafe void CopyInterfaceInfo (InterfaceInfo *target, InterfaceInfo *source)
   {
-    Module1.CopyInterfaceInfo (target, source);
+    NativeMethods.CopyInterfaceInfo (target, source);
   }
 
   [SpecialName]
   public static unsafe void ReleaseInterfaceInfo (InterfaceInfo *target)
   {
-    Module1.FreeInterfaceInfo (target);
+    NativeMethods.FreeInterfaceInfo (target);
   }
 }
 }
@@ -1076,13 +1076,13 @@ internal struct exception_ptr
   [SpecialName]
   public static unsafe void CopyExceptionPtr (exception_ptr *target, exception_ptr *source)
   {
-    Module1.AssignExceptionPtr (target, source);
+    NativeMethods.AssignExceptionPtr (target, source);
   }
 
   [SpecialName]
   public static unsafe void ReleaseExceptionPtr (exception_ptr *target)
   {
-    Module1.FreeExceptionPtr (target);
+    NativeMethods.FreeExceptionPtr (target);
   }
 }
 }

@@ -21,7 +21,7 @@ namespace ArenaNET
 
 		public unsafe EAccessMode AccessMode
 		{
-			get { return Trans.FromNativeAccessMode(Module1.NodeAccessMode(m_pBase)); }
+			get { return Trans.FromNativeAccessMode(NativeMethods.NodeAccessMode(m_pBase)); }
 		}
 
 		public bool IsAvailable

@@ -31,19 +31,19 @@ namespace ArenaNET
 		}
 
 		public unsafe IntPtr NativePtr { get { return (IntPtr)m_pBuffer; } }
-		public unsafe UInt32 SizeFilled { get { return Module1.BufferSize(m_pBuffer); } }
+		public unsafe UInt32 SizeFilled { get { return NativeMethods.BufferSize(m_pBuffer); } }
 		public UInt32 PayloadSize { get { return SizeFilled; } }
 		public UInt32 SizeOfBuffer { get { return SizeFilled; } }
-		public unsafe UInt64 FrameId { get { return Module1.BufferFrameId(m_pBuffer); } }
+		public unsafe UInt64 FrameId { get { return NativeMethods.BufferFrameId(m_pBuffer); } }
 		public EBufferPayloadType PayloadType { get { return EBufferPayloadType.Image; } }
 		public bool HasImageData { get { return true; } }
 		public bool HasChunkData { get { return false; } }
 		public bool IsCompressedImage { get { return false; } }
-		public unsafe bool IsIncomplete { get { return Module1.BufferIsIncomplete(m_pBuffer) != 0; } }
+		public unsafe bool IsIncomplete { get { return NativeMethods.BufferIsIncomplete(m_pBuffer) != 0; } }
 		public bool DataIsLargerThanBuffer { get { return false; } }
 		public IntPtr PrivateUserData { get { return IntPtr.Zero; } }
-		public unsafe EPfncFormat PixelFormat { get { return (EPfncFormat)Module1.BufferPixelFormat(m_pBuffer); } }
-		public unsafe UInt64 Timestamp { get { return Module1.BufferTimestamp(m_pBuffer); } }
+		public unsafe EPfncFormat PixelFormat { get { return (EPfncFormat)NativeMethods.BufferPixelFormat(m_pBuffer); } }
+		public unsafe UInt64 Timestamp { get { return NativeMethods.BufferTimestamp(m_pBuffer); } }
 		public UInt64 TimestampNs { get { return Timestamp; } }
 		public UInt64 LeaderReceivedTimestamp { get { return Timestamp; } }
 
@@ -55,7 +55,7 @@ namespace ArenaNET
 				if (m_dataArray == null)
 				{
 					m_dataArray = new byte[SizeFilled];
-					Marshal.Copy((IntPtr)Module1.BufferData(m_pBuffer), m_dataArray, 0, m_dataArray.Length);
+					Marshal.Copy((IntPtr)NativeMethods.BufferData(m_pBuffer), m_dataArray, 0, m_dataArray.Length);
 				}
 				return m_dataArray;
 			}
@@ -81,7 +81,7 @@ namespace ArenaNET
 
 			if (m_pBitmapConvert != null)
 			{
-				Module1.ReleaseImage(m_pBitmapConvert);
+				NativeMethods.ReleaseImage(m_pBitmapConvert);
 			}
 		}
 

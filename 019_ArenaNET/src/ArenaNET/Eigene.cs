@@ -113,12 +113,12 @@ namespace ArenaNET
 			get
 			{
 				int value;
-				Module1.Check(Module1.GetBooleanValue(m_pBase, &value));
+				NativeMethods.Check(NativeMethods.GetBooleanValue(m_pBase, &value));
 				return value != 0;
 			}
 			set
 			{
-				Module1.Check(Module1.SetBooleanValue(m_pBase, value ? 1 : 0));
+				NativeMethods.Check(NativeMethods.SetBooleanValue(m_pBase, value ? 1 : 0));
 			}
 		}
 

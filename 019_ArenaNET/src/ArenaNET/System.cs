@@ -21,7 +21,7 @@ namespace ArenaNET
 
 		public static unsafe ISystem OpenSystem()
 		{
-			return new System(Module1.OpenSystem());
+			return new System(NativeMethods.OpenSystem());
 		}
 
 		public static void CloseSystem(ISystem system)
@@ -34,10 +34,10 @@ namespace ArenaNET
 			get
 			{
 				List<IDeviceInfo> devices = new List<IDeviceInfo>();
-				int count = Module1.GetDeviceCount(m_pSystem);
+				int count = NativeMethods.GetDeviceCount(m_pSystem);
 				for (int i = 0; i < count; i++)
 				{
-					devices.Add(new DeviceInfo(Module1.GetDeviceInfo(m_pSystem, i)));
+					devices.Add(new DeviceInfo(NativeMethods.GetDeviceInfo(m_pSystem, i)));
 				}
 				return devices;
 			}
@@ -45,31 +45,31 @@ namespace ArenaNET
 
 		public unsafe void UpdateDevices(UInt64 timeout)
 		{
-			Module1.Check(Module1.UpdateDevices(m_pSystem, timeout));
+			NativeMethods.Check(NativeMethods.UpdateDevices(m_pSystem, timeout));
 		}
 
 		public unsafe IDevice CreateDevice(IDeviceInfo deviceInfo)
 		{
 			global::Arena.IDevice* pDevice;
-			Module1.Check(Module1.CreateDevice(m_pSystem, ((DeviceInfo)deviceInfo).GetCore(), &pDevice));
+			NativeMethods.Check(NativeMethods.CreateDevice(m_pSystem, ((DeviceInfo)deviceInfo).GetCore(), &pDevice));
 			return new Device(pDevice);
 		}
 
 		public unsafe void DestroyDevice(IDevice device)
 		{
-			Module1.Check(Module1.DestroyDevice(m_pSystem, ((Device)device).GetCore()));
+			NativeMethods.Check(NativeMethods.DestroyDevice(m_pSystem, ((Device)device).GetCore()));
 		}
 
 		public unsafe void ForceIp(UInt64 macAddress, UInt64 ipAddress, UInt64 subnetMask, UInt64 defaultGateway)
 		{
-			Module1.Check(Module1.ForceIp(m_pSystem, macAddress, ipAddress, subnetMask, defaultGateway));
+			NativeMethods.Check(NativeMethods.ForceIp(m_pSystem, macAddress, ipAddress, subnetMask, defaultGateway));
 		}
 
 		private unsafe void DisposeManagedResources()
 		{
 			if (m_pSystem != null)
 			{
-				Module1.CloseSystem(m_pSystem);
+				NativeMethods.CloseSystem(m_pSystem);
 				m_pSystem = null;
 			}
 		}

@@ -10,12 +10,12 @@ namespace GenICam_3_3_BELRIREL
 
 		public static unsafe void CopyAssign(gcstring* target, gcstring* source)
 		{
-			Module1.ConcatGcStrings(target, source);
+			NativeMethods.ConcatGcStrings(target, source);
 		}
 
 		public static unsafe void Release(gcstring* target)
 		{
-			Module1.FreeGcString(target);
+			NativeMethods.FreeGcString(target);
 		}
 
 		[StructLayout(LayoutKind.Sequential, Size = 8)]

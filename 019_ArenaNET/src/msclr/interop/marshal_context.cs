@@ -55,12 +55,12 @@ namespace msclr.interop
 
 		private unsafe void DisposeManagedResources()
 		{
-			Module1.FreeMemory((void*)_ptr);
+			NativeMethods.FreeMemory((void*)_ptr);
 		}
 
 		private unsafe void DisposeUnmanagedResources()
 		{
-			Module1.FreeMemory((void*)_ptr);
+			NativeMethods.FreeMemory((void*)_ptr);
 		}
 
 		protected virtual void Dispose(bool disposing)

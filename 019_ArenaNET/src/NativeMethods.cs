@@ -6,7 +6,7 @@ using GenApi_3_3_BELRIREL;
 /// The native entry points of the camera SDK the wrapper calls (Arena_v140; libArena_v140.so),
 /// and the translation of their error codes into the ArenaNET exceptions.
 /// </summary>
-internal static unsafe class Module1
+internal static unsafe class NativeMethods
 {
 	private const string NativeLib = "Arena_v140";
 
