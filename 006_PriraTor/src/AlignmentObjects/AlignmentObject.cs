@@ -1817,14 +1817,13 @@ namespace PriraTor.AlignmentObjects
 
             foreach (T ac in listOfComponents)
             {
-                AlignmentComponent alignmentComponent = ac;
                 switch (executionMode)
                 {
                     case ExecutionMode.PreloadMode:
-                        alignmentComponent.ResetComponentPreloadExecution();
+                        ac.ResetComponentPreloadExecution();
                         break;
                     case ExecutionMode.PrimaryMode:
-                        alignmentComponent.ResetComponentPrimaryExecution(false);
+                        ac.ResetComponentPrimaryExecution(false);
                         break;
                     default:
                         throw EnumHelper.GetEnumNotHandledException(executionMode);
@@ -1963,7 +1962,7 @@ namespace PriraTor.AlignmentObjects
         {
             foreach (T ac in listOfComponents)
             {
-                ((AlignmentComponent)ac)?.CancelExecution();
+                ac?.CancelExecution();
             }
         }
 
