@@ -476,7 +476,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
         {
             if ((this.camera == null) || !this.camera.IsConnected)
             {
-                return "Unknown";
+                return CameraBase.UnknownCameraFirmwareVersion;
             }
 
             return this.camera.GetFirmwareVersion();
