@@ -61,9 +61,9 @@ namespace PriraTor
       FullCanvasScan.AcquisitionPlan acquisitionPlan = FullCanvasScan.BuildAcquisitionPlan(request);
       CameraOperationReservation operationReservation;
       if (!Singleton<DataCaptureController>.Instance.TryReserveCameraOperation(CameraOperationKind.CanvasScan, out operationReservation))
-        throw new InvalidOperationException(string.Format((IFormatProvider) CultureInfo.CurrentCulture, Resources.CameraBusyWithOperation, new object[1]
+        throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, Resources.CameraBusyWithOperation, new object[1]
         {
-          (object) Singleton<DataCaptureController>.Instance.CurrentCameraOperation
+          Singleton<DataCaptureController>.Instance.CurrentCameraOperation
         }));
       using (operationReservation)
       {
@@ -173,7 +173,7 @@ namespace PriraTor
         Point3d adjustedLocation = ImageHelper.PictureLocation(captureCenter);
         acquisitionPoints.Add(new FullCanvasScan.AcquisitionPoint(gridIndex.X, gridIndex.Y, captureCenter, adjustedLocation));
       }
-      return new FullCanvasScan.AcquisitionPlan(countX, countY, minX, maxX, minY, maxY, scanWidth, scanHeight, (IReadOnlyList<FullCanvasScan.AcquisitionPoint>) acquisitionPoints);
+      return new FullCanvasScan.AcquisitionPlan(countX, countY, minX, maxX, minY, maxY, scanWidth, scanHeight, acquisitionPoints);
     }
 
     private static FullCanvasScan.CoverageExtents EstimateInnerCoverageExtents(
@@ -237,7 +237,7 @@ namespace PriraTor
       this.proxyCameras.Clear();
       this.completedCaptureCount = 0;
       this.totalCaptureCount = acquisitionPlan.AcquisitionPoints.Count;
-      foreach (FullCanvasScan.AcquisitionPoint acquisitionPoint in (IEnumerable<FullCanvasScan.AcquisitionPoint>) acquisitionPlan.AcquisitionPoints)
+      foreach (FullCanvasScan.AcquisitionPoint acquisitionPoint in acquisitionPlan.AcquisitionPoints)
       {
         cancellationToken.ThrowIfCancellationRequested();
         FullCanvasScan.CaptureInfo captureInfo = new FullCanvasScan.CaptureInfo()
@@ -439,7 +439,7 @@ namespace PriraTor
       EventHandler<FullCanvasScanProgressChangedEventArgs> progressChanged = this.ProgressChanged;
       if (progressChanged == null)
         return;
-      progressChanged((object) this, new FullCanvasScanProgressChangedEventArgs(completed, this.totalCaptureCount));
+      progressChanged(this, new FullCanvasScanProgressChangedEventArgs(completed, this.totalCaptureCount));
     }
 
     private static List<GridIndex> GetRingSerpentineIndices(int countX, int countY)
