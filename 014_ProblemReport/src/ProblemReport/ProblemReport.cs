@@ -222,7 +222,7 @@ namespace ProblemReport
             }
         }
 
-        public void CreateProblemReport(uint existingSyncDomainHandle = 0)
+        public void CreateProblemReport(uint existingSyncDomainHandle = DEFAULT_SDH)
         {
             this.CreateProblemReportReturnViewModel(existingSyncDomainHandle);
         }
@@ -232,7 +232,7 @@ namespace ProblemReport
         /// </summary>
         /// <param name="existingSyncDomainHandle">The Synchronization Handle</param>
         /// <returns>A reference to the problem report window (view)'s view model</returns>
-        public ReportViewModel CreateProblemReportReturnViewModel(uint existingSyncDomainHandle = 0)
+        public ReportViewModel CreateProblemReportReturnViewModel(uint existingSyncDomainHandle = DEFAULT_SDH)
         {
             try
             {
