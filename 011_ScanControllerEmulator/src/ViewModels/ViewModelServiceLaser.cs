@@ -25,7 +25,7 @@ namespace ScanControllerEmulator.ViewModels
         {
             get
             {
-                return (uint)1;
+                return 1;
             }
         }
         #endregion

@@ -25,7 +25,7 @@ namespace ScanControllerEmulator.ViewModels
         {
             get
             {
-                return (uint)0;
+                return 0;
             }
         }
         #endregion
