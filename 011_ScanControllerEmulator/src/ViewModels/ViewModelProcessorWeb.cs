@@ -781,17 +781,17 @@ namespace ScanControllerEmulator.ViewModels
         /// <summary>
         /// OK Response Code
         /// </summary>
-        public const int ResponseCodeOK = (int)200;
+        public const int ResponseCodeOK = 200;
 
         /// <summary>
         /// Bad Request Response Code
         /// </summary>
-        public const int ResponseCodeBadRequest = (int)400;
+        public const int ResponseCodeBadRequest = 400;
 
         /// <summary>
         /// NotFound Response Code
         /// </summary>
-        public const int ResponseCodeNotFound = (int)404;
+        public const int ResponseCodeNotFound = 404;
 
         /// <summary>
         /// OK Response Description
