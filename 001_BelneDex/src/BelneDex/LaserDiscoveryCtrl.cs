@@ -583,9 +583,8 @@ namespace BelneDex
                             ScanPackLib.SyncDomainNamesBag bag_of_sd_names = new ScanPackLib.SyncDomainNamesBag();
                             // Capacity of the name bag passed to the library. _used_ receives how
                             // many entries were filled, and only that many are read.
-                            uint _sdbcs_ = 256;
                             uint _used_ = 0;
-                            SPK_RC rc = (SPK_RC)ScanPackLib.spk_get_sync_domain_names(ref bag_of_sd_names, _sdbcs_, ref _used_);
+                            SPK_RC rc = (SPK_RC)ScanPackLib.spk_get_sync_domain_names(ref bag_of_sd_names, ScanPackLib.SyncDomainNamesBag.Size, ref _used_);
                             if (rc != SPK_RC.SPK_OPERATION_OK)
                             {
                                 OnScanPackError(new EvrariaScannerScanPackErrorEventArgs("spk_get_sync_domain_names", (uint)rc));
