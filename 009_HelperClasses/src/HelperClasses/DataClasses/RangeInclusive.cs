@@ -11,7 +11,7 @@ namespace HelperClasses.DataClasses
 
         public uint Mask => Length >= 32
             ? 0xffffffff << Start
-            : (uint)(~(0xffffffff << (End - Start + 1))) << Start;
+            : ~(0xffffffff << (End - Start + 1)) << Start;
 
         public RangeInclusive(int start, int end)
         {
