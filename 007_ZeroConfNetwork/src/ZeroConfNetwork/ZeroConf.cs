@@ -100,16 +100,14 @@ namespace ZeroConfNetwork
                                }
                            });
 
-            Dictionary<int, HttpClient> localHttpClientMap = httpClientMap;
-
             lock (httpClientMap)
             foreach (var devInfo in ZeroConfDevices)
             {
-                if (!localHttpClientMap.TryGetValue(devInfo.OutgoingInterfaceIndex, out HttpClient httpClient))
+                if (!httpClientMap.TryGetValue(devInfo.OutgoingInterfaceIndex, out HttpClient httpClient))
                 {
                     BindIPEndPoint bindIpCallback = (s, e, repeats) => new IPEndPoint(devInfo.OutgoingInterfaceIPv4Address, 0);
                     devInfo.HttpClient = new HttpClient(SetServicePointOptions(new HttpClientHandler(), bindIpCallback));
-                    localHttpClientMap.Add(devInfo.OutgoingInterfaceIndex, devInfo.HttpClient);
+                    httpClientMap.Add(devInfo.OutgoingInterfaceIndex, devInfo.HttpClient);
                 }
                 else
                 {
