@@ -77,8 +77,8 @@ namespace FirmwareUpdate.Views
                 {
                     // set the beginning and ending %
                     int beginPercent = progress.StartingPercentage;
-                    float beginFloat = progress.IsMarqueeMode ? (float)(progress.StartingPercentage / 100f) : 0;
-                    float endFloat = (float)(progress.EndingPercentage / 100f);
+                    float beginFloat = progress.IsMarqueeMode ? progress.StartingPercentage / 100f : 0;
+                    float endFloat = progress.EndingPercentage / 100f;
 
 
                     // swap the beginning and ending amounts if needed 
