@@ -46,7 +46,7 @@ namespace ImageAnalyzer.Converters
                 }
                 string format = sb.ToString();
 
-                targetValue = (func != null ? (double)func((double)value) : (double)value).ToString(format, culture);
+                targetValue = (func != null ? func((double)value) : (double)value).ToString(format, culture);
             }
 
             return targetValue;
