@@ -106,20 +106,19 @@ namespace ZenroFen.Model
              );
 
 
-            Dictionary<string, HttpClient> indexToClient = interfaceClients;
             lock (interfaceClients)
             foreach (ZeroConfDeviceInfo devInfo in ZeroConfDevices)
             {
                 HttpClient candidateClient;
                 string clientKey = devInfo.OutgoingInterfaceIndex + "|" + devInfo.OutgoingInterfaceIPv4Address;
-                if (indexToClient.TryGetValue(clientKey, out candidateClient) == false)
+                if (interfaceClients.TryGetValue(clientKey, out candidateClient) == false)
                 {
                     BindIPEndPoint callbackIPv4 = (s, remoteEndpoint, retryCount) =>
                     {
                         return new IPEndPoint(devInfo.OutgoingInterfaceIPv4Address, 0);
                     };
                     devInfo.HttpClient = new HttpClient(SetServicePointOptions(new HttpClientHandler(), callbackIPv4));
-                    indexToClient.Add(clientKey, devInfo.HttpClient);
+                    interfaceClients.Add(clientKey, devInfo.HttpClient);
                 }
                 else
                 {
