@@ -106,7 +106,7 @@ namespace PriraTor
       else if (overlap > 0.95)
         overlap = 0.95;
       SizeF cameraPixels = Singleton<DataInterface>.Instance?.Configuration?.CameraProperties?.Pixels ?? SizeF.Empty;
-      if ((double) cameraPixels.Width <= 0.0 || (double) cameraPixels.Height <= 0.0)
+      if (cameraPixels.Width <= 0.0 || cameraPixels.Height <= 0.0)
         cameraPixels = new SizeF((float) Math.Max(1.0, request.CaptureWidth), (float) Math.Max(1.0, request.CaptureHeight));
       FullCanvasScan.CoverageExtents innerCoverageExtents = FullCanvasScan.EstimateInnerCoverageExtents(minX, maxX, minY, maxY, cameraPixels, overlap);
       double coverageWidth = innerCoverageExtents.Left + innerCoverageExtents.Right;
@@ -141,7 +141,7 @@ namespace PriraTor
         countX = 1 + (int) Math.Ceiling(remainingX / effectiveStepX);
         if (countX < 2)
           countX = 2;
-        spacingX = remainingX / (double) (countX - 1);
+        spacingX = remainingX / (countX - 1);
         originX = minX + innerCoverageExtents.Left;
       }
       int countY;
@@ -160,15 +160,15 @@ namespace PriraTor
         countY = 1 + (int) Math.Ceiling(remainingY / effectiveStepY);
         if (countY < 2)
           countY = 2;
-        spacingY = remainingY / (double) (countY - 1);
+        spacingY = remainingY / (countY - 1);
         originY = minY + innerCoverageExtents.Bottom;
       }
       List<GridIndex> ringSerpentineIndices = FullCanvasScan.GetRingSerpentineIndices(countX, countY);
       List<AcquisitionPoint> acquisitionPoints = new List<AcquisitionPoint>(ringSerpentineIndices.Count);
       foreach (GridIndex gridIndex in ringSerpentineIndices)
       {
-        double x = originX + (double) gridIndex.X * spacingX;
-        double y = originY + (double) gridIndex.Y * spacingY;
+        double x = originX + gridIndex.X * spacingX;
+        double y = originY + gridIndex.Y * spacingY;
         Point3d captureCenter = new Point3d((float) x, (float) y, 0.0f);
         Point3d adjustedLocation = ImageHelper.PictureLocation(captureCenter);
         acquisitionPoints.Add(new FullCanvasScan.AcquisitionPoint(gridIndex.X, gridIndex.Y, captureCenter, adjustedLocation));
@@ -187,10 +187,10 @@ namespace PriraTor
       FullCanvasScan.CoverageExtents extents = new FullCanvasScan.CoverageExtents(double.MaxValue, double.MaxValue, double.MaxValue, double.MaxValue);
       for (int row = 0; row < 5; ++row)
       {
-        double y = minY + (maxY - minY) * (double) row / 4.0;
+        double y = minY + (maxY - minY) * row / 4.0;
         for (int column = 0; column < 5; ++column)
         {
-          double x = minX + (maxX - minX) * (double) column / 4.0;
+          double x = minX + (maxX - minX) * column / 4.0;
           Point3d captureCenter = new Point3d((float) x, (float) y, 0.0f);
           FullCanvasScan.CoverageExtents innerCoverageExtents = FullCanvasScan.ComputeInnerCoverageExtents(captureCenter, cameraPixelSize, overlapFraction);
           extents.Left = Math.Min(extents.Left, innerCoverageExtents.Left);
@@ -208,16 +208,16 @@ namespace PriraTor
       double overlapFraction)
     {
       FullCanvasScan.Affine2D pixelToWork = FullCanvasScan.Affine2D.FromTransformation(ImageHelper.CalcPixelToWorkTransform(ImageHelper.PictureLocation(captureCenter), cameraPixelSize));
-      double halfWidth = (double) cameraPixelSize.Width * (1.0 - overlapFraction) * 0.5;
-      double halfHeight = (double) cameraPixelSize.Height * (1.0 - overlapFraction) * 0.5;
+      double halfWidth = cameraPixelSize.Width * (1.0 - overlapFraction) * 0.5;
+      double halfHeight = cameraPixelSize.Height * (1.0 - overlapFraction) * 0.5;
       PointF corner1 = FullCanvasScan.TransformAffinePoint(pixelToWork, -halfWidth, -halfHeight);
       PointF corner2 = FullCanvasScan.TransformAffinePoint(pixelToWork, halfWidth, -halfHeight);
       PointF corner3 = FullCanvasScan.TransformAffinePoint(pixelToWork, halfWidth, halfHeight);
       PointF corner4 = FullCanvasScan.TransformAffinePoint(pixelToWork, -halfWidth, halfHeight);
-      double left = (double) Math.Min(Math.Min(corner1.X, corner2.X), Math.Min(corner3.X, corner4.X));
-      double right = (double) Math.Max(Math.Max(corner1.X, corner2.X), Math.Max(corner3.X, corner4.X));
-      double bottom = (double) Math.Min(Math.Min(corner1.Y, corner2.Y), Math.Min(corner3.Y, corner4.Y));
-      double top = (double) Math.Max(Math.Max(corner1.Y, corner2.Y), Math.Max(corner3.Y, corner4.Y));
+      double left = Math.Min(Math.Min(corner1.X, corner2.X), Math.Min(corner3.X, corner4.X));
+      double right = Math.Max(Math.Max(corner1.X, corner2.X), Math.Max(corner3.X, corner4.X));
+      double bottom = Math.Min(Math.Min(corner1.Y, corner2.Y), Math.Min(corner3.Y, corner4.Y));
+      double top = Math.Max(Math.Max(corner1.Y, corner2.Y), Math.Max(corner3.Y, corner4.Y));
       return new FullCanvasScan.CoverageExtents(captureCenter.X - left, right - captureCenter.X, captureCenter.Y - bottom, top - captureCenter.Y);
     }
 
@@ -290,15 +290,15 @@ namespace PriraTor
         defaultHeight = 1;
       if (referenceBitmap == null && captureCount == 0)
         throw new InvalidOperationException("No captures were queued for the full canvas scan.");
-      double pixelsPerMmX = (double) defaultWidth / request.CaptureWidth;
-      double pixelsPerMmY = (double) defaultHeight / request.CaptureHeight;
+      double pixelsPerMmX = defaultWidth / request.CaptureWidth;
+      double pixelsPerMmY = defaultHeight / request.CaptureHeight;
       Size outputSize = FullCanvasScan.CalculateOutputSize(acquisitionPlan.Width, acquisitionPlan.Height, pixelsPerMmX, pixelsPerMmY);
       int outputWidth = outputSize.Width;
       int outputHeight = outputSize.Height;
       byte[] outputBuffer = this.GetOrCreateOutputBuffer(outputWidth, outputHeight);
       Array.Clear((Array) outputBuffer, 0, outputBuffer.Length);
-      double pixelsPerUnitX = (double) outputWidth / acquisitionPlan.Width;
-      double pixelsPerUnitY = (double) outputHeight / acquisitionPlan.Height;
+      double pixelsPerUnitX = outputWidth / acquisitionPlan.Width;
+      double pixelsPerUnitY = outputHeight / acquisitionPlan.Height;
       int overlapPixelsX = Math.Max(1, (int) Math.Round(request.CaptureWidth * request.OverlapFraction * pixelsPerUnitX));
       int overlapPixelsY = Math.Max(1, (int) Math.Round(request.CaptureHeight * request.OverlapFraction * pixelsPerUnitY));
       List<Bitmap> lockedBitmaps = new List<Bitmap>();
