@@ -2398,7 +2398,6 @@ namespace PriraTor
 			List<ScannerInfo> Ret = new List<ScannerInfo>();
 
 			ScanPackLib.SyncDomainNamesBag sdn = new ScanPackLib.SyncDomainNamesBag();
-			UInt32 sdn_size = 256;
 			// sdn_count is what the loops below test and iterate over.
 			UInt32 sdn_count = 0;
 
@@ -2419,7 +2418,7 @@ namespace PriraTor
 			Int32 t2 = 100;
 			while (sdn_count == 0 && t > 0)
 			{
-				UInt32 stat = ScanPackLib.spk_get_sync_domain_names(ref sdn, sdn_size, ref sdn_count);
+				UInt32 stat = ScanPackLib.spk_get_sync_domain_names(ref sdn, ScanPackLib.SyncDomainNamesBag.Size, ref sdn_count);
 				{
 					SPK_RC spk_rc = (SPK_RC)stat;
 					if (stat != 0)
@@ -2431,7 +2430,7 @@ namespace PriraTor
 				t -= t2;
 			}
 			// One more call after the loop supplies the names and count used below.
-			UInt32 stat_get_names = ScanPackLib.spk_get_sync_domain_names(ref sdn, sdn_size, ref sdn_count);
+			UInt32 stat_get_names = ScanPackLib.spk_get_sync_domain_names(ref sdn, ScanPackLib.SyncDomainNamesBag.Size, ref sdn_count);
 			{
 				SPK_RC spk_rc = (SPK_RC)stat_get_names;
 				if (stat_get_names != 0)
