@@ -1515,14 +1515,13 @@ namespace FirmwareUpdate.ViewModels
                 ScanPackHelper.ScanPackLib.SyncDomainNamesBag scannerNamesBag = new
                     ScanPackHelper.ScanPackLib.SyncDomainNamesBag();
 
-                uint entries_size_max = 256;
                 uint scannersFound = 0;
 
                 #region 1. check for output of scanner names from ScanPack
                 lock (this.ScanPackLock)
                 {
                     // gets the names of the scanners (EVRARIA or Emulator)
-                    rc = (SPK_RC)ScanPackHelper.ScanPackLib.spk_get_sync_domain_names(ref scannerNamesBag, entries_size_max, ref scannersFound);
+                    rc = (SPK_RC)ScanPackHelper.ScanPackLib.spk_get_sync_domain_names(ref scannerNamesBag, ScanPackHelper.ScanPackLib.SyncDomainNamesBag.Size, ref scannersFound);
                     if (rc != SPK_RC.SPK_OPERATION_OK)
                     {
                         // There was an error, communicate to consumer
