@@ -107,14 +107,14 @@ namespace PriraTor
             int tileWidth = tileBitmap.Width;
             int tileHeight = tileBitmap.Height;
 
-            double rotatedWidth = Math.Abs (Math.Cos ((double)rotationRadians));
-            double rotatedHeight = Math.Abs (Math.Sin ((double)rotationRadians));
+            double rotatedWidth = Math.Abs (Math.Cos (rotationRadians));
+            double rotatedHeight = Math.Abs (Math.Sin (rotationRadians));
             int newWidth = (int)(OrigBMP.Width * rotatedWidth + OrigBMP.Height * rotatedHeight);
             int newHeight = (int)(OrigBMP.Width * rotatedHeight + OrigBMP.Height * rotatedWidth);
 
             Bitmap rotatedSuppliedBmp = new Bitmap (newWidth, newHeight);
 
-            using (Graphics gr = Graphics.FromImage ((System.Drawing.Image)rotatedSuppliedBmp))
+            using (Graphics gr = Graphics.FromImage (rotatedSuppliedBmp))
             {
                 // flip vertically, then rotate about the center
                 gr.TranslateTransform (0, newHeight);
@@ -136,7 +136,7 @@ namespace PriraTor
             else
             {
                 width = (int)(max_width * 0.9);  // keep a margin so the text doesn't run off the edge
-                height = (int)((float)ImageAspect * width);
+                height = (int)(ImageAspect * width);
             }
             Bitmap ScaledBmp = ResizeImage (rotatedSuppliedBmp, width, height);
             Bitmap finalBmp = new Bitmap (ScaledBmp.Width, ScaledBmp.Height);
@@ -176,7 +176,7 @@ namespace PriraTor
             {
                 for (int i = 0; i < wordsPerLine; i++)
                 {
-                    binaryword[i] = (uint)0;
+                    binaryword[i] = 0;
                 }
                 for (int i = 0; i < finalBmp.Width; i++)
                 {
