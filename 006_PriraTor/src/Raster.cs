@@ -33,7 +33,7 @@ namespace PriraTor
             m_n_pixels = r.NPixels;
             m_pitch    = r.Pitch;
             m_length   = (m_n_pixels > 0)
-                         ? m_pitch * (float)(m_n_pixels - 1)
+                         ? m_pitch * (m_n_pixels - 1)
                          : 0.0F;
             m_n_words  = (m_n_pixels % 32 == 0)
                          ? m_n_pixels / 32
@@ -62,7 +62,7 @@ namespace PriraTor
 
             m_pitch    = pitch;
             m_length   = (m_n_pixels > 0)
-                         ? m_pitch * (float)(m_n_pixels - 1)
+                         ? m_pitch * (m_n_pixels - 1)
                          : 0.0F;
             
             m_pixels_binary = new uint[m_n_words];
@@ -95,7 +95,7 @@ namespace PriraTor
 
             m_pitch    = pitch;
             m_length   = (m_n_pixels > 0)
-                         ? m_pitch * (float)(m_n_pixels - 1)
+                         ? m_pitch * (m_n_pixels - 1)
                          : 0.0F;
 
             if (pixel_array == null)
@@ -126,7 +126,7 @@ namespace PriraTor
 
             m_pitch    = pitch;
             m_length   = (m_n_pixels > 0)
-                         ? m_pitch * (float)(m_n_pixels - 1)
+                         ? m_pitch * (m_n_pixels - 1)
                          : 0.0F;
 
             if (pixel_array == null)
@@ -162,7 +162,7 @@ namespace PriraTor
 
             m_pitch    = r.Pitch;
             m_length   = (m_n_pixels > 0)
-                         ? m_pitch * (float)(m_n_pixels - 1)
+                         ? m_pitch * (m_n_pixels - 1)
                          : 0.0F;
 
             if (r.PixelArray == null)
@@ -191,7 +191,7 @@ namespace PriraTor
             m_n_pixels = n_pixels;
             m_n_words  = (uint)pixel_array.Length;
             m_length   = (m_n_pixels > 0)
-                         ? m_pitch * (float)(m_n_pixels - 1)
+                         ? m_pitch * (m_n_pixels - 1)
                          : 0.0F;
 
             if (m_pixels_binary == null || m_pixels_binary.Length != m_n_words)
