@@ -44,17 +44,17 @@ namespace PriraTor
                 try
                 {
                     ScanPackHelper.SPK_RC spk_rc = 0;
-                    ScanPackHelper.ScanPackLib.Coordination_params_type tution_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
+                    ScanPackHelper.ScanPackLib.Coordination_params_type coordination_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
                     if (sdh == 0)
                     {
                         throw new LibraryException(string.Format("no scanner connected"));
                     }
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref tution_params);
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_get_coordination_parameters: {0}", spk_rc));
                     }
-                    return (CoordinationMode)tution_params.Mode;
+                    return (CoordinationMode)coordination_params.Mode;
                 }
                 catch (Exception ex)
                 {
@@ -66,19 +66,19 @@ namespace PriraTor
                 try
                 {
                     ScanPackHelper.SPK_RC spk_rc = 0;
-                    ScanPackHelper.ScanPackLib.Coordination_params_type tution_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
+                    ScanPackHelper.ScanPackLib.Coordination_params_type coordination_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
 
                     if (sdh == 0)
                     {
                         throw new LibraryException(string.Format("no scanner connected"));
                     }
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref tution_params);
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_get_coordination_parameters: {0}", spk_rc));
                     }
-                    tution_params.Mode = (uint)value;
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_set_coordination_parameters(sdh, ref tution_params);
+                    coordination_params.Mode = (uint)value;
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_set_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_set_coordination_parameters: {0}", spk_rc));
@@ -98,17 +98,17 @@ namespace PriraTor
                 try
                 {
                     ScanPackHelper.SPK_RC spk_rc = 0;
-                    ScanPackHelper.ScanPackLib.Coordination_params_type tution_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
+                    ScanPackHelper.ScanPackLib.Coordination_params_type coordination_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
                     if (sdh == 0)
                     {
                         throw new LibraryException(string.Format("no scanner connected"));
                     }
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref tution_params);
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_get_coordination_parameters: {0}", spk_rc));
                     }
-                    return (CoordinationFlags)tution_params.Flags;
+                    return (CoordinationFlags)coordination_params.Flags;
                 }
                 catch (Exception ex)
                 {
@@ -120,19 +120,19 @@ namespace PriraTor
                 try
                 {
                     ScanPackHelper.SPK_RC spk_rc = 0;
-                    ScanPackHelper.ScanPackLib.Coordination_params_type tution_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
+                    ScanPackHelper.ScanPackLib.Coordination_params_type coordination_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
 
                     if (sdh == 0)
                     {
                         throw new LibraryException(string.Format("no scanner connected"));
                     }
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref tution_params);
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_get_coordination_parameters: {0}", spk_rc));
                     }
-                    tution_params.Flags = (uint)value;
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_set_coordination_parameters(sdh, ref tution_params);
+                    coordination_params.Flags = (uint)value;
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_set_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_set_coordination_parameters: {0}", spk_rc));
@@ -151,17 +151,17 @@ namespace PriraTor
                 try
                 {
                     ScanPackHelper.SPK_RC spk_rc = 0;
-                    ScanPackHelper.ScanPackLib.Coordination_params_type tution_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
+                    ScanPackHelper.ScanPackLib.Coordination_params_type coordination_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
                     if (sdh == 0)
                     {
                         throw new LibraryException(string.Format("no scanner connected"));
                     }
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref tution_params);
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_get_coordination_parameters: {0}", spk_rc));
                     }
-                    return (WaitEvent)tution_params.WaitInvert;
+                    return (WaitEvent)coordination_params.WaitInvert;
                 }
                 catch (Exception ex)
                 {
@@ -173,18 +173,18 @@ namespace PriraTor
                 try
                 {
                     ScanPackHelper.SPK_RC spk_rc = 0;
-                    ScanPackHelper.ScanPackLib.Coordination_params_type tution_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
+                    ScanPackHelper.ScanPackLib.Coordination_params_type coordination_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
                     if (sdh == 0)
                     {
                         throw new LibraryException(string.Format("no scanner connected"));
                     }
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref tution_params);
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_get_coordination_parameters: {0}", spk_rc));
                     }
-                    tution_params.WaitInvert = (uint)value;
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_set_coordination_parameters(sdh, ref tution_params);
+                    coordination_params.WaitInvert = (uint)value;
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_set_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_set_coordination_parameters: {0}", spk_rc));
@@ -204,17 +204,17 @@ namespace PriraTor
                 try
                 {
                     ScanPackHelper.SPK_RC spk_rc = 0;
-                    ScanPackHelper.ScanPackLib.Coordination_params_type tution_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
+                    ScanPackHelper.ScanPackLib.Coordination_params_type coordination_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
                     if (sdh == 0)
                     {
                         throw new LibraryException(string.Format("no scanner connected"));
                     }
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref tution_params);
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_get_coordination_parameters: {0}", spk_rc));
                     }
-                    return (WaitEvent)tution_params.WaitEdge;
+                    return (WaitEvent)coordination_params.WaitEdge;
                 }
                 catch (Exception ex)
                 {
@@ -226,18 +226,18 @@ namespace PriraTor
                 try
                 {
                     ScanPackHelper.SPK_RC spk_rc = 0;
-                    ScanPackHelper.ScanPackLib.Coordination_params_type tution_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
+                    ScanPackHelper.ScanPackLib.Coordination_params_type coordination_params = new ScanPackHelper.ScanPackLib.Coordination_params_type();
                     if (sdh == 0)
                     {
                         throw new LibraryException(string.Format("no scanner connected"));
                     }
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref tution_params);
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_get_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_get_coordination_parameters: {0}", spk_rc));
                     }
-                    tution_params.WaitEdge = (uint)value;
-                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_set_coordination_parameters(sdh, ref tution_params);
+                    coordination_params.WaitEdge = (uint)value;
+                    spk_rc = (ScanPackHelper.SPK_RC)ScanPackHelper.ScanPackLib.spk_set_coordination_parameters(sdh, ref coordination_params);
                     if (spk_rc != 0)
                     {
                         throw new LibraryException(string.Format("Error calling ScanPackLib.spk_set_coordination_parameters: {0}", spk_rc));
