@@ -789,7 +789,7 @@ namespace PriraTor
 			{
 				return m_guide;
 			}
-			// True calls TurnOnLaser with LASER_SELECT value 1, and false calls TurnOffLaser.
+			// True calls TurnOnLaser with LASER_SELECT.GUIDE, and false calls TurnOffLaser.
 			// m_guide is updated only when the native call succeeds, so after a failure it keeps
 			// its previous state.
 			set
@@ -799,7 +799,7 @@ namespace PriraTor
 					SPK_RC spk_rc;
 					if (value)
 					{
-						size_t stat = ScanPackLib.TurnOnLaser(sdh, (ScanPackLib.LASER_SELECT)(1));
+						size_t stat = ScanPackLib.TurnOnLaser(sdh, ScanPackLib.LASER_SELECT.GUIDE);
 						spk_rc = (SPK_RC)stat;
 						if (stat != 0)
 							throw new LibraryException(string.Format(
@@ -1071,14 +1071,14 @@ namespace PriraTor
 		/// <param name="vectors">Vectors that are to be exceuted</param>
 		public void Preview(VectorList vectors)
 		{
-			// Unlike Output, Preview first enables the laser with LASER_SELECT value 1. It always
+			// Unlike Output, Preview first enables the laser with LASER_SELECT.GUIDE. It always
 			// waits with spk_wait after sending and does not update m_pos.
 			try
 			{
 				if (sdh == 0)
 					throw new LibraryException(string.Format(
 					/* 			*/"No scanner connected"));
-				size_t stat1 = ScanPackLib.EnableLaser(sdh, (ScanPackLib.LASER_SELECT)(1));
+				size_t stat1 = ScanPackLib.EnableLaser(sdh, ScanPackLib.LASER_SELECT.GUIDE);
 				SPK_RC spk_rc = (SPK_RC)stat1;
 				if (stat1 != 0)
 					throw new LibraryException(string.Format(
@@ -1108,14 +1108,14 @@ namespace PriraTor
 		/// <param name="points">Points to be exeuted</param>
 		public void Preview(PointList points)
 		{
-			// Same steps as the vector Preview: enable LASER_SELECT value 1, send the points
+			// Same steps as the vector Preview: enable LASER_SELECT.GUIDE, send the points
 			// converted by ToArrayOfPoint_3d_type, then wait.
 			try
 			{
 				if (sdh == 0)
 					throw new LibraryException(string.Format(
 					/* 			*/"No scanner connected"));
-				size_t stat1 = ScanPackLib.EnableLaser(sdh, (ScanPackLib.LASER_SELECT)(1));
+				size_t stat1 = ScanPackLib.EnableLaser(sdh, ScanPackLib.LASER_SELECT.GUIDE);
 				SPK_RC spk_rc = (SPK_RC)stat1;
 				if (stat1 != 0)
 					throw new LibraryException(string.Format(
@@ -1990,8 +1990,8 @@ namespace PriraTor
 		public void Laser(LaserAction action)
 		{
 			// m_guide is cleared before either native call, even if that call then fails. Disable
-			// calls DisableLaser; every other action enables LASER_SELECT value 0, while Preview
-			// enables value 1.
+			// calls DisableLaser; every other action enables LASER_SELECT.MAIN, while Preview
+			// enables GUIDE.
 			try
 			{
 				if (sdh == 0)
@@ -2009,7 +2009,7 @@ namespace PriraTor
 				}
 				else
 				{
-					size_t stat = ScanPackLib.EnableLaser(sdh, (ScanPackLib.LASER_SELECT)(0));
+					size_t stat = ScanPackLib.EnableLaser(sdh, ScanPackLib.LASER_SELECT.MAIN);
 					spk_rc = (SPK_RC)stat;
 					if (stat != 0)
 						throw new LibraryException(string.Format(
