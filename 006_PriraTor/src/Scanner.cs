@@ -1870,7 +1870,7 @@ namespace PriraTor
 				SPK_RC spk_rc;
 
 				ScanPackLib.MessageBag msg = new ScanPackLib.MessageBag();
-				size_t stat1 = ScanPackLib.spk_get_lock_owner(sdh, ref msg, 1024);
+				size_t stat1 = ScanPackLib.spk_get_lock_owner(sdh, ref msg, ScanPackLib.MessageBag.Size);
 				{
 					spk_rc = (SPK_RC)stat1;
 					if (stat1 != 0)
