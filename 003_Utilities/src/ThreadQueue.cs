@@ -130,10 +130,10 @@ namespace Utilities
                         }
                     }
 
-                    // Only replace the queue if we have something different!
-                    if (newQueue.Count > 0)
+                    // The kept items go back into the same queue, which is also the lock that AddItem and the thread take.
+                    foreach (var item in newQueue)
                     {
-                        this.queue = newQueue;
+                        this.queue.Enqueue(item);
                     }
                 }
             }
