@@ -503,7 +503,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
 
             if (Singleton<DataInterface.DataInterface>.Instance.Configuration.CameraProperties.FlipHorizontal)
                 sx = -sx;
-            if (Singleton<DataInterface.DataInterface>.Instance.Configuration.CameraProperties.FlipHorizontal)
+            if (Singleton<DataInterface.DataInterface>.Instance.Configuration.CameraProperties.FlipVertical)
                 sy = -sy;
 
             Matrix rot = new Matrix();
