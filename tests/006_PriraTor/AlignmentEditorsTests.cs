@@ -56,6 +56,19 @@ namespace Tests.PriraTorTests
             Assert.Equal(7, editor.EditValue(null, new Grid(), 7));
         }
 
+        // an object whose results go to no transform (a negative index) opens with an empty results row
+        [Fact]
+        public void TheEditorOpensAnObjectWithoutADestinationTransform()
+        {
+            DataInterface.Instance.Initialize(new AOConfiguration { Transforms = new[] { new BindableTransform { Name = "A" } } });
+            using (var ao = new AlignmentObject("Unplaced") { DestinationTransform = -1 })
+            using (var editor = new PriraTor.AlignmentObjects.UIControls.AlignmentObjectEditor(ao))
+            {
+                editor.Show();
+                Assert.StartsWith("Unplaced", editor.Controls.Find("evrariaGroupBox1", true)[0].Text);
+            }
+        }
+
         [Fact]
         public void InputSelectorEditorStoresWhatTheDialogAnswers()
         {

@@ -315,6 +315,11 @@ namespace PriraTor.AlignmentObjects.UIControls
                     this.statusLabel.ForeColor = Color.Gray;
                     break;
             }
+            if (alignmentObject.DestinationTransform < 0)
+            {
+                return;
+            }
+
             Pose result = HelperMethods.CalculatePose(
                 DataInterface.DataInterface.Instance.Configuration.Transforms[alignmentObject.DestinationTransform]
                     .Value);
