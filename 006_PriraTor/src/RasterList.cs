@@ -134,8 +134,6 @@ namespace PriraTor
                         data_array[j / 32] |= ((uint)1 << (j % 32));                        
                     }
                 }
-                y = y + pitch;
-
                 Raster r = new Raster();
                 r.Center = new Point(0, y - min_y + center_y);
                 r.Fill(data_array, (uint)line_array.Length);
@@ -144,6 +142,7 @@ namespace PriraTor
                 Console.WriteLine();
 
                 m_rasters.Add((Raster)r.Clone());
+                y = y + pitch;
             }
         }
 
