@@ -283,7 +283,7 @@ namespace PriraTor
         {
             string data = string.Empty;
             data += "Raster @(" + m_center.X.ToString() + "," + m_center.Y.ToString() + "):\n";
-            foreach (uint w in m_pixels_binary) {
+            foreach (uint w in m_pixels_binary ?? new uint[0]) {
                 data += w.ToString() + ",";
             }
             data += "\n";

@@ -51,17 +51,19 @@ namespace Tests.PriraTorTests
 
             var rasters = new RasterList(fill, fill.OriginalVectorList, 0, 0.25f);
 
+            Assert.Equal(-0.5f, rasters.m_rasters[0].Center.Y, 4);
             Assert.Equal(5u, rasters.m_rasters[1].NPixels);
             Assert.True(rasters.m_rasters.Skip(1).Take(3).All(r => Enumerable.Range(0, 5).All(i => Bit(r, i))));
         }
 
         [Fact]
-        public void RasterRefusesANullCenter()
+        public void RasterRefusesANullCenterAndPrintsWithoutPixels()
         {
             var r = new Raster(new Point(1, 2), 64, 0.1f);
             Assert.Throws<LibraryException>(() => r.Center = null);
             r.Center = new Point(3, 4);
             Assert.Equal(3f, r.Center.X);
+            Assert.StartsWith("Raster @(0,0)", new Raster().ToString());
         }
     }
 }
