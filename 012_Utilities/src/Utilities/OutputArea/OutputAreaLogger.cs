@@ -94,6 +94,11 @@ namespace Utilities.OutputArea
 
         public void Shutdown()
         {
+            // The messages still queued are written before logging stops.
+            while (LoggingQueue != null && (LoggingQueue.Count > 0 || LoggingQueue.CurrentItem != null))
+            {
+                Thread.Sleep(10);
+            }
             IsEnabled = false;
             streamWriter?.Flush();
             streamWriter?.Close();
