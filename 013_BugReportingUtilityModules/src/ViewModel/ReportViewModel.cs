@@ -482,6 +482,7 @@ namespace BugReportingUtilityModules.ViewModel
             catch (Exception ex)
             {
                 logger.Error(ex);
+                throw;
             }
 
             return isPrepared;
@@ -669,6 +670,7 @@ namespace BugReportingUtilityModules.ViewModel
                 logger.Error(ex);
                 MessageBox.Show(this.window, ex.Message, failureTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
                 this.IsReportSentOrSaved = false;
+                this.IsFileOperationPending = false;
             }
         }
 
