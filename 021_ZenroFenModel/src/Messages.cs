@@ -493,7 +493,7 @@ namespace ZenroFen.Model
 
 
             data[idx++] = 0x01;
-            data[idx++] = (byte)(3);
+            data[idx++] = (byte)(2);
             data[idx] = 0;
             idx++;
 
