@@ -25,6 +25,22 @@ namespace Tests.SCEmuConfigTests
             public System.Globalization.CultureInfo CurrentUICulture => System.Globalization.CultureInfo.InvariantCulture;
         }
 
+        private class HostForm : Form, IEmulatorConfigurationLogger
+        {
+            public void LogMsgEmulatorConfiguration(string msg) { }
+            public System.Globalization.CultureInfo CurrentUICulture => System.Globalization.CultureInfo.InvariantCulture;
+        }
+
+        [Fact]
+        public void TheDialogTitleTellsWhetherTheUserMayConfigure()
+        {
+            using (var form = new HostForm())
+            using (var dialog = new SCEmuConfig.UIControls.DialogConfigureEmulator(form, new Host(), false))
+            {
+                Assert.Contains("does not have authorization", dialog.Text);
+            }
+        }
+
         private static ViewModelConfiguration Catalogue(string path)
         {
             ViewModelConfiguration.CreateInitialConfiguration(path);

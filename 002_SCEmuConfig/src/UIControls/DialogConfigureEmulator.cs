@@ -26,20 +26,20 @@ namespace SCEmuConfig.UIControls
             InitializeComponent();
 
             userControlConfigure.IsFunctionAuthorizedConfigureEmulator = isFunctionAuthorizedConfigureEmulator;
+
+            // Setup the culture before the title is looked up and before calling this.userControlConfigure.SetLogger, which may cause UI display in languages
+            Resources.ResourcesNonForms.Culture = logger.CurrentUICulture;
             
             // The title comes from a localized format string, with the base title and the
             // logged-in user ({1}) as its arguments.
             Text = string.Format
             (
-                Resources.ResourcesNonForms.FormatConfigureEmulatorDialogTitleAuthorized,
+                isFunctionAuthorizedConfigureEmulator ? Resources.ResourcesNonForms.FormatConfigureEmulatorDialogTitleAuthorized : Resources.ResourcesNonForms.FormatConfigureEmulatorDialogTitleNotAuthorized,
                 Resources.ResourcesNonForms.ConfigureEmulatorDialogTitleBase,
                 Environment.UserName
             );
 
             Load += new EventHandler(DialogConfigureEmulator_Load);
-
-            // Setup the culture before calling this.userControlConfigure.SetLogger, which may cause UI display in languages
-            Resources.ResourcesNonForms.Culture = logger.CurrentUICulture;
 
             userControlConfigure.SetLogger(logger);
 
