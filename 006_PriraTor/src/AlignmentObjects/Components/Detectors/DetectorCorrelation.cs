@@ -26,11 +26,15 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
         private SpatialRegion2d _aoi;
 
         public DetectorCorrelation()
-        { }
+        {
+            _aoi = AoiComponentHelper.CreateDefaultAoi(true);
+        }
 
         public DetectorCorrelation(string name)
             : base(name)
-        { }
+        {
+            _aoi = AoiComponentHelper.CreateDefaultAoi(true);
+        }
 
         public DetectorCorrelation(string name, Guid guid)
             : base(name, guid)

@@ -43,11 +43,13 @@ namespace PriraTor.AlignmentObjects.Components.Detectors
 
         public DetectorSeam()
         {
+            _aoi = AoiComponentHelper.CreateDefaultAoi(true);
         }
 
         public DetectorSeam(string name)
             : base(name)
         {
+            _aoi = AoiComponentHelper.CreateDefaultAoi(true);
         }
 
         public DetectorSeam(string name, Guid guid)
