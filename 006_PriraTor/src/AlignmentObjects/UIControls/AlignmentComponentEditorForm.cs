@@ -423,6 +423,7 @@ namespace PriraTor.AlignmentObjects.UIControls
 
                             inputImageVisualizationsControl.Transform = bitmapInfo.Transform;
 
+                            (tabPage.Tag as IDisposable)?.Dispose();
                             tabPage.Controls.Clear();
                             tabPage.Controls.Add(inputImageVisualizationsControl);
                             tabPage.Tag = inputImageVisualizationsControl;
