@@ -298,6 +298,36 @@ namespace Tests.PriraTorTests
         }
 
         [Fact]
+        public void ADatabaseRotatedByItsWriterKeepsTheImagesNotYetQueued()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "alignment-" + Guid.NewGuid().ToString("N") + ".db");
+            var camera = DataInterface.Instance.Configuration.CameraProperties;
+            float maxGB = camera.MaxDBSizeGB;
+            camera.MaxDBSizeGB = 1e-9f; // a byte: once a group is written, the writer starts a new file at the next group
+            try
+            {
+                using (var db = new AODatabase(path, true))
+                {
+                    DateTime pending = DateTime.Now.AddHours(1);
+                    db.AddBitmapInfo(pending, Guid.NewGuid(), new BitmapInfo(new byte[4], 2, 2)); // added, not yet queued
+                    DateTime t = DateTime.Now;
+                    for (int i = 0; i < 100 && db.DbFilePath == path; i++, t = t.AddSeconds(1))
+                    {
+                        db.AddBitmapInfo(t, Guid.NewGuid(), new BitmapInfo(new byte[4], 2, 2));
+                        db.AddEntryToQueue(t);
+                        System.Threading.Thread.Sleep(100);
+                    }
+                    Assert.NotEqual(path, db.DbFilePath);
+                    Assert.NotEmpty(db.GetImagesAt(pending));
+                }
+            }
+            finally
+            {
+                camera.MaxDBSizeGB = maxGB;
+            }
+        }
+
+        [Fact]
         public void CognexDetectorsStayBehindTheRefusedLicence()
         {
             Assert.False(CognexLicenseHelper.FullyLicensed(out string error));

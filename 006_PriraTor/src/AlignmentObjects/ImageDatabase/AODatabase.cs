@@ -59,6 +59,7 @@ namespace PriraTor.AlignmentObjects.ImageDatabase
 		private CancellationTokenSource _cts;
 		private Task _writerTask;
 		private readonly object _writerSync = new object();
+		private readonly object _indexSync = new object(); // guards adds to ImageGroupsByTime against its swap in RotateDatabase
 		private readonly TimeSpan _flushInterval = TimeSpan.FromSeconds(0.5);
 		private readonly int _batchSize = 16;
 		private const int MaxBitmapChunkBytes = 8 * 1024 * 1024;
@@ -295,10 +296,13 @@ namespace PriraTor.AlignmentObjects.ImageDatabase
 
 			var sensorBitmapInfo = new SensorBitmapInfo(bitmapInfo, sensorGuid);
 
-			if (ImageGroupsByTime.ContainsKey(currDateTime))
-				ImageGroupsByTime[currDateTime].Add(sensorBitmapInfo);
-			else
-				ImageGroupsByTime[currDateTime] = new List<SensorBitmapInfo> { sensorBitmapInfo };
+			lock (_indexSync)
+			{
+				if (ImageGroupsByTime.ContainsKey(currDateTime))
+					ImageGroupsByTime[currDateTime].Add(sensorBitmapInfo);
+				else
+					ImageGroupsByTime[currDateTime] = new List<SensorBitmapInfo> { sensorBitmapInfo };
+			}
 
 			return true;
 		}
@@ -480,6 +484,7 @@ namespace PriraTor.AlignmentObjects.ImageDatabase
 			// rotation takes effect without recreating the writer.
 			List<ImageGroupEntry> batch = new List<ImageGroupEntry>(_batchSize);
 			Guid currentGroupId = Guid.Empty;
+			DateTime lastTimestamp = default(DateTime); // timestamp of the last entry taken into a batch
 
 			while (true)
 			{
@@ -515,16 +520,18 @@ namespace PriraTor.AlignmentObjects.ImageDatabase
 										if (batch.Count > 0)
 											Flush(col, batch);
 
-										RotateDatabase();
+										RotateDatabase(lastTimestamp);
 										// Continue processing with a fresh item/batch for the
 										// next image group in the new database.
 										batch.Add(e);
 										currentGroupId = e.GroupId;
+										lastTimestamp = e.Timestamp;
 										dataAlreadySaved = true;
 										break;
 									}
 									batch.Add(e);
 									currentGroupId = e.GroupId;
+									lastTimestamp = e.Timestamp;
 									if (batch.Count >= _batchSize)
 									{
 										Flush(col, batch);
@@ -575,7 +582,7 @@ namespace PriraTor.AlignmentObjects.ImageDatabase
 							{
 								if (rotationConditionsReached || IsDatabaseSizeLimitReached())
 								{
-									RotateDatabase();
+									RotateDatabase(lastTimestamp);
 									dataAlreadySaved = true;
 								}
 							}
@@ -1381,10 +1388,13 @@ namespace PriraTor.AlignmentObjects.ImageDatabase
 			}
 		}
 
-		private void RotateDatabase()
+		private void RotateDatabase(DateTime writtenUpTo)
 		{
-			// Clear current in-memory image index. The already written file on disk is unchanged.
-			ImageGroupsByTime = new System.Collections.Generic.SortedDictionary<System.DateTime, System.Collections.Generic.List<SensorBitmapInfo>>();
+			// Start the in-memory image index of the new file with the groups not yet written to the old one
+			// (newer than writtenUpTo), keeping their lists so later adds land in them. The already written
+			// file on disk is unchanged. The swap is one assignment, so readers see the old or the new index.
+			lock (_indexSync)
+				ImageGroupsByTime = new SortedDictionary<DateTime, List<SensorBitmapInfo>>(ImageGroupsByTime.Where(g => g.Key > writtenUpTo).ToDictionary(g => g.Key, g => g.Value));
 
 			this.currDateTime = default(DateTime);
 
