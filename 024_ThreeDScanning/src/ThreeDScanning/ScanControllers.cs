@@ -1753,7 +1753,7 @@ namespace ThreeDScanning
                 drListForRemoval.ForEach(dr =>
                 {
                     // check if it was connected scanner
-                    if (dr[HostNameColumnIndex].ToString() == scannerNameSelected)
+                    if (dr[HostNameColumnIndex].ToString().ToLower() == DeviceLockedByMe.ToLower())
                     {
                         FireConnectionStatusChanged(this, new ConnectionStatusChangedArgs());
                         DeviceWasLockedByMe = DeviceLockedByMe;
