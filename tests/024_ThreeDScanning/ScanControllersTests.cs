@@ -48,9 +48,10 @@ namespace Tests.ThreeDScanningTests
             }
         }
 
-        // The poll reports the loss of the controller we hold, not of the one selected in the grid.
+        // The poll reports the loss of the controller we hold, not of the one selected in the grid,
+        // and the automatic reconnect after its return locks that controller again, not the selected one.
         [Fact]
-        public void LosingTheLockedControllerFollowsItNotTheSelectedOne()
+        public void LosingAndRegainingTheLockedControllerFollowsItNotTheSelectedOne()
         {
             var dir = Path.Combine(Path.GetTempPath(), "spk" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -92,8 +93,14 @@ namespace Tests.ThreeDScanningTests
                 Assert.False(controllers.IsDeviceLockedByMe("sc1"), "sc1 still locked after it went away");
                 Assert.Single(disconnects);
 
-                controllers.StartStopEvrariaLaserDiscoveryMonitor(false);
+                // sc1 comes back free (it lost its lock while away): it is locked again, sc2 is left alone
+                File.Delete(Path.Combine(dir, "sc1.lock"));
                 Environment.SetEnvironmentVariable("SPK_STUB_CONTROLLERS", "sc1=127.0.0.1,sc2=127.0.0.2");
+                pump(() => File.Exists(Path.Combine(dir, "sc1.lock")) || File.Exists(Path.Combine(dir, "sc2.lock")));
+                Assert.True(controllers.IsDeviceLockedByMe("sc1"), "reconnected to " + controllers.ConnectedScannerName);
+                Assert.False(File.Exists(Path.Combine(dir, "sc2.lock")));
+
+                controllers.StartStopEvrariaLaserDiscoveryMonitor(false);
                 Assert.True(controllers.Disconnect("sc1", true));
             }
         }

@@ -1679,14 +1679,13 @@ namespace ThreeDScanning
                         CheckLockState(nr, nr[HostNameColumnIndex].ToString(), scanner.ConnectionStatus, scanner.IsLockedForInternalUse);
 
                         // Our lost controller is back and free, so a non-manual Connect is queued
-                        // with scannerNameSelected; the flag makes the lock reinitialize the
-                        // controller.
+                        // with its name; the flag makes the lock reinitialize the controller.
                         if (name.ToLower() == DeviceWasLockedByMe.ToLower() && scanner.ConnectionStatus == CONNECTION_STATUS.AVAILABLE)
                         {
                             // the last scaner that this user conenct has reconnected, so let's reconnect...
                             ReconnectingAfterConnectionLost = true;
                             ThreadPool.QueueUserWorkItem(Connect,
-                                new ConnectStateObject(scannerNameSelected, false));
+                                new ConnectStateObject(name, false));
                         }
                     }
                     else
