@@ -26,6 +26,14 @@ namespace PriraTor.AlignmentObjects.HelperClasses
     /// </summary>
     public class ImageHelper
     {
+        /// <summary>
+        /// Grey luminance of the blue-green-red pixel at offset (weights 0.299, 0.587, 0.114, rounded).
+        /// </summary>
+        internal static byte Luminance(byte[] bgr, int offset)
+        {
+            return (byte)(((bgr[offset + 2] * 299) + (bgr[offset + 1] * 587) + (bgr[offset] * 114) + 500) / 1000);
+        }
+
         internal static void SaveImage(System.Drawing.Bitmap bitmap)
         {
             using (System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog
@@ -226,7 +234,7 @@ namespace PriraTor.AlignmentObjects.HelperClasses
                                 int numSnapshotOffset = col + numRowZoffset;
                                 Int32 numBmpDataPixelOffset = numBmpDataRowOffset + bytesPerPixel * col;
 
-                                byte value = bytesPerPixel == 1 ? bmpPixels[numBmpDataPixelOffset] : (byte)(((bmpPixels[numBmpDataPixelOffset + 2] * 299) + (bmpPixels[numBmpDataPixelOffset + 1] * 587) + (bmpPixels[numBmpDataPixelOffset] * 114) + 500) / 1000);
+                                byte value = bytesPerPixel == 1 ? bmpPixels[numBmpDataPixelOffset] : Luminance(bmpPixels, numBmpDataPixelOffset);
                                 pixels[numSnapshotOffset] = value;
                             }
                         }

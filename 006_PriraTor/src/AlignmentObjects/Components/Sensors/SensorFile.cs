@@ -197,7 +197,7 @@ namespace PriraTor.AlignmentObjects.Components.Sensors
                     for (int x = 0; x < width; x++)
                     {
                         int sourceIndex = sourceRowOffset + (x * bytesPerPixel);
-                        grayscaleBytes[targetRowOffset + x] = (byte)(((srcBytes[sourceIndex + 2] * 299) + (srcBytes[sourceIndex + 1] * 587) + (srcBytes[sourceIndex] * 114) + 500) / 1000);
+                        grayscaleBytes[targetRowOffset + x] = ImageHelper.Luminance(srcBytes, sourceIndex);
                     }
                 }
 
