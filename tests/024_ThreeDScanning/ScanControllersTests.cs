@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -21,15 +20,22 @@ namespace Tests.ThreeDScanningTests
             Assert.Equal("Scan Controller Emulator (other)", ScanControllers.ConstructLocalEmulatorName("other"));
         }
 
-        // Locking takes a free controller and refuses one that another process holds; unlocking
-        // releases ours.
-        [Fact]
-        public void LocksAFreeControllerNotOneHeldElsewhereAndUnlocksIt()
+        // A fresh ScanPack stand-in folder, with the controllers sc1 and sc2 on this machine.
+        private static string TwoStubControllers()
         {
             var dir = Path.Combine(Path.GetTempPath(), "spk" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("SPK_STUB_DIR", dir);
             Environment.SetEnvironmentVariable("SPK_STUB_CONTROLLERS", "sc1=127.0.0.1,sc2=127.0.0.2");
+            return dir;
+        }
+
+        // Locking takes a free controller and refuses one that another process holds; unlocking
+        // releases ours.
+        [Fact]
+        public void LocksAFreeControllerNotOneHeldElsewhereAndUnlocksIt()
+        {
+            var dir = TwoStubControllers();
             File.WriteAllText(Path.Combine(dir, "sc2.lock"), "1 another host");
             using (var form = new Form())
             {
@@ -53,10 +59,7 @@ namespace Tests.ThreeDScanningTests
         [Fact]
         public void LosingAndRegainingTheLockedControllerFollowsItNotTheSelectedOne()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "spk" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("SPK_STUB_DIR", dir);
-            Environment.SetEnvironmentVariable("SPK_STUB_CONTROLLERS", "sc1=127.0.0.1,sc2=127.0.0.2");
+            var dir = TwoStubControllers();
             using (var form = new Form())
             {
                 var controllers = new ScanControllers { MainForm = form };
